@@ -1,0 +1,8 @@
+namespace Broker.AnalyticsConfig.Controls.Ixsario.Overlays.Types
+{
+    internal class BeamOverlayCaps
+    {
+        public BeamOverlayCaps()
+        { }
+    }
+}

@@ -1,0 +1,11 @@
+using Broker.AnalyticsConfig.Rules;
+
+using Prism.Events;
+
+namespace Broker.AnalyticsConfig.Events
+{
+	internal class AddEditRuleItemChangedEvent : PubSubEvent<IRuleItem>
+	{
+
+	}
+}

@@ -1,0 +1,7 @@
+namespace Broker.AnalyticsConfig.Rules
+{
+    interface IReparentable
+    {
+        void ReparentTo(IRule rule);
+    }
+}

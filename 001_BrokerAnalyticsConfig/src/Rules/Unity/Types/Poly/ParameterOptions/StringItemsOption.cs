@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace Broker.AnalyticsConfig.Rules.Unity.Types.Poly.ParameterOptions
+{
+   internal class StringItemsOption : PolyParameterOption
+   {
+      public required IReadOnlyList<string> Options { get; init; }
+
+   }
+}

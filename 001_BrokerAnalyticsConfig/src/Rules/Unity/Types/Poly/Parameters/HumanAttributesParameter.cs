@@ -1,0 +1,36 @@
+using Broker.AnalyticsConfig.Rules.Unity.Types.AnalyticTypes;
+using Broker.Common.Extensions;
+using Broker.Common.Services.Utilities;
+using Broker.Common.Types;
+
+namespace Broker.AnalyticsConfig.Rules.Unity.Types.Poly.Parameters
+{
+   internal class HumanAttributesParameter : PolyParameter
+   {
+      public required HumanAttributes Default { get; init; }
+
+      public HumanAttributes Value { get; set; }
+
+      public override string GetDefault()
+      {
+         var svc = Utilities.Resolve<IUtilitiesService>();
+         return Default.IsValid() ? svc.ToXml(Default) : svc.ToXml(new HumanAttributes());
+      }
+
+      public override object Clone()
+      {
+         var value = Value;
+         if (value.IsValid())
+         {
+            var svc = Utilities.Resolve<IUtilitiesService>();
+            var src = svc.ToXml(value);
+            value = svc.FromXml<HumanAttributes>(src);
+         }
+
+         return new HumanAttributesParameter
+         {
+            ParameterType = ParameterType, Default = Default, Value = value, Name = Name, FQVTN = FQVTN, Option = Option
+         };
+      }
+   }
+}

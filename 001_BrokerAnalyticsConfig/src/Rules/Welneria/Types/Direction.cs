@@ -1,0 +1,17 @@
+using System.Windows;
+
+// ReSharper disable once CheckNamespace
+namespace Broker.AnalyticsConfig.Rules.Welneria.Types
+{
+	internal class Direction
+	{
+		public Direction(Point point, ushort angle)
+		{
+			Point = point;
+			Angle = angle;
+		}
+
+		public Point Point { get; }
+		public ushort Angle { get; }
+	}
+}

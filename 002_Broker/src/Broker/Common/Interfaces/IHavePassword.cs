@@ -1,0 +1,7 @@
+namespace Broker.Common.Interfaces {
+    public interface IHavePassword {
+        string? Password { get; }
+
+        void Clear();
+    }
+}

@@ -1,0 +1,11 @@
+namespace Broker.Common.Services.ConfigInfo {
+    using System.Configuration;
+
+    using Broker.Common.Types;
+
+    public interface IConfigInfoService {
+        T Get<T>(string sectionName) where T : ConfigurationSection;
+        void Set<T>(string sectionName, T? newValue) where T : ConfigurationSection;
+        void Save(string sectionName);
+    }
+}

@@ -1,0 +1,6 @@
+namespace Broker.Common.Services.Crypto {
+    public interface ICryptoService {
+        byte[] AesEncrypt(string plainText, string password);
+        string AesDecrypt(byte[] cypherText, string password);
+    }
+}

@@ -1,0 +1,6 @@
+namespace Broker.Common.Types.Genetec;
+
+public class OnvifProxyResponse : ProxyResponse
+{
+    public OnvifProxyResponse() { }
+}

@@ -1,0 +1,18 @@
+using ProtoBuf;
+using System.Collections.Generic;
+using System.Threading.Channels;
+
+namespace Pb.Metadata
+{
+    [global::ProtoBuf.ProtoContract()]
+    public class Row : global::ProtoBuf.IExtensible
+    {
+        private global::ProtoBuf.IExtension __pbn__extensionData;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref __pbn__extensionData, createIfMissing);
+
+        [global::ProtoBuf.ProtoMember(1, Name = @"elements")]
+        public global::System.Collections.Generic.List<Element> Elements { get; } = new global::System.Collections.Generic.List<Element>();
+
+    }
+}

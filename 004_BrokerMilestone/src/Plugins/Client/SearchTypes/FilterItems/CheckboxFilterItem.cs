@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+using VideoOS.Platform.Search.FilterConfigurations;
+
+namespace Broker.Milestone.Plugins.Client.SearchTypes.FilterItems
+{
+	public class CheckboxFilterItem : ISearchFilterItem
+	{
+		public CheckboxFilterItem()
+		{
+			SearchFilterId = Guid.NewGuid();
+			FilterItems = new List<CheckboxItem>();
+			SearchFilterName = "CheckboxFilterItem";
+		}
+
+		/// <summary>
+		/// Gets the ID of the search filter item .
+		/// </summary>
+		public Guid SearchFilterId { get; }
+
+		public List<CheckboxItem> FilterItems { get; }
+
+		/// <summary>
+		/// Gets/Sets the name of the search result filter item. This name is only for
+		/// display/debugging purpose.
+		/// </summary>
+		public string SearchFilterName { get; init; }
+
+		public sealed record CheckboxItem(Guid Id, string Name, bool CheckedByDefault = false);
+	}
+}

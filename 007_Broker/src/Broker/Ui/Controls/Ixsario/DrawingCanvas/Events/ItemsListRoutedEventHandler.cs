@@ -1,0 +1,7 @@
+/*
+ * Delegate signature for routed-event handlers that receive an ItemsListRoutedEventArgs payload.
+ */
+namespace Broker.Ui.Controls.Ixsario.DrawingCanvas.Events
+{
+  public delegate void ItemsListRoutedEventHandler(object sender, ItemsListRoutedEventArgs args);
+}

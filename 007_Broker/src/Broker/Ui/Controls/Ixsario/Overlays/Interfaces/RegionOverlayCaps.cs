@@ -1,0 +1,6 @@
+namespace Broker.Ui.Controls.Ixsario.Overlays.Interfaces
+{
+    internal class RegionOverlayCaps
+    {
+    }
+}

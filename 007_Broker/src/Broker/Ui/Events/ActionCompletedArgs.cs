@@ -1,0 +1,5 @@
+using Broker.Ui.Rules;
+
+namespace Broker.Ui.Events;
+
+internal record ActionCompletedArgs(bool Success, IRuleItem RuleItem, string ErrorMsg = null);

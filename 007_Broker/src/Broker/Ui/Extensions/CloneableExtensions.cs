@@ -1,0 +1,12 @@
+using System;
+
+namespace Broker.Ui.Extensions
+{
+    internal static class CloneableExtensions
+    {
+        public static T Copy<T>(this ICloneable self) where T: ICloneable
+        {
+            return (T)self.Clone();
+        }
+    }
+}

@@ -1,0 +1,6 @@
+/*
+ * Has no fields beyond the inherited shared Galrarel rule settings.
+ */
+namespace Broker.Ui.Models.Galrarel {
+    internal class ProhibitedDirectionModel : GalrarelRuleBaseModel {}
+}

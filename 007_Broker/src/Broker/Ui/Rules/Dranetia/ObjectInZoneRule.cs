@@ -1,0 +1,97 @@
+using System.Collections.Generic;
+using System.Linq;
+using Broker.Ui.Extensions;
+using Broker.Ui.Interfaces;
+using Broker.Ui.Onvif;
+using Broker.Ui.Onvif.Analytics;
+using Broker.Ui.Rules.Dranetia.Types;
+using Broker.Ui.Rules.Dranetia.Types.AnalyticTypes;
+using Broker.Ui.Rules.Types;
+using Broker.Ui.Services.Onvif.Types;
+using Broker.Ui.Types;
+
+namespace Broker.Ui.Rules.Dranetia
+{
+    internal class ObjectInZoneRule : BaseRule
+    {
+        /// <summary>
+        /// Get/set the original name for this <see cref="ObjectInZoneRule"/>
+        /// class
+        /// </summary>
+        public override string OriginalName { get; protected set; }
+
+        /// <summary>
+        /// Get/set the maximum <see cref="System.Windows.Rect"/> this <see cref="ObjectInZoneRule"/> class
+        /// </summary>
+        public override System.Windows.Rect MaxBounds { get; protected set; }
+
+        /// <summary>
+        /// Get the <see cref="ushort"/> representing the X size of this <see
+        /// cref="ObjectInZoneRule "/>'s <see cref="RuleInfo"/>
+        /// </summary>
+        public ushort XSize { get; private set; }
+
+        /// <summary>
+        /// Get the <see cref="ushort"/> representing the Y Size of this <see
+        /// cref="ObjectInZoneRule"/>'s <see cref="RuleInfo"/>
+        /// </summary>
+        public ushort YSize { get; private set; }
+
+        /// <summary>
+        /// Get <see cref="float"/> representing the minimum confidence required to trigger a
+        /// detection event for this <see cref="ObjectInZoneRule"/>'s <see cref="RuleInfo"/>
+        /// </summary>
+        public float MinimumConfidence { get; private set; }
+
+        /// <summary>
+        /// Get a <see cref="List{T}"/> <see cref="DetectionZone"/>
+        /// representing all the object in zones configured for this <see
+        /// cref="ObjectInZoneRule "/>
+        /// </summary>
+        public List<DetectionZone> Zones { get; }
+
+        /// <summary>
+        /// Initializes a new <see cref="ObjectInZoneRule"/>
+        /// </summary>
+        /// <param name="args"></param>
+        public ObjectInZoneRule(CameraBrandArgs args) : base(args)
+        {
+            Zones = new List<DetectionZone>();
+            Init();
+        }
+
+        /// <summary>
+        /// Gets all items held by this <see cref="ObjectInZoneRule"/>
+        /// collection
+        /// </summary>
+        public override IReadOnlyList<IRuleItem> GetItems()
+        {
+            return Zones.OrEmpty().ToList();
+        }
+
+        /// <summary>
+        /// Init this <see cref="ObjectInZoneRule"/>
+        /// </summary>
+        private void Init()
+        {
+            if (!Args.RuleInfo.IsValid() || !Args.RuleInfo.IsRule)
+            {
+                throw new System.ArgumentException("Invalid ruleInfo provided");
+            }
+
+            OriginalName = Args.RuleInfo.Rule.Name;
+            XSize = Args.RuleInfo.GetSimpleValue<ushort>(nameof(XSize));
+            YSize = Args.RuleInfo.GetSimpleValue<ushort>(nameof(YSize));
+            MinimumConfidence = Args.RuleInfo.GetSimpleValue<float>(nameof(MinimumConfidence));
+            PtzPreset = Args.RuleInfo.GetSimpleValue<string>(nameof(PtzPreset));
+            MaxBounds = new System.Windows.Rect(new System.Windows.Size(XSize, YSize));
+
+            var listItems = Args.RuleInfo.GetElementValue<ObjectInZoneList>(nameof(Zones))?.DetectionZone;
+            foreach (var listItem in listItems.OrEmpty())
+            {
+                var itemAsDetectionZone = new DetectionZone(this, listItem);
+                Zones.Add(itemAsDetectionZone);
+            }
+        }
+    }
+}

@@ -1,0 +1,192 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows;
+using Broker.Ui.Controls.Ixsario.Overlays.Interfaces;
+using Broker.Ui.Controls.Ixsario.Overlays.Types;
+using Broker.Ui.Controls.Ixsario.Types;
+using Broker.Ui.Extensions;
+using Broker.Ui.Interfaces;
+using Broker.Ui.Onvif.Analytics;
+using Broker.Ui.Resources.Languages;
+using Broker.Ui.Rules.Galrarel.Types;
+using Broker.Ui.Rules.Galrarel.Types.AnalyticTypes;
+using Broker.Ui.Rules.Types;
+using Broker.Ui.Rules.Types.Primitives;
+using Broker.Ui.Services.Onvif.Types;
+using Broker.Ui.Types;
+using Microsoft.Extensions.Logging;
+
+namespace Broker.Ui.Rules.Galrarel
+{
+    internal class ObjectStopsRule : BaseRule
+    {
+        public static readonly string FriendlyName = Strings.ObjectStopsInAreaTitle;
+        private readonly ILogger<ObjectStopsRule> _logger;
+
+        public ObjectStopsRule(CameraBrandArgs args) : base(args)
+        {
+            _logger = Utilities.CreateLogger<ObjectStopsRule>();
+            Manager = new ObjectStopsRuleManager(this);
+            AnalyticName = FriendlyName;
+
+            Region = new List<Point>();
+            Rods = new List<List<Point>>();
+
+            Init();
+        }
+
+        protected override IEnumerable<string> AllRuleParameters => GalrarelRules.ObjectStopsParameters;
+
+        public override IRuleManager Manager { get; }
+
+        public override string AnalyticName { get; protected set; }
+        public override string Id { get; protected set; }
+        public override bool IsEnabled { get; set; }
+        public override ObjectTypes ObjectType { get; set; }
+        public override string OriginalName { get; protected set; }
+        public override string Name { get; set; }
+
+        public ushort Duration { get; set; }
+        public ushort Sensitivity { get; set; }
+        public ushort Timeout { get; set; }
+
+        public List<Point> Region { get; }
+        public List<List<Point>> Rods { get; }
+
+        private void Init()
+        {
+            Region.Clear();
+            Rods.Clear();
+
+            Name = Args.RuleInfo.Rule.Name;
+            OriginalName = Name;
+
+            var mask = Args.RuleInfo.GetSimpleValue<ushort>("ObjectType");
+            ObjectType = mask.GetMaskObjectTypes();
+            IsEnabled = Args.RuleInfo.GetSimpleValue<byte>("Enabled") == 1;
+            Duration = Args.RuleInfo.GetSimpleValue<ushort>("Duration");
+            Sensitivity = Args.RuleInfo.GetSimpleValue<ushort>("Sensitivity");
+            Timeout = Args.RuleInfo.GetSimpleValue<ushort>("Timeout");
+
+            var avgRoi = Args.RuleInfo.GetElementValue<OnvifRoi>("Roi");
+            if (avgRoi.IsValid())
+            {
+                Id = avgRoi.Id;
+                PopulateRegionRods(avgRoi, Region, Rods);
+            }
+        }
+
+        private class ObjectStopsRuleManager : IRuleManager
+        {
+            private readonly ObjectStopsRule _parent;
+
+            public ObjectStopsRuleManager(ObjectStopsRule parent)
+            {
+                _parent = parent;
+            }
+
+            public async Task<bool> Reload()
+            {
+                var update = (await _parent.Args.Onvif.GetRules())
+                    .Where(x => x.RuleType == RuleInfo.RuleTypes.ObjectStops)
+                    .Select(x => new ObjectStopsRule(new CameraBrandArgs(_parent.Args.Onvif, x, _parent.Args.MaxBounds)))
+                    .FirstOrDefault(x => x.GetItems().Any(xx => xx.Id == _parent.Id));
+
+                _parent.Args = update.Args;
+                _parent.Init();
+
+                return true;
+            }
+
+            public Task<IxsarioModel> GetModel()
+            {
+                var model = new IxsarioModel();
+
+                var region = new RegionOverlay(_parent.Region.TransformPoints(_parent.Args.MaxBounds, IxsarioModel.MaxBounds), _parent.ObjectType.GetClassTypes());
+                model.Regions.Add(region);
+
+                foreach (var rod in _parent.Rods)
+                {
+                    var modelRod = new ExRegionOverlay(rod.TransformPoints(_parent.Args.MaxBounds, IxsarioModel.MaxBounds));
+                    model.ExRegions.Add(modelRod);
+                }
+
+                return Task.FromResult(model);
+            }
+
+            public async Task<bool> Update(IxsarioModel ixsarioModel, bool adding = false)
+            {
+                var target = _parent.Args.RuleInfo;
+                var xml = Serialize(ixsarioModel);
+                _parent.TrimUnsupportedParameters();
+
+                var result = await _parent.Args.Onvif.UpdateRule(target, adding ? null : _parent.OriginalName);
+                if (result) _parent.OriginalName = _parent.Name;
+                return result;
+            }
+
+            public async Task<bool> Delete()
+            {
+                var result = await _parent.Args.Onvif.DeleteRule(_parent.OriginalName);
+                if (!result)
+                    _parent._logger.LogError("Failed to delete the rule: {Rule}", _parent.Name);
+                return result;
+            }
+
+            private System.Xml.XmlElement Serialize(IxsarioModel model)
+            {
+                _parent.Args.RuleInfo.SetSimpleValue("Enabled", _parent.IsEnabled ? 1 : 0);
+                _parent.Args.RuleInfo.SetSimpleValue("ObjectType", _parent.ObjectType.GetObjectTypeMask());
+                _parent.Args.RuleInfo.Rule.Name = _parent.Name;
+                _parent.Args.RuleInfo.SetSimpleValue("Duration", _parent.Duration);
+                _parent.Args.RuleInfo.SetSimpleValue("Sensitivity", _parent.Sensitivity);
+                _parent.Args.RuleInfo.SetSimpleValue("Timeout", _parent.Timeout);
+
+                if (model.IsValid())
+                {
+                    _parent.Rods.Clear();
+                    foreach (var overlay in model.ExRegions.OrEmpty())
+                    {
+                        var points = new List<Point>();
+
+                        foreach (var point in overlay.ExRegion)
+                        {
+                            points.Add(point);
+                        }
+
+                        _parent.Rods.Add(points);
+                    }
+
+                    if (model.Regions.FirstOrDefault() is { } first && first.IsValid())
+                    {
+                        _parent.Region.Clear();
+                        _parent.Region.AddRange(first.Region);
+                        var roi = new OnvifRoi()
+                        {
+                            Id = _parent.Id,
+                            Region = _parent.Region.Select(x => new RoiPoint() { X = (ushort)x.X, Y = (ushort)x.Y }).ToArray()
+                        };
+
+                        var rods = new List<Rods>();
+                        foreach (var rod in _parent.Rods)
+                        {
+                            var points = new List<RoiPoint>();
+
+                            foreach (var point in rod)
+                            {
+                                points.Add(new RoiPoint() { X = (ushort)point.X, Y = (ushort)point.Y });
+                            }
+                            rods.Add(new Rods() { Point = points.ToArray() });
+                        }
+
+                        roi.Rods = rods.ToArray();
+                        _parent.Args.RuleInfo.SetElementValue("Roi", roi);
+                    }
+                }
+
+                return _parent.Args.RuleInfo.Rule.Serialize();
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+/*
+ * Lets an object be attached to a different parent IRule.
+ */
+namespace Broker.Ui.Rules
+{
+  internal interface IReparentable
+  {
+    void ReparentTo(IRule rule);
+  }
+}

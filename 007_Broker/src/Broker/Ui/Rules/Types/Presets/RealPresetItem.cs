@@ -1,0 +1,29 @@
+using Prism.Ioc;
+
+namespace Broker.Ui.Rules.Types.Presets
+{
+    internal class RealPresetItem : IPresetItem
+    {
+
+        private readonly IOnvifService _onvif;
+
+        public RealPresetItem(IOnvifService onvif, Preset preset)
+        {
+            _onvif = onvif ?? throw new ArgumentNullException(nameof(onvif));
+            Preset = preset ?? throw new ArgumentNullException(nameof(preset));
+
+            var sdkInvoke = ContainerLocator.Container.Resolve<ISdkInvokeService>();
+
+            Token = Preset.Token;
+            Name = TskExtensions.RunSync(async () => await sdkInvoke.TranslatePresetName(Preset.Name));
+        }
+
+        public string Token { get; }
+        public string Name { get; }
+        public Preset Preset { get; }
+        public Task<bool> GoToPreset()
+        {
+            return _onvif.GoToPreset(Token);
+        }
+    }
+}

@@ -1,0 +1,53 @@
+using Rect = System.Windows.Rect;
+
+namespace Broker.Ui.Rules.Welneria
+{
+    internal class ObjectInZoneRule : BaseRule
+    {
+        public ObjectInZoneRule(CameraRuleArgs args) : base(args)
+        {
+            Zones = [];
+            Init();
+        }
+
+        public override string OriginalName { get; protected set; }
+        public override Rect MaxBounds { get; protected set; }
+        public ushort XSize { get; private set; }
+        public ushort YSize { get; private set; }
+        public float MinimumConfidence { get; private set; }
+        public List<DetectionZone> Zones { get; }
+
+        public override IReadOnlyList<IRuleItem> GetItems()
+        {
+            return Zones.OrEmpty().ToList();
+        }
+
+        private void Init()
+        {
+            if (!Args.RuleInfo.IsValid() || !Args.RuleInfo!.IsRule)
+            {
+                throw new ArgumentException("Invalid ruleInfo provided");
+            }
+
+            OriginalName = Args.RuleInfo.Rule.Name;
+
+            XSize = Args.RuleInfo.GetSimpleValue<ushort>("XSize");
+            YSize = Args.RuleInfo.GetSimpleValue<ushort>("YSize");
+            MinimumConfidence = Args.RuleInfo.GetSimpleValue<float>("MinimumConfidence");
+            PtzPreset = Args.RuleInfo.GetSimpleValue<string>("PtzPreset");
+
+            MaxBounds = new Rect(new System.Windows.Size(XSize, YSize));
+            if (!MaxBounds.Size.IsValid())
+            {
+                MaxBounds = IxsarioModel.MaxBounds;
+            }
+
+            foreach (var zone in (Args.RuleInfo.GetElementValue<AnalyticTypes.ObjectInZoneList>("Zones")
+                         ?.DetectionZone).OrEmpty())
+            {
+                var detectionZone = new DetectionZone(this, zone);
+                Zones.Add(detectionZone);
+            }
+        }
+    }
+}

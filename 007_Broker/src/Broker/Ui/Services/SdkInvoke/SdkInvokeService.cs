@@ -1,0 +1,17 @@
+using System.Threading.Tasks;
+using Broker.Common.Services.SdkInvoke;
+
+namespace Broker.Ui.Services.SdkInvoke
+{
+	class SdkInvokeService : ISdkInvokeService
+	{
+		public void SetActiveCamera(object camera)
+		{
+		}
+
+		public Task<string> TranslatePresetName(string presetName)
+		{
+			return Task.FromResult(presetName);
+		}
+	}
+}

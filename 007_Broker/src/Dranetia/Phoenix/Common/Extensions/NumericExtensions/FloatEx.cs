@@ -1,0 +1,28 @@
+namespace Dranetia.Phoenix.Common.Extensions.NumericExtensions
+{
+    using System;
+    using System.Linq;
+
+    public static class FloatEx
+    {
+        public static bool AllAreZero(params float[] args)
+        {
+            return args.All(IsZero);
+        }
+
+        public static bool AnyAreZero(params float[] args)
+        {
+            return args.Any(IsZero);
+        }
+
+        public static bool IsNotZero(this float value)
+        {
+            return !IsZero(value);
+        }
+
+        public static bool IsZero(this float value)
+        {
+            return Math.Abs(value - 0f) < float.Epsilon;
+        }
+    }
+}
