@@ -2,7 +2,6 @@ using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows;
 using Broker.AnalyticsConfig;
-using Broker.AnalyticsConfig.Services.Admin;
 using Broker.AnalyticsConfig.ViewModels;
 using Broker.Common.Extensions;
 using Broker.Common.Services.Injection;

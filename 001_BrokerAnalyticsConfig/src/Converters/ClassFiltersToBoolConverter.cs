@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using System.Windows.Data;
-using Broker.AnalyticsConfig.Rules.Types.Primitives;
+using static Broker.AnalyticsConfig.Rules.Types.Primitives;
 using Broker.Common.Extensions;
 
 namespace Broker.AnalyticsConfig.Converters

@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using Broker.AnalyticsConfig.Controls.Custom.HumanAttributesControl;
+using static Broker.AnalyticsConfig.Controls.Custom.HumanAttributesControl;
 using Broker.AnalyticsConfig.Rules.Unity.Types.AnalyticTypes;
 
 namespace Broker.AnalyticsConfig.Extensions;

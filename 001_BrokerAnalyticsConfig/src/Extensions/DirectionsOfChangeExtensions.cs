@@ -1,5 +1,5 @@
 using Broker.AnalyticsConfig.Resources.Languages;
-using Broker.AnalyticsConfig.Rules.Types.Primitives;
+using static Broker.AnalyticsConfig.Rules.Types.Primitives;
 
 namespace Broker.AnalyticsConfig.Extensions;
 

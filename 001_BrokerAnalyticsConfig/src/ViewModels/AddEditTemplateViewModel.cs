@@ -1,6 +1,6 @@
 using Broker.AnalyticsConfig.Controls.Ixsario;
 using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.Extensions;
-using Broker.AnalyticsConfig.Controls.Ixsario.Types.Primitives;
+using static Broker.AnalyticsConfig.Controls.Ixsario.Types.Primitives;
 using Broker.AnalyticsConfig.Events;
 using Broker.AnalyticsConfig.Extensions;
 using Broker.AnalyticsConfig.Rules;

@@ -2,7 +2,7 @@ using System.Windows;
 using Broker.AnalyticsConfig.Extensions;
 using Broker.AnalyticsConfig.Models;
 using Broker.AnalyticsConfig.Rules;
-using Broker.AnalyticsConfig.Rules.Types.Primitives;
+using static Broker.AnalyticsConfig.Rules.Types.Primitives;
 using Broker.AnalyticsConfig.Rules.Unity;
 
 namespace Broker.AnalyticsConfig.ViewModels

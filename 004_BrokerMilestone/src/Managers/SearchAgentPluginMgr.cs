@@ -208,7 +208,7 @@ namespace Broker.Milestone.Managers
             {
                 var ascendingSortOrder = searchInput.SortOrder switch
                 {
-                    SearchSortOrder.TimeDescending => true,
+                    SearchSortOrder.TimeAscending => true,
                     SearchSortOrder.ObjectNameAscending => true,
                     SearchSortOrder.ObjectNameDescending => true,
                     _ => false
@@ -294,7 +294,7 @@ namespace Broker.Milestone.Managers
                             switch (item2)
                             {
                                 case CustomFilterValue v:
-                                    filterOptions.CustomFiltersApplied.Add(new KeyValuePair<Guid, string>(item1.SearchFilterId, v.ExtraData.ToString()));
+                                    filterOptions.CustomFiltersApplied.Add(new KeyValuePair<Guid, string>(item1.SearchFilterId, v.ExtraData?.ToString()));
                                     break;
                                 case SelectionFilterValue v:
                                     filterOptions.CheckboxFiltersApplied.Add(new KeyValuePair<Guid, IEnumerable<Guid>>(item1.SearchFilterId, v.SelectedIds));
@@ -320,6 +320,7 @@ namespace Broker.Milestone.Managers
                         {
                             Disposable.Create(ctsLinked.Cancel),
                             _pluginMgr._plugin.GetAvailableSearchResults()
+                                .Where(x => x.SessionId == sessionId)
                                 .ObserveOn(scheduler)
                                 .Buffer(interval, 5)
                                 .Where(x => x.Any())

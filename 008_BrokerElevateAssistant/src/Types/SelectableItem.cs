@@ -17,6 +17,16 @@ public class SelectableItem<T> : BindableBase where T : class {
 
 	#endregion Private Fields
 
+	#region Public Constructors
+
+	public SelectableItem(T item, bool isSelected) {
+		_item = item;
+		_isSelected = isSelected;
+		InitiallySelected = isSelected;
+	}
+
+	#endregion Public Constructors
+
 	#region Public Properties
 
 	public bool InitiallySelected { get; private set; } = false;

@@ -8,6 +8,7 @@ using Broker.DaemonLib.Services.LogPipe;
 using Broker.Milestone.Extensions;
 using Broker.Milestone.Plugins.Admin;
 using Broker.Milestone.Services.Mip;
+using Broker.Milestone.Services.Mip.Types;
 using Broker.Milestone.Types;
 using Milestone.AnalyticsConfig.ViewModels;
 using VideoOS.Platform;
@@ -25,6 +26,7 @@ namespace Milestone.AnalyticsConfig.Views
         public CameraTabView(ILogPipeService<CameraTabView> logger, IMipService mip)
         {
             InitializeComponent();
+            DataContext = Utilities.Resolve<CameraTabViewModel>();
 
             _logger  = logger;
             _mip     = mip;
@@ -32,7 +34,7 @@ namespace Milestone.AnalyticsConfig.Views
             _onvif   = Utilities.ResolveWithParams<CachedOnvifService>(null, (typeof(IOnvifService), _onvif));
 
             MipId            = System.Guid.Parse("1640365B-93B2-4E9A-8925-B80DF1519341");
-            MipName          = Resources.Locales.Strings.AnalyticsTabName;
+            MipName          = global::Milestone.AnalyticsConfig.Resources.Locales.Strings.AnalyticsTabName;
             MipAssociatedKind = Kind.Camera;
             MipIcon           = new(null, null, null, null, Properties.Resources.Analytics);
         }
@@ -49,6 +51,7 @@ namespace Milestone.AnalyticsConfig.Views
         {
             _logger.LogDebug("Setup");
             await base.Setup();
+            _currentOnvifEndpoint = new MipCamera(AssociatedItem).ToOnvifEndpointInfo();
             ViewModel.LoadedCmd.ExecuteIfCan();
             ViewModel.CameraChangedCmd.ExecuteIfCan<OnvifEndpointInfo?>(_currentOnvifEndpoint);
             IsSetup = true;

@@ -15,6 +15,16 @@ namespace Milestone.ForensicSearch.Services.ForensicResultItemPlugin
     internal sealed class ForensicResultItemPluginService : SearchUserControlsPluginItem
     {
         private readonly IUtilitiesService _utilities;
+
+        public ForensicResultItemPluginService(IUtilitiesService utilities)
+        {
+            _utilities = utilities;
+            Id = Guid.Parse("3E0B7C55-52A4-4C9B-8E0D-6F0F3C1B7A21");
+            Name = nameof(ForensicResultItemPluginService);
+            SearchResultUserControlTypes = [ForensicResultDataItem.ForensicResultDataItemType];
+            SearchFilterConfigurationTypes = [typeof(CustomFilterConfiguration)];
+        }
+
         /// <summary>
         /// The unique Id of this plugin.
         /// </summary>

@@ -254,15 +254,15 @@ internal sealed class SearchAgentPlugin : SCSearchPlugin
         {
             if (_mipVersion.IsEqualOrNewerThan(id: MipVersionId._2023R2) == false)
             {
-                return new MipImage(uri: null,
-                                    brush: null,
+                return new MipImage(svgPackUri: null,
+                                    strokeBrush: null,
                                     geometry: null,
                                     bitmapSource: null,
                                     image: Properties.Resources.Icon);
             }
 
-            return new MipImage(uri: new Uri(uriString: "pack://application:,,,/Milestone.ForensicSearch;component/Resources/Icon.svg"),
-                                brush: (System.Windows.Media.Brush)new System.Windows.Media.BrushConverter().ConvertFromString(text: "#6A99F5")!,
+            return new MipImage(svgPackUri: new Uri(uriString: "pack://application:,,,/Milestone.ForensicSearch;component/Resources/Icon.svg"),
+                                strokeBrush: (System.Windows.Media.Brush)new System.Windows.Media.BrushConverter().ConvertFromString(text: "#6A99F5")!,
                                 geometry: null,
                                 bitmapSource: null,
                                 image: null);
@@ -388,7 +388,7 @@ internal sealed class SearchAgentPlugin : SCSearchPlugin
             if (cameraItem.IsValid())
             {
                 regionFilter = regionSelection.Selections
-                                              .FirstOrDefault(predicate: x => x.Item.FQID == cameraItem.FQID);
+                                              .FirstOrDefault(predicate: x => x.Item.FQID.Equals(cameraItem.FQID));
             }
         }
 
@@ -482,7 +482,7 @@ internal sealed class SearchAgentPlugin : SCSearchPlugin
             triggerTime = bookmarkMask.CrossedAt.UtcDateTime;
         }
 
-        var resultItem = new ForensicResultDataItem(sessionId: sessionId, objectItem: objectItem)
+        var resultItem = new ForensicResultDataItem(id: sessionId, objectItem: objectItem)
         {
             SessionId     = objectItem.ObjectStart.SessionId,
             ObjectId      = objectItem.ObjectId,
@@ -496,6 +496,6 @@ internal sealed class SearchAgentPlugin : SCSearchPlugin
             RelatedItems  = relatedItems
         };
 
-        base.FireSearchResults(searchResult: resultItem);
+        base.FireSearchResults(item: resultItem);
     }
 }

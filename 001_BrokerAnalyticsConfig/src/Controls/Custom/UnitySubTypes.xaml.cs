@@ -6,7 +6,7 @@ using Broker.Common.Extensions;
 using Broker.Common.Types;
 using Prism.Commands;
 using Broker.AnalyticsConfig.Behaviors;
-using Broker.AnalyticsConfig.Rules.Types.Primitives;
+using static Broker.AnalyticsConfig.Rules.Types.Primitives;
 
 namespace Broker.AnalyticsConfig.Controls.Custom
 {

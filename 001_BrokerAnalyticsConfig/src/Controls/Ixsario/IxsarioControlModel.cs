@@ -18,7 +18,7 @@ using Broker.AnalyticsConfig.Controls.Ixsario.Overlays.Interfaces;
 using Broker.AnalyticsConfig.Controls.Ixsario.Overlays.Items;
 using Broker.AnalyticsConfig.Controls.Ixsario.Overlays.Types;
 using Broker.AnalyticsConfig.Controls.Ixsario.Types;
-using Broker.AnalyticsConfig.Controls.Ixsario.Types.Primitives;
+using static Broker.AnalyticsConfig.Controls.Ixsario.Types.Primitives;
 using Broker.AnalyticsConfig.Types;
 using Broker.Common.Extensions;
 using Broker.Common.Services.Onvif;

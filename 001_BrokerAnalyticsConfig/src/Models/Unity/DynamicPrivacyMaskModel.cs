@@ -3,7 +3,7 @@
  * flag from RuleBaseModel. Clone builds a new instance with all four values, each set through its
  * notifying setter.
  */
-using Broker.AnalyticsConfig.Rules.Types.Primitives;
+using static Broker.AnalyticsConfig.Rules.Types.Primitives;
 
 namespace Broker.AnalyticsConfig.Models.Unity;
 

@@ -19,9 +19,9 @@ using Broker.AnalyticsConfig.Rules.Unity.Types.Poly.Extensions;
 using Broker.AnalyticsConfig.Rules.Unity.Types.Poly.ParameterOptions;
 using Broker.AnalyticsConfig.Rules.Unity.Types.Poly.Parameters;
 using Broker.AnalyticsConfig.Rules.Unity.Types.Poly.Rules;
-using Broker.AnalyticsConfig.Rules.Unity.Types.Poly.Types.Const;
+using static Broker.AnalyticsConfig.Rules.Unity.Types.Poly.Types.Const;
 using Broker.AnalyticsConfig.Rules.Unity.Types.AnalyticTypes;
-using Broker.AnalyticsConfig.Rules.Types.Primitives;
+using static Broker.AnalyticsConfig.Rules.Types.Primitives;
 using Broker.AnalyticsConfig.ViewModels;
 using Broker.Common.Models;
 using Broker.Common.Extensions;
@@ -385,7 +385,7 @@ namespace Broker.AnalyticsConfig.Models.Unity
                     // The stored direction is only changed when the rule already has one, so a
                     // rule without a direction never gets one here.
                     segmentIsDirectional.Value =
-                        SegmentIsDirectional ? SegmentDirection.Directional : SegmentDirection.NonDirectional;
+                        SegmentIsDirectional ? SegmentDirection.Right : SegmentDirection.Any;
 
                     _ruleParser.SetDirection(segmentIsDirectional.Value.Value);
                 }

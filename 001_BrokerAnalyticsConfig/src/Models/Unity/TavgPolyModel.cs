@@ -1,6 +1,6 @@
 using Broker.AnalyticsConfig.Controls.Custom;
 using Broker.AnalyticsConfig.Controls.Ixsario;
-using Broker.AnalyticsConfig.Controls.Ixsario.Types.Primitives;
+using static Broker.AnalyticsConfig.Controls.Ixsario.Types.Primitives;
 using Broker.AnalyticsConfig.Extensions;
 using Broker.AnalyticsConfig.Models.Unity.Types;
 using Broker.AnalyticsConfig.Rules;

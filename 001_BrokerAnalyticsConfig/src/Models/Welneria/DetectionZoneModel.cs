@@ -1,4 +1,4 @@
-using Broker.AnalyticsConfig.Rules.Types.Primitives;
+using static Broker.AnalyticsConfig.Rules.Types.Primitives;
 
 namespace Broker.AnalyticsConfig.Models.Welneria;
 

@@ -8,7 +8,7 @@ using Broker.AnalyticsConfig.Controls.Ixsario.Overlays.Types;
 using Broker.AnalyticsConfig.Controls.Ixsario.Types;
 using Broker.AnalyticsConfig.Extensions;
 using Broker.AnalyticsConfig.Rules.Types;
-using Broker.AnalyticsConfig.Rules.Types.Primitives;
+using static Broker.AnalyticsConfig.Rules.Types.Primitives;
 using Broker.AnalyticsConfig.Rules.Unity.Types;
 using Broker.AnalyticsConfig.Rules.Unity.Types.Capabilities;
 using Broker.AnalyticsConfig.Rules.Unity.Types.Poly;

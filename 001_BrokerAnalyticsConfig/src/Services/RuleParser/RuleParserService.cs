@@ -6,7 +6,7 @@ using System.Linq;
 using Broker.AnalyticsConfig.Rules.Unity.Types.AnalyticTypes;
 using Broker.AnalyticsConfig.Rules.Unity.Types.Poly;
 using Broker.AnalyticsConfig.Rules.Unity.Types.Poly.Parameters;
-using Broker.AnalyticsConfig.Rules.Unity.Types.Poly.Types.Const;
+using static Broker.AnalyticsConfig.Rules.Unity.Types.Poly.Types.Const;
 using Broker.Common.Extensions;
 
 namespace Broker.AnalyticsConfig.Services.RuleParser;

@@ -26,7 +26,7 @@ internal class MipService : IMipService, IHasLifecycle
   private readonly IInjectionProvider _provider;
   private readonly List<object> _subscriptions;
   private readonly IUtilitiesService _utilities;
-  private readonly Dictionary<Guid, Types.Primitives.MipItemState> _itemCache;
+  private readonly System.Collections.Concurrent.ConcurrentDictionary<Guid, Types.Primitives.MipItemState> _itemCache;
   private MessageCommunication? _messenger;
 
   // Mark: Construction
@@ -36,7 +36,7 @@ internal class MipService : IMipService, IHasLifecycle
   /// <param name="utils">An instance of <see cref="IUtilitiesService" />.</param>
   public MipService(ILogPipeService<MipService> logger, IUtilitiesService utils, IInjectionProvider provider)
   {
-    _itemCache = new Dictionary<Guid, Types.Primitives.MipItemState>();
+    _itemCache = new System.Collections.Concurrent.ConcurrentDictionary<Guid, Types.Primitives.MipItemState>();
     _logger = logger;
     _provider = provider;
     _subscriptions = [];
@@ -81,6 +81,8 @@ internal class MipService : IMipService, IHasLifecycle
     ]);
 
     _messenger.ConnectionStateChangedEvent += OnConnectionStateChangedEvent;
+    if (_messenger.IsConnected)
+      OnConnectionStateChangedEvent(_messenger, EventArgs.Empty);
 
     return Task.CompletedTask;
   }
@@ -312,7 +314,7 @@ internal class MipService : IMipService, IHasLifecycle
 
     var pelravelCams = await GetPelravelCameras();
     var onlinePelravelCameras = pelravelCams
-      .Where(x => ItemIsResponding(x.ObjectId));
+      .Where(x => ItemIsResponding(x.ObjectId)).ToList();
 
     await TskExtensions.ForEach(0, onlinePelravelCameras.Count(), 10, async i =>
     {
@@ -343,7 +345,7 @@ internal class MipService : IMipService, IHasLifecycle
 
         if (state)
         {
-          cameras.Add(camera);
+          lock (cameras) cameras.Add(camera);
         }
       }
       catch (Exception ex)
@@ -368,7 +370,7 @@ internal class MipService : IMipService, IHasLifecycle
 
     var galrarelCams = await GetGalrarelCameras();
     var onlineAvoCameras = galrarelCams
-      .Where(x => ItemIsResponding(x.ObjectId));
+      .Where(x => ItemIsResponding(x.ObjectId)).ToList();
 
     await TskExtensions.ForEach(0, onlineAvoCameras.Count(), 10, async i =>
       {
@@ -399,7 +401,7 @@ internal class MipService : IMipService, IHasLifecycle
 
           if (state)
           {
-            cameras.Add(camera);
+            lock (cameras) cameras.Add(camera);
           }
         }
         catch (Exception ex)
@@ -516,7 +518,7 @@ internal class MipService : IMipService, IHasLifecycle
     if (message.Data is BaseEvent ev)
     {
       var state = Types.Primitives.ToItemState(ev.EventHeader.Message);
-      if (state != Types.Primitives.MipItemState.Undefined)
+      if (state != Types.Primitives.MipItemState.Unknown)
       {
         _itemCache[ev.EventHeader.Source.FQID.ObjectId] = state;
       }

@@ -94,7 +94,7 @@ namespace Broker.Milestone.Services.MipVersion
 
             if (_version < 24.1)
             {
-                _platformVersion = MipVersionId.Older;
+                _platformVersion = _version >= 23.2 ? MipVersionId._2023R2 : MipVersionId.Older;
             }
             else if (_version.AlmostEqual(24.1))
             {

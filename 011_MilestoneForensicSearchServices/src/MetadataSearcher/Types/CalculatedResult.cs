@@ -3,7 +3,7 @@
  * Every collection starts empty and Mask starts as a 0-by-0 array. Readers therefore get empty
  * values rather than null unless a caller sets null explicitly.
  */
-using Broker.Common.Services.MetadataParser.Types.Const;
+using static Broker.Common.Services.MetadataParser.Types.Const;
 using Broker.Common.Types;
 using System.Collections.Generic;
 using System.Windows.Media;

@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Media;
 using Broker.Common.Extensions;
 using Broker.Common.Services.MetadataParser.Types;
-using Broker.Common.Services.MetadataParser.Types.Const;
+using static Broker.Common.Services.MetadataParser.Types.Const;
 using Broker.Common.Services.Onvif.Types;
 using Broker.Common.Types;
 using VideoOS.Platform.Metadata;

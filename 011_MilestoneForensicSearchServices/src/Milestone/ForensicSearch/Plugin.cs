@@ -47,7 +47,7 @@ namespace Milestone.ForensicSearch
             this._receivers = new List<object>();
         }
 
-        public override MipImage MipIcon { get; } = new(icon: Properties.Resources.Icon);
+        public override MipImage MipIcon { get; } = new(image: Properties.Resources.Icon);
 
         public override Guid MipId { get; } = Guid.Parse("A0FA666F-6964-4782-8547-EF14B853F3F8");
 

@@ -32,7 +32,7 @@ namespace Milestone.ForensicSearch.Services.SearchAgent.Types
 		: base(id)
 		{
 			_properties = [];
-			SearchResultUserControlType = SearchResultUserControlTypes.Video;
+			SearchResultUserControlType = ForensicResultDataItemType;
 			_objectItem = objectItem;
 			ImportProperties();
 		}
@@ -53,7 +53,7 @@ namespace Milestone.ForensicSearch.Services.SearchAgent.Types
 
 			if (calc.ObjectTypes.Any())
 			{
-				bool hasCarryTypes = calc.ObjectTypes.Any(x => x.Item == Broker.Common.Services.MetadataParser.Types.Const.ClassTypes.Bag);
+				bool hasCarryTypes = calc.BagConfidence > 0;
 				foreach (var pair in calc.ObjectTypes)
 				{
 					string title = Strings.ObjectTypeTitle;

@@ -200,7 +200,7 @@ internal sealed class SearchMgr
 		int[,] regionFilterMask = global::Broker.Common.Services.MetadataParser.Types.Const.Create2dMaskFromString(regionSelection.Mask, regionSelection.Size.Height, regionSelection.Size.Width);
 		calculatedObject.Mask.ForEach(delegate(int row, int col)
 		{
-			var regionValue = regionFilterMask[row, col];
+			var regionValue = regionFilterMask[row * regionFilterMask.GetLength(0) / calculatedObject.Mask.GetLength(0), col * regionFilterMask.GetLength(1) / calculatedObject.Mask.GetLength(1)];
 			var maskItem = calculatedObject.Mask[row, col];
 			if (regionValue == 0 && maskItem.Crossed)
 			{

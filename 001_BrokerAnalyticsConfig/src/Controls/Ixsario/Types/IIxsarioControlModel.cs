@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows;
-using Broker.AnalyticsConfig.Controls.Ixsario.Types.Primitives;
+using static Broker.AnalyticsConfig.Controls.Ixsario.Types.Primitives;
 
 namespace Broker.AnalyticsConfig.Controls.Ixsario.Types
 {

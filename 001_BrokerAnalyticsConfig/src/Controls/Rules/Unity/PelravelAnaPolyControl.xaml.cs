@@ -3,7 +3,7 @@ using System.Windows;
 using Broker.AnalyticsConfig.Events;
 using Broker.AnalyticsConfig.Models.Unity;
 using Broker.AnalyticsConfig.Rules;
-using Broker.AnalyticsConfig.Rules.Types.Primitives;
+using static Broker.AnalyticsConfig.Rules.Types.Primitives;
 using Broker.AnalyticsConfig.Rules.Unity;
 using Broker.Common.Extensions;
 

@@ -1,11 +1,11 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
-using Broker.AnalyticsConfig.Controls.Ixsario.Types.Primitives;
+using static Broker.AnalyticsConfig.Controls.Ixsario.Types.Primitives;
 using Broker.AnalyticsConfig.Events;
 using Broker.AnalyticsConfig.Models.Unity;
 using Broker.AnalyticsConfig.Resources.Languages;
 using Broker.AnalyticsConfig.Rules;
-using Broker.AnalyticsConfig.Rules.Types.Primitives;
+using static Broker.AnalyticsConfig.Rules.Types.Primitives;
 using Broker.AnalyticsConfig.Rules.Unity;
 using Broker.Common.Extensions;
 using Prism.Commands;

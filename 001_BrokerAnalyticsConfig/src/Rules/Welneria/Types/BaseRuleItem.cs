@@ -4,7 +4,7 @@ using Broker.AnalyticsConfig.Extensions;
 using Broker.AnalyticsConfig.Onvif.Analytics;
 using Broker.AnalyticsConfig.Rules.Welneria.Types.Capabilities;
 using Broker.AnalyticsConfig.Rules.Types;
-using Broker.AnalyticsConfig.Rules.Types.Primitives;
+using static Broker.AnalyticsConfig.Rules.Types.Primitives;
 using Broker.Common.Extensions;
 using System.Collections.ObjectModel;
 

@@ -12,7 +12,7 @@ using Broker.AnalyticsConfig.Controls.Ixsario.Types;
 using Broker.AnalyticsConfig.Extensions;
 using Broker.AnalyticsConfig.Models.Welneria;
 using Broker.AnalyticsConfig.Rules.Welneria.Types.AnalyticTypes;
-using Broker.AnalyticsConfig.Rules.Types.Primitives;
+using static Broker.AnalyticsConfig.Rules.Types.Primitives;
 using Broker.AnalyticsConfig.Types;
 using Broker.Common.Extensions;
 using Broker.Common.Types;

@@ -53,6 +53,12 @@ namespace Broker.Common.Extensions
             return self;
         }
 
+        public static void ForEach<T>(this IEnumerable<T> self, Action<T> action)
+        {
+            foreach (var item in self.OrEmpty())
+                action(item);
+        }
+
         public static async Task<IEnumerable<T>> Where<T>(this IEnumerable<T> source, Func<T, Task<bool>> predicate)
         {
             var results = new ConcurrentQueue<T>();

@@ -173,7 +173,7 @@ public static class TskExtensions
     /// </summary>
     /// <param name="func"></param>
     /// <returns></returns>
-    public static Task RunLong(Func<Task>? func)
+    public static Task RunLong(this Func<Task>? func)
     {
         if (null == func)
         {
@@ -265,7 +265,7 @@ public static class TskExtensions
     /// </summary>
     /// <param name="func"></param>
     /// <returns></returns>
-    public static T RunSync<T>(Func<Task<T>> func)
+    public static T RunSync<T>(this Func<Task<T>> func)
     {
         if (null == func)
         {
@@ -519,7 +519,7 @@ public static class TskExtensions
         return default!;
     }
 
-    public static async Task ShortcutDelay(TimeSpan timeSpan, CancellationToken token)
+    public static async Task ShortcutDelay(this TimeSpan timeSpan, CancellationToken token)
     {
         await Task.Delay(timeSpan, token).EatExceptions().IgnoreContext();
     }

@@ -1,13 +1,15 @@
 namespace Broker.Milestone.Services.MipVersion.Types
 {
-	public class Primitives
+	namespace Primitives
 	{
 		public enum MipVersionId
 		{
 			Unknown,
 			Older,
+			_2023R2,
 			TwentyFourR1,
-			Newer
+			Newer,
+			MIP24_2 = Newer
 		}
 	}
 }

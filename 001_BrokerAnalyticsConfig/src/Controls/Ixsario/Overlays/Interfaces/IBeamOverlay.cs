@@ -1,6 +1,6 @@
 using System.Windows;
 using Broker.AnalyticsConfig.Controls.Ixsario.Overlays.Types;
-using Broker.AnalyticsConfig.Controls.Ixsario.Types.Primitives;
+using static Broker.AnalyticsConfig.Controls.Ixsario.Types.Primitives;
 
 namespace Broker.AnalyticsConfig.Controls.Ixsario.Overlays.Interfaces
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Xml;
 using Broker.AnalyticsConfig.Extensions;
-using Broker.AnalyticsConfig.Rules.Types.Primitives;
+using static Broker.AnalyticsConfig.Rules.Types.Primitives;
 using Broker.AnalyticsConfig.Rules.Unity.Types.AnalyticTypes;
 using Broker.Common.Extensions;
 using Broker.Common.Services.Onvif.Types;

@@ -10,6 +10,8 @@ using System.Threading.Tasks;
 
 namespace Broker.Common.Services.PipeLogger
 {
+    using Utilities = Broker.Common.Types.Utilities;
+
     /// <summary>
     /// Sends all log messages to DaemonBroker via named-pipes. It allows
     /// UnityPlugins to send log messages to DaemonBroker for centralizing

@@ -26,6 +26,14 @@ namespace Broker.Milestone.Plugins.Client.SearchTypes.FilterItems
 		/// </summary>
 		public string SearchFilterName { get; init; }
 
-		public sealed record CheckboxItem(Guid Id, string Name, bool CheckedByDefault = false);
+		public sealed record CheckboxItem
+		{
+			public CheckboxItem(Guid uid, string label, bool defaultValue = false) =>
+				(Id, Name, CheckedByDefault) = (uid, label, defaultValue);
+
+			public Guid Id { get; init; }
+			public string Name { get; init; }
+			public bool CheckedByDefault { get; init; }
+		}
 	}
 }

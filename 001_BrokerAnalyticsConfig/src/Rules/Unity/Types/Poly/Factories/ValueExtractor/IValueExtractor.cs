@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Xml.Linq;
 using Broker.AnalyticsConfig.Rules.Unity.Types.AnalyticTypes;
 using Broker.AnalyticsConfig.Rules.Unity.Types.Poly.Types;
-using Broker.AnalyticsConfig.Rules.Unity.Types.Poly.Types.Const;
+using static Broker.AnalyticsConfig.Rules.Unity.Types.Poly.Types.Const;
 
 namespace Broker.AnalyticsConfig.Rules.Unity.Types.Poly.Factories.ValueExtractor
 {
