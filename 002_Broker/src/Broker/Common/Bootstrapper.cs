@@ -125,7 +125,7 @@ namespace Broker.Common
             }
             // Prism's EventAggregator uses this field to dispatch UIThread subscriptions, so those
             // subscriptions post through the context set here.
-            syncContextField.SetValue(eventAggregator, new DispatcherSynchronizationContext(null));
+            syncContextField.SetValue(eventAggregator, new System.Windows.Threading.DispatcherSynchronizationContext(Application.Current.Dispatcher));
         }
 
         protected override IModuleCatalog CreateModuleCatalog()

@@ -115,7 +115,7 @@ public class HttpDigestHelper
             Realm = GetParameter(authHeader.Parameter, "realm"),
             Nonce = GetParameter(authHeader.Parameter, "nonce"),
             Qop = GetParameter(authHeader.Parameter, "qop"),
-            Uri = request.RequestUri.AbsolutePath,
+            Uri = request.RequestUri.PathAndQuery,
             Method = request.Method.Method.ToUpperInvariant(),
             Nc = 1,
             Cnonce = GenerateCnonce()

@@ -11,7 +11,7 @@ namespace Broker.Common.Types;
 
 public class Locker : IDisposable
 {
-    private readonly LogPipe.ILogPipeService<Locker> _logger;
+    private readonly DaemonLib.Services.LogPipe.ILogPipeService<Locker> _logger;
     private static readonly TimeSpan DefaultTimeout = TimeSpan.FromMilliseconds(20);
 
     private readonly SemaphoreSlim _semaphore = new(1,1);
@@ -113,6 +113,7 @@ public class Locker : IDisposable
     private void Unlock()
     {
         _logger.LogTrace($"{ShortLockId(_lockItem.LockId)} - Was locked for {_lockItem.Timer.ElapsedMilliseconds}ms.");
+        Reset();
         _semaphore.Release();
     }
 

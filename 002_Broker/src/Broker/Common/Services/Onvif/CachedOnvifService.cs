@@ -23,7 +23,7 @@ public class CachedOnvifService : BaseOnvifService, IOnvifService
 
     public CachedOnvifService(IOnvifService onvifService)
     {
-        _logger = Utilities.CreateLogger<CachedOnvifService>();
+        _logger = Broker.Common.Types.Utilities.CreateLogger<CachedOnvifService>();
         _onvifService = onvifService;
     }
 
@@ -71,9 +71,9 @@ public class CachedOnvifService : BaseOnvifService, IOnvifService
         return supportedRules.IsValid() ? supportedRules : Array.Empty<OnvifService>();
     }
 
-    public Task<DynamicPrivacy.DynamicObjectMaskOptions> GetRemovableDynamicObjectMaskOptions() => s_cache.GetOrCreateEx(CacheKey(), _onvifService.GetRemovableDynamicObjectMaskOptions, static() => new CacheItemPolicy{ Priority = CacheItemPriority.NotRemovable }); 
+    public Task<Types.DynamicPrivacy.DynamicObjectMaskOptions> GetRemovableDynamicObjectMaskOptions() => s_cache.GetOrCreateEx(CacheKey(), _onvifService.GetRemovableDynamicObjectMaskOptions, static() => new CacheItemPolicy{ Priority = CacheItemPriority.NotRemovable }); 
 
-    public Task<IReadOnlyList<DynamicPrivacy.DynamicObjectMasks>> GetRemovableDynamicObjectMasks() => _onvifService.GetRemovableDynamicObjectMasks();
+    public Task<IReadOnlyList<Types.DynamicPrivacy.DynamicObjectMasks>> GetRemovableDynamicObjectMasks() => _onvifService.GetRemovableDynamicObjectMasks();
 
     public async Task<IReadOnlyList<RuleOption>> GetRuleOptions()
     {
@@ -139,7 +139,7 @@ public class CachedOnvifService : BaseOnvifService, IOnvifService
         return _onvifService.SetEndpointInfo(info);
     }
 
-    public Task<bool> UpdateDynamicObjectMask(DynamicPrivacy.NewDynamicObjectMask mask) => _onvifService.UpdateDynamicObjectMask(mask);
+    public Task<bool> UpdateDynamicObjectMask(Types.DynamicPrivacy.NewDynamicObjectMask mask) => _onvifService.UpdateDynamicObjectMask(mask);
     
     public Task<Outcome> UpdateRule(RuleInfo ruleInfo, string name) => _onvifService.UpdateRule(ruleInfo, name);
 

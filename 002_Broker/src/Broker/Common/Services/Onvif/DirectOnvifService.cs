@@ -229,7 +229,7 @@ namespace Broker.Common.Services.Onvif
             Pelravel.Media.Vector[][] inclusionZones =
                 mask.InclusionZones.Select(x => x.Points.Select(xx =>
                 {
-                    Point p = Const.NormalizedToOnvifPoint(xx);
+                    Point p = Types.Const.NormalizedToOnvifPoint(xx);
                     return new Pelravel.Media.Vector
                     {
                         x = (float)p.X,
@@ -242,7 +242,7 @@ namespace Broker.Common.Services.Onvif
             Pelravel.Media.Vector[][] exclusionZones =
                 mask.ExclustionZones.Select(x => x.Points.Select(xx =>
                 {
-                    Point p = Const.NormalizedToOnvifPoint(xx);
+                    Point p = Types.Const.NormalizedToOnvifPoint(xx);
                     return new Pelravel.Media.Vector
                     {
                         x = (float)p.X,

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using Broker.Common.Services.LogPipeService;
 using Broker.Common.Services.Onvif.Types;
 using Broker.Common.Services.Onvif.Types.DynamicPrivacy;
 using Broker.Common.Services.Onvif.Types.Primitives;
@@ -15,7 +14,7 @@ public class GuardedOnvifService : BaseOnvifService, IOnvifService
 {
     public GuardedOnvifService(IOnvifService onvifService)
     {
-        _logger = Utilities.CreateLogger<GuardedOnvifService>();
+        _logger = Broker.Common.Types.Utilities.CreateLogger<GuardedOnvifService>();
         _onvifService = onvifService;
     }
 

@@ -20,7 +20,7 @@ namespace Broker.Common.Services.Onvif
         {
             _onvifService = onvifService;
             _mitmOnvifService = mitmOnvifService ?? new MitmOnvifService();
-            _logger = Utilities.CreateLogger<LockedOnvifService>();
+            _logger = Broker.Common.Types.Utilities.CreateLogger<LockedOnvifService>();
             _locker = _mitmOnvifService.Locker;
         }
       

@@ -16,7 +16,7 @@ namespace Broker.Common.Services.Onvif
 
         public MitmOnvifService()
         {
-            _logger = Utilities.CreateLogger<MitmOnvifService>();
+            _logger = Broker.Common.Types.Utilities.CreateLogger<MitmOnvifService>();
             Locker = new Locker();
             _asyncLocal = new AsyncLocal<Guid?>();
         }

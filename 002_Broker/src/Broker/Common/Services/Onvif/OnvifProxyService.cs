@@ -4,7 +4,6 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using Broker.AnalyticsConfig.Onvif.Analytics.Motion;
 using Broker.Common.Extensions;
 using Broker.Common.Services.Onvif.Types;
 using Broker.Common.Services.Onvif.Types.DynamicPrivacy;
@@ -28,11 +27,11 @@ namespace Broker.Common.Services.Onvif {
 			this._utilities = utilities;
 			this._updateDirectCreds = new BgTask();
 
-			var directOnvifService = Broker.Common.Types.Utilities.Resolve<IOnvifService>(Const.DirectOnvifService);
+			var directOnvifService = Broker.Common.Types.Utilities.Resolve<IOnvifService>(Types.Const.DirectOnvifService);
 			IOnvifService direct = new LockedOnvifService(new GuardedOnvifService(new CachedOnvifService(directOnvifService)), this);
 			this._direct = direct;
 
-			var customOnvifService = Broker.Common.Types.Utilities.Resolve<IOnvifService>(Const.CustomOnvifService);
+			var customOnvifService = Broker.Common.Types.Utilities.Resolve<IOnvifService>(Types.Const.CustomOnvifService);
 			IOnvifService custom = new LockedOnvifService(new GuardedOnvifService(new CachedOnvifService(customOnvifService)), this);
 			this._custom = custom;
 		}

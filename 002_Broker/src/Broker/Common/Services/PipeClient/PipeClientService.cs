@@ -50,7 +50,7 @@ internal class PipeClientService : IPipeClientService
     {
         // The plugin is checked before any pipe work, so a bad plugin never opens a connection.
         if (!plugin.IsValid())
-            return Task.FromResult(item: new Outcome(success: false, error: "Plugin is required."));
+            return Task.FromResult(new Outcome(success: false, error: "Plugin is required."));
 
         var request = new PingRequest {Plugin = plugin};
 
@@ -187,8 +187,10 @@ internal class PipeClientService : IPipeClientService
             if (!await Connect(pipe, token))
                 return new Outcome<ServiceResponse>(result: null, error: "Failed to connect to the daemon.");
 
-            // ReadMode can only be set on a connected pipe, so this must follow Connect.
-            pipe.ReadMode = PipeTransmissionMode.Message;
+            // ReadMode can only be set on a connected pipe, so this must follow Connect. The daemon
+            // uses message mode on Windows only, as other platforms have byte mode alone.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                pipe.ReadMode = PipeTransmissionMode.Message;
 
             // leaveOpen is true so disposing the writer does not close the pipe before the reply
             // is read; AutoFlush sends the line at once.

@@ -197,7 +197,7 @@ internal class RtspService : IRtspService
             var info = _info;
             await Stop(true);
             var logMessage = $"Reconnecting to  {info}";
-            _logger.LogInformation(logMessage);
+            _logger.LogInfo(logMessage);
             await Start(info);
         }
     	catch (Exception e)

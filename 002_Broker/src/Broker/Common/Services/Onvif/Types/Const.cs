@@ -3,7 +3,7 @@ using System.Windows;
 using Broker.Common.Extensions;
 
 namespace Broker.Common.Services.Onvif.Types {
-	public class Const {
+	public static class Const {
 		/// <summary>
 		/// Targets a service that communicates directly with a camera.
 		/// </summary>
@@ -23,7 +23,7 @@ namespace Broker.Common.Services.Onvif.Types {
 
 		#endregion
 
-		public static Point OnvifToAbsolutePoint(Point onvifPoint, Rect absoluteMaxBounds) {
+		public static Point OnvifToAbsolutePoint(this Point onvifPoint, Rect absoluteMaxBounds) {
 			var normalized = OnvifToNormalizedPoint(onvifPoint);
 			return ScaleAndTranslatePoint(normalized, new Point(), absoluteMaxBounds.Size);
 		}
@@ -36,7 +36,7 @@ namespace Broker.Common.Services.Onvif.Types {
 			return NormalizedToOnvifPoint(normalized);
 		}
 
-		public static Point OnvifToNormalizedPoint(Point onvifPoint) {
+		public static Point OnvifToNormalizedPoint(this Point onvifPoint) {
 			var ret = new Point {
 									X = (onvifPoint.X + 1) / 2,
 									Y = (1 - onvifPoint.Y) / 2
@@ -46,7 +46,7 @@ namespace Broker.Common.Services.Onvif.Types {
 			return ret;
 		}
 
-		public static Point OnvifToNormalizedPoint(Point onvifPoint, Point translate, Point scale) {
+		public static Point OnvifToNormalizedPoint(this Point onvifPoint, Point translate, Point scale) {
 			var normalized = ScaleAndTranslatePoint(onvifPoint, translate, scale);
 			return OnvifToNormalizedPoint(normalized);
 		}
@@ -58,14 +58,14 @@ namespace Broker.Common.Services.Onvif.Types {
 							};
 		}
 
-		public static Point ScaleAndTranslatePoint(Point point, Point translate, Point scale) {
+		public static Point ScaleAndTranslatePoint(this Point point, Point translate, Point scale) {
 			return new Point {
 								X = (point.X * scale.X) + translate.X,
 								Y = (point.Y * scale.Y) + translate.Y,
 							};
 		}
 
-		public static Point ScaleAndTranslatePoint(Point point, Point translate, Size scale) {
+		public static Point ScaleAndTranslatePoint(this Point point, Point translate, Size scale) {
 			return new Point {
 								X = (point.X * scale.Width) + translate.X,
 								Y = (point.Y * scale.Height) + translate.Y,

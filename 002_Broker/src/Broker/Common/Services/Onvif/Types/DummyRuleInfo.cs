@@ -1,5 +1,4 @@
 using Broker.AnalyticsConfig.Onvif.Analytics;
-using Broker.AnalyticsConfig.Onvif.Analytics.Motion;
 
 namespace Broker.Common.Services.Onvif.Types {
 	public class DummyRuleInfo : RuleInfo {

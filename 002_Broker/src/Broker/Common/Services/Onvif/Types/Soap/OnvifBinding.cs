@@ -169,7 +169,7 @@ internal class PrefixedOperationBehaviorAttribute : Attribute, IOperationBehavio
                 }
                 else if (reader.NamespaceURI.IsValid())
                 {
-                    generatedPrefix = StringExtensions.GenerateId();
+                    generatedPrefix = "ns" + StringExtensions.GenerateId();
                     UsePrefix(generatedPrefix);
                 }
 

@@ -1,5 +1,4 @@
 using System.Windows;
-using Broker.Common.Services.Onvif.ServicesSubscription.Types;
 
 namespace Broker.Common.Services.Onvif.Types.Abstractions.Media.Types;
 

@@ -1,0 +1,26 @@
+using System.Windows.Input;
+using Prism.Commands;
+
+namespace Broker.Common.Extensions
+{
+    public static class CommandExtensions
+    {
+        public static void ExecuteIfCan(this ICommand self, object? parameter = null)
+        {
+            if (self.IsValid() && self.CanExecute(parameter))
+                self.Execute(parameter);
+        }
+
+        public static void ExecuteIfCan(this DelegateCommand self)
+        {
+            if (self.IsValid() && self.CanExecute())
+                self.Execute();
+        }
+
+        public static void ExecuteIfCan<T>(this DelegateCommand<T> self, T param)
+        {
+            if (self.IsValid() && self.CanExecute(param))
+                self.Execute(param);
+        }
+    }
+}
