@@ -15,7 +15,7 @@ namespace Broker.AnalyticsConfig.Converters
             object result = false;
             if (value is ClassFilters filters)
             {
-                if (filters != ClassFilters.None)
+                if (filters != ClassFilters.Unknown)
                 {
                     if (parameter is string key && key.IsValid())
                     {

@@ -38,7 +38,7 @@ internal static class AudioSoundConfidenceExtensions
         };
     }
 
-    public static AudioConfidenceLevel GetConfidenceLevel(string apiValue)
+    public static AudioConfidenceLevel GetConfidenceLevel(this string apiValue)
     {
         return apiValue switch
         {

@@ -59,7 +59,7 @@ internal static class AudioSoundTypeExtensions
         };
     }
 
-    public static AudioSoundType GetSoundType(string apiValue)
+    public static AudioSoundType GetSoundType(this string apiValue)
     {
         return apiValue switch
         {

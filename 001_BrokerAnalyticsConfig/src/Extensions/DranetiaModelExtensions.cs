@@ -1,6 +1,5 @@
 namespace Broker.AnalyticsConfig.Extensions
 {
-  using Broker.AnalyticsConfig.Controls.Ixsario.Overlays.Dranetia;
   using Broker.AnalyticsConfig.Models;
   using Broker.AnalyticsConfig.Models.Welneria;
   using Broker.AnalyticsConfig.Rules.Welneria.Types;
@@ -15,7 +14,7 @@ namespace Broker.AnalyticsConfig.Extensions
         {
           return; 
         }
-        self.WrongWayModel = rule.Model.Copy();
+        self.WrongWayModel = rule.Model.Copy<WrongWayZoneModel>();
     }
     public static void UpdateModel(this AddEditWelneriaModel self,
         ObjectLineCounter rule)
@@ -24,7 +23,7 @@ namespace Broker.AnalyticsConfig.Extensions
         {
           return; 
         }
-        self.LineCounterModel = rule.Model.Copy();
+        self.LineCounterModel = rule.Model.Copy<ObjectLineCounterModel>();
     }
     public static void UpdateModel(this AddEditWelneriaModel self,
         DetectionZone rule)
@@ -33,7 +32,7 @@ namespace Broker.AnalyticsConfig.Extensions
         {
           return; 
         }
-        self.DetectionZoneModel = rule.Model.Copy();
+        self.DetectionZoneModel = rule.Model.Copy<DetectionZoneModel>();
     }
   }
 }

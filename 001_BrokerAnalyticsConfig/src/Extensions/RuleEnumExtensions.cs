@@ -10,7 +10,7 @@ namespace Broker.AnalyticsConfig.Extensions
 {
     internal static class RuleEnumExtensions
     {
-        public static ClassFilters GetClassFilter(string classFilterString)
+        public static ClassFilters GetClassFilter(this string classFilterString)
         {
             var classFilters = ClassFilters.Unknown;
 
@@ -41,7 +41,7 @@ namespace Broker.AnalyticsConfig.Extensions
             return objectType;
         }
 
-        public static WelneriaDirectionTypes GetDirectionType(string directionType)
+        public static WelneriaDirectionTypes GetDirectionType(this string directionType)
         {
             var welneriaDirectionType = WelneriaDirectionTypes.Unknown;
 
@@ -120,7 +120,7 @@ namespace Broker.AnalyticsConfig.Extensions
             return classTypes;
         }
 
-        public static ClassFilters GetClassFilter(ushort bitmask)
+        public static ClassFilters GetClassFilter(this ushort bitmask)
         {
             ClassFilters classFilter = ClassFilters.Unknown;
             if ((bitmask & (1 << 0)) == (1 << 0))
@@ -140,7 +140,7 @@ namespace Broker.AnalyticsConfig.Extensions
             return classFilter;
         }
 
-        public static ClassFilters GetClassFilter(IReadOnlyList<string> apiNames)
+        public static ClassFilters GetClassFilter(this IReadOnlyList<string> apiNames)
         {
             var filters = ClassFilters.Unknown;
 
@@ -188,7 +188,7 @@ namespace Broker.AnalyticsConfig.Extensions
             return filters;
         }
 
-        public static IReadOnlyList<string> GetClassFilterApiNames(ClassFilters classFilter)
+        public static IReadOnlyList<string> GetClassFilterApiNames(this ClassFilters classFilter)
         {
             var apiNames = new List<string>();
             if (classFilter.HasFlag(ClassFilters.Person))
@@ -251,7 +251,7 @@ namespace Broker.AnalyticsConfig.Extensions
             return objectTypeMask;
         }
 
-        public static BeamDirectionTypes GetBeamDirection(bool isDirectional)
+        public static BeamDirectionTypes GetBeamDirection(this bool isDirectional)
         {
             return isDirectional ? BeamDirectionTypes.UniDirectional : BeamDirectionTypes.OmniDirectional;
         }

@@ -1,15 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Xml;
 
-using Broker.AnalyticsConfig.Duplicated;
 using Broker.AnalyticsConfig.Onvif.Analytics;
 using Broker.AnalyticsConfig.Types;
 using Broker.Common.Extensions;
 using Broker.Common.Services.Onvif.Types;
 using Broker.Common.Types;
+using Utilities = Broker.AnalyticsConfig.Types.Utilities;
 
 namespace Broker.AnalyticsConfig.Extensions
 {
@@ -44,7 +45,10 @@ namespace Broker.AnalyticsConfig.Extensions
 				}
 				else
 				{
-					var method = type.GetMethod("Parse", BindingFlags.Public | BindingFlags.Static, null, new[] { typeof(string) }, null);
+					var method = type.GetMethod("Parse", BindingFlags.Public | BindingFlags.Static, null, new[] { typeof(string), typeof(IFormatProvider) }, null);
+					if (method.IsValid() && method.ReturnType == type)
+						return (T)method.Invoke(null, new object[] { value, CultureInfo.InvariantCulture });
+					method = type.GetMethod("Parse", BindingFlags.Public | BindingFlags.Static, null, new[] { typeof(string) }, null);
 					if (method.IsValid() && method.ReturnType == type)
 						return (T)method.Invoke(null, new object[] { value });
 				}
@@ -90,7 +94,7 @@ namespace Broker.AnalyticsConfig.Extensions
 				experience = new ItemListSimpleItem { Name = name };
 				self.Rule.Parameters.SimpleItem = self.Rule.Parameters.SimpleItem.AddToArray(experience);
 			}
-			experience.Value = value.ToString();
+			experience.Value = Convert.ToString(value, CultureInfo.InvariantCulture);
 			result.Success = true;
 
 			return result;

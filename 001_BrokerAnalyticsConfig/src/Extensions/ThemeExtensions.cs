@@ -9,7 +9,7 @@ namespace Broker.AnalyticsConfig.Extensions
 	public static class ThemeExtensions
 	{
 		public static bool IsDefault => AnalyticsConfigModule.Theme == AnalyticsConfigModule.Themes.Default;
-		public static bool IsGenetec => AnalyticsConfigModule.Theme == AnalyticsConfigModule.Themes.Genetec;
+		public static bool IsGenetec => AnalyticsConfigModule.Theme == AnalyticsConfigModule.Themes.Lantedor;
 
 		public static void SetTheme(this ResourceDictionary resourceDictionary)
 		{

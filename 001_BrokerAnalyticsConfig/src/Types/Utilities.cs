@@ -41,7 +41,7 @@ namespace Broker.AnalyticsConfig.Types
     /// <summary>
     /// Transforms points to another coordinate system whilst lethting them be constrained at the borders.
     /// </summary>
-    public static List<Point> TransformPoints(IReadOnlyList<Point> points, Rect source, Rect target)
+    public static List<Point> TransformPoints(this IReadOnlyList<Point> points, Rect source, Rect target)
     {
       return points.OrEmpty().Select(x => TransformPoint(x, source, target)).ToList();
     }
@@ -68,7 +68,7 @@ namespace Broker.AnalyticsConfig.Types
       return new Point(targetX, targetY);
     }
 
-    public static XmlElement Serialize<T>(T deserialized)
+    public static XmlElement Serialize<T>(this T deserialized)
     {
       var document = new XmlDocument();
       try
@@ -152,7 +152,7 @@ namespace Broker.AnalyticsConfig.Types
       return serialized;
     }
 
-    public static T DeserializeXml<T>(string serialized) where T : class
+    public static T DeserializeXml<T>(this string serialized) where T : class
     {
       T deserialized = default;
       if (!serialized.IsValid())

@@ -200,8 +200,8 @@ namespace Broker.AnalyticsConfig.ViewModels
         {
             return _firmware.FirmwareBase switch
             {
-                Common.Services.Onvif.Types.Primitives.FirmwareBase.Unity => nameof(Views.AddEditWelneriaView),
-                Common.Services.Onvif.Types.Primitives.FirmwareBase.AirCommand => nameof(Views.AddEditUnityView),
+                Common.Services.Onvif.Types.Primitives.FirmwareBase.Unity => nameof(Views.AddEditUnityView),
+                Common.Services.Onvif.Types.Primitives.FirmwareBase.Welneria => nameof(Views.AddEditWelneriaView),
                 _ => throw new System.NotSupportedException()
             };
         }

@@ -13,6 +13,7 @@ using Broker.Common.Services.Onvif.Types;
 using Broker.Common.Types;
 using Broker.DaemonLib.Services.LogPipe;
 using Prism.Commands;
+using Utilities = Broker.AnalyticsConfig.Types.Utilities;
 
 namespace Broker.AnalyticsConfig.ViewModels
 {
@@ -89,9 +90,9 @@ namespace Broker.AnalyticsConfig.ViewModels
             {
                 isValidOnvif = await _onvif.HasAnalyticConfigSupport().IgnoreContext();
             }
-            if (isValidOnvif)
+            var firmware = isValidOnvif ? await CameraFactory.CreateFirmware(_onvif).IgnoreContext() : null;
+            if (firmware.IsValid())
             {
-                var firmware = await CameraFactory.CreateFirmware(_onvif).IgnoreContext();
                 var rules = await firmware.GetRules().IgnoreContext();
                 var ruleItems = rules.SelectMany(x => x.GetItems()).ToList();
 

@@ -5,6 +5,7 @@ using Broker.AnalyticsConfig.Rules.Types;
 using Broker.AnalyticsConfig.Rules.Welneria.Types;
 using Prism.Regions;
 using Broker.Common.Types;
+using Const = Broker.Common.Types.Const;
 
 namespace Broker.AnalyticsConfig.ViewModels
 {

@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using Broker.Common.Extensions;
-using Broker.Common.Services.Delegated;
 using Broker.Common.Services.Elevate;
 using Broker.Common.Services.Elevate.Types;
 using Broker.Common.Services.Elevate.Types.Responses;

@@ -362,6 +362,7 @@ namespace Broker.Genetec.Services.Gip
 					{
 						await Task.Run ( () => _engine.DeleteEntity ( entity.Guid ) );
 						await Task.Run ( () => sysConfig.RemoveCustomEntityType ( entity.CustomEntityType ) );
+						outcome.Success = true;
 					}
 					else
 					{
@@ -372,6 +373,7 @@ namespace Broker.Genetec.Services.Gip
 							if ( descriptor.IsValid () )
 							{
 								sysConfig.RemoveCustomEntityType ( descriptor.Id );
+								outcome.Success = true;
 							}
 						}
 					}
@@ -611,7 +613,6 @@ namespace Broker.Genetec.Services.Gip
 
 				query.EntityTypeFilter.Add ( EntityType.Camera, new byte[] { } );
 				query.Page					= 1;
-				query.MaximumResultCount	= options.Count;
 
 				if ( options.NameFilter.IsValid () )
 				{

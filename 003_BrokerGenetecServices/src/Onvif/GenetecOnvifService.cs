@@ -45,7 +45,7 @@ class GenetecOnvifService : BaseOnvifService, IOnvifService
             if (_cameraId.IsValid())
                 return _cameraId;
 
-            _cameraId = EndpointInfo.DeviceId.IsValid() ? Guid.Parse(EndpointInfo.DeviceId) : default;
+            _cameraId = Guid.TryParse(EndpointInfo.DeviceId, out var cameraId) ? cameraId : default;
 
             return _cameraId;
         }

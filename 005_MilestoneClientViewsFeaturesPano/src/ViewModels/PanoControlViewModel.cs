@@ -236,7 +236,7 @@ namespace Milestone.ClientViews.Features.PanoView.ViewModels {
 
             using IDisposable _ = Disposable.Create(() => _onvifSemaphore.Release());
 
-            if (_onvifState.Fqid == cameraItem.FQID) {
+            if (Equals(_onvifState.Fqid, cameraItem.FQID)) {
                 if (_onvifState.LoginFailed) {
                     return false;
                 }
@@ -292,7 +292,7 @@ namespace Milestone.ClientViews.Features.PanoView.ViewModels {
         }
 
         private async Task<IDisposable> SubscribeToMetadata(MipCamera camera) {
-            IObservable<bool?> observable = _mip.MetadataObservable(camera.MetadataDeviceItem!)
+            IObservable<bool?> observable = _mip.GetMetadataLiveSource(camera)
                 .Select(
                     x => Observable.FromAsync<bool?>(
                         async () => {

@@ -114,7 +114,7 @@ internal sealed class PanoPropertiesViewModel : BaseViewModel
             KindsFilter = [Kind.Camera],
             SelectionMode = SelectionModeOptions.AutoCloseOnSelect,
             Items = Configuration.Instance!.GetItems(),
-            IsVisibleCallback = x => spaceshipCameras.Any(pc => pc.CameraItem.FQID == x.FQID)
+            IsVisibleCallback = x => spaceshipCameras.Any(pc => pc.CameraItem.FQID.Equals(x.FQID))
         };
 
         pickerWindow.ShowDialog();
@@ -140,7 +140,7 @@ internal sealed class PanoPropertiesViewModel : BaseViewModel
             KindsFilter = [Kind.Camera],
             SelectionMode = SelectionModeOptions.AutoCloseOnSelect,
             Items = Configuration.Instance!.GetItems(),
-            IsVisibleCallback = x => spaceshipCameras.Any(pc => pc.CameraItem.FQID == x.FQID)
+            IsVisibleCallback = x => spaceshipCameras.Any(pc => pc.CameraItem.FQID.Equals(x.FQID))
         };
 
         pickerWindow.ShowDialog();

@@ -317,7 +317,7 @@ internal sealed class SearchAgentPlugin : SCSearchPlugin
                                   onError: e => _ = Interlocked.Decrement(location: ref threadsRunning),
                                   onCompleted: () => _ = Interlocked.Decrement(location: ref threadsRunning));
                 
-                subscriptions.Add(disposable: subscriber);
+                subscriptions.Add(subscriber);
             }
         }
 
@@ -396,7 +396,7 @@ internal sealed class SearchAgentPlugin : SCSearchPlugin
 
         if (vehicleColor.IsValid())
         {
-            vehicleColors = _utilities.FromJson<IEnumerable<BasicColorPickerModel>>(source: vehicleColor).OrEmpty()
+            vehicleColors = _utilities.FromJson<IEnumerable<BasicColorPickerModel>>(vehicleColor).OrEmpty()
                                       .Select(selector: x => x.Color);
         }
 
@@ -405,7 +405,7 @@ internal sealed class SearchAgentPlugin : SCSearchPlugin
         if (upperBodyClothingColor.IsValid())
         {
             upperBodyClothingColors =
-                _utilities.FromJson<IEnumerable<BasicColorPickerModel>>(source: upperBodyClothingColor).OrEmpty()
+                _utilities.FromJson<IEnumerable<BasicColorPickerModel>>(upperBodyClothingColor).OrEmpty()
                           .Select(selector: x => x.Color);
         }
 
@@ -414,7 +414,7 @@ internal sealed class SearchAgentPlugin : SCSearchPlugin
         if (lowerBodyClothingColor.IsValid())
         {
             lowerBodyClothingColors =
-                _utilities.FromJson<IEnumerable<BasicColorPickerModel>>(source: lowerBodyClothingColor).OrEmpty()
+                _utilities.FromJson<IEnumerable<BasicColorPickerModel>>(lowerBodyClothingColor).OrEmpty()
                           .Select(selector: x => x.Color);
         }
 

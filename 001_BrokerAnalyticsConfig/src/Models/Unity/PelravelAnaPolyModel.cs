@@ -16,6 +16,7 @@ using Broker.AnalyticsConfig.Rules.Unity.Types.Poly.ParameterOptions;
 using Broker.AnalyticsConfig.ViewModels;
 using Broker.Common.Extensions;
 using Broker.Common.Types;
+using Const = Broker.AnalyticsConfig.Rules.Types.Const;
 
 namespace Broker.AnalyticsConfig.Models.Unity;
 
@@ -38,7 +39,7 @@ internal class PelravelAnaPolyModel : BasePelravelAnaPolyModel
     /// Set only when Load finds a duration range option for the interval; otherwise it keeps this
     /// initial value.
     /// </summary>
-    public RangeValue<int> MinIntervalBetweenEventsRange { get; private set; } = null!;
+    public RangeValue<int> MinIntervalBetweenEventsRange { get; private set; }
     public string? SoundType
     {
         get => _soundType;

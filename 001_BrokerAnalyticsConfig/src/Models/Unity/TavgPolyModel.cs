@@ -676,7 +676,7 @@ namespace Broker.AnalyticsConfig.Models.Unity
 
                     foreach (var a in option.SelectorItems)
                     {
-                        var temp = new HumanAttributesControl.AttributeItem(a.Value, a.FriendlyValue);
+                        var temp = new HumanAttributesControl.AttributeItem(a.Value, a.FriendlyValue, true);
                         if (persAttr == a.Value)
                         {
                             persAttrItem = temp;
@@ -976,8 +976,8 @@ namespace Broker.AnalyticsConfig.Models.Unity
 
             OverlayItems modelLines =
                 MeasurementMode.ApiValue == 1
-                ? OverlayItems.HorizontalProfileLines
-                : OverlayItems.VerticalProfileLines;
+                ? OverlayItems.Spot
+                : OverlayItems.Region;
 
             _viewModel.IxsarioControlModel.HideOverlayItems(modelLines);
         }

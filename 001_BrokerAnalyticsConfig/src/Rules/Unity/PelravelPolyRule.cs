@@ -21,6 +21,7 @@ using Broker.Common.Extensions;
 using Broker.Common.Services.Onvif.Types;
 using Broker.Common.Types;
 using Broker.DaemonLib.Services.LogPipe;
+using Const = Broker.AnalyticsConfig.Rules.Types.Const;
 
 namespace Broker.AnalyticsConfig.Rules.Unity;
 
@@ -234,7 +235,7 @@ internal class PelravelPolyRule : IRule, IRuleItem
                     {
                         if (dir.Value != null)
                         {
-                            beam.BeamDirection = dir.Value.Value == Const.SegmentDirection.Right ? BeamDirectionTypes.MultiDirectional : BeamDirectionTypes.OmniDirectional;
+                            beam.BeamDirection = dir.Value.Value == Types.Poly.Types.Const.SegmentDirection.Any ? BeamDirectionTypes.BiDirectional : BeamDirectionTypes.UniDirectional;
                         }
                     }
 

@@ -19,6 +19,7 @@ using Broker.AnalyticsConfig.Types;
 using Broker.Common.Extensions;
 using Broker.Common.Types;
 using Broker.DaemonLib.Services.LogPipe;
+using Const = Broker.AnalyticsConfig.Rules.Types.Const;
 
 namespace Broker.AnalyticsConfig.Rules.Unity
 {

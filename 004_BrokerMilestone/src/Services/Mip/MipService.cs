@@ -26,7 +26,7 @@ internal class MipService : IMipService, IHasLifecycle
   private readonly IInjectionProvider _provider;
   private readonly List<object> _subscriptions;
   private readonly IUtilitiesService _utilities;
-  private readonly System.Collections.Concurrent.ConcurrentDictionary<Guid, Types.Primitives.MipItemState> _itemCache;
+  private readonly Dictionary<Guid, Types.Primitives.MipItemState> _itemCache;
   private MessageCommunication? _messenger;
 
   // Mark: Construction
@@ -36,7 +36,7 @@ internal class MipService : IMipService, IHasLifecycle
   /// <param name="utils">An instance of <see cref="IUtilitiesService" />.</param>
   public MipService(ILogPipeService<MipService> logger, IUtilitiesService utils, IInjectionProvider provider)
   {
-    _itemCache = new System.Collections.Concurrent.ConcurrentDictionary<Guid, Types.Primitives.MipItemState>();
+    _itemCache = new Dictionary<Guid, Types.Primitives.MipItemState>();
     _logger = logger;
     _provider = provider;
     _subscriptions = [];
@@ -314,7 +314,7 @@ internal class MipService : IMipService, IHasLifecycle
 
     var pelravelCams = await GetPelravelCameras();
     var onlinePelravelCameras = pelravelCams
-      .Where(x => ItemIsResponding(x.ObjectId)).ToList();
+      .Where(x => ItemIsResponding(x.ObjectId));
 
     await TskExtensions.ForEach(0, onlinePelravelCameras.Count(), 10, async i =>
     {
@@ -345,7 +345,7 @@ internal class MipService : IMipService, IHasLifecycle
 
         if (state)
         {
-          lock (cameras) cameras.Add(camera);
+          cameras.Add(camera);
         }
       }
       catch (Exception ex)
@@ -370,7 +370,7 @@ internal class MipService : IMipService, IHasLifecycle
 
     var galrarelCams = await GetGalrarelCameras();
     var onlineAvoCameras = galrarelCams
-      .Where(x => ItemIsResponding(x.ObjectId)).ToList();
+      .Where(x => ItemIsResponding(x.ObjectId));
 
     await TskExtensions.ForEach(0, onlineAvoCameras.Count(), 10, async i =>
       {
@@ -401,7 +401,7 @@ internal class MipService : IMipService, IHasLifecycle
 
           if (state)
           {
-            lock (cameras) cameras.Add(camera);
+            cameras.Add(camera);
           }
         }
         catch (Exception ex)

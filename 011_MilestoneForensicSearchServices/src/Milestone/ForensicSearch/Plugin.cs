@@ -24,8 +24,6 @@ namespace Milestone.ForensicSearch
     using VideoOS.Platform;
     using VideoOS.Platform.Messaging;
 
-    using Resources = Milestone.ForensicSearch.Resources;
-
     /// <summary>
     /// Entry point for the camera plugin into Milestone.
     /// </summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime;
+using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.Extensions;
 // ReSharper disable StaticFieldInGenericType
 
 namespace Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas

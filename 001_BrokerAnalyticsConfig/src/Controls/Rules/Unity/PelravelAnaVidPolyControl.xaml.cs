@@ -143,7 +143,7 @@ namespace Broker.AnalyticsConfig.Controls.Rules.Unity
         return false;
       }
 
-      return Model.SupportsProperty(nameof(Model.ExclusionZone));
+      return Model.SupportsProperty("ExclusionZone");
     }
 
     private void OnSaveRuleRequestPreview(IRuleItem item)
@@ -246,7 +246,7 @@ namespace Broker.AnalyticsConfig.Controls.Rules.Unity
       {
         return;
       }
-      var beamDirectionType = Model.SegmentIsDirectional ? BeamDirectionTypes.Directional : BeamDirectionTypes.Bidirectional;
+      var beamDirectionType = Model.SegmentIsDirectional ? BeamDirectionTypes.UniDirectional : BeamDirectionTypes.BiDirectional;
       ViewModel!.IxsarioControlModel!.UpdateBeamDirectionType(beamDirectionType).RunAsync();
     }
 

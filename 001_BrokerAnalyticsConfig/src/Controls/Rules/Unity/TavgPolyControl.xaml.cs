@@ -202,8 +202,8 @@ internal partial class TavgPolyControl : UnityRuleBase
         }
 
         BeamDirectionTypes beamDirectionType = Model.BeamIsDirectional ?
-            BeamDirectionTypes.Directional :
-            BeamDirectionTypes.Grid;
+            BeamDirectionTypes.UniDirectional :
+            BeamDirectionTypes.OmniDirectional;
 
         UnityViewModel.IxsarioControlModel.UpdateBeamDirectionType(beamDirectionType).RunAsync();
     }

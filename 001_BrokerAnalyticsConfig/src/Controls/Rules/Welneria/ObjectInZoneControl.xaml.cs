@@ -1,5 +1,4 @@
 using System.Windows;
-using Broker.AnalyticsConfig.Controls.Annotations;
 using Broker.AnalyticsConfig.Rules;
 using Broker.AnalyticsConfig.Rules.Welneria.Types;
 using Broker.Common.Extensions;

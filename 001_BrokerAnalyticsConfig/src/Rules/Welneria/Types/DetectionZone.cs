@@ -100,7 +100,7 @@ namespace Broker.AnalyticsConfig.Rules.Welneria.Types
 				var localZones = rule.Zones.Where(x => x.Id != _parent.Id).Select(x => ((DetectionZoneManager)x.Manager).PopulateZoneItem(updateModel, null));
 				var xmlElement = PopulateZoneItem(updateModel, ixsarioModel);
 				var Zones = localZones.Append(xmlElement);
-				rule.Args.RuleInfo.SetElementValue("Zones", Zones, preservePrefix: true);
+				rule.Args.RuleInfo.SetElementValue("Zones", Zones, replaceChildren: true);
 
 				_parent.TrimUnsupportedParameters();
 				var outcome = await rule.Args.Onvif.UpdateRule(rule.Args.RuleInfo, rule.OriginalName);
@@ -121,7 +121,7 @@ namespace Broker.AnalyticsConfig.Rules.Welneria.Types
 			{
 				var rule = _parent.ParentRule as ObjectInZoneRule;
 				var Zones = rule.Zones.Where(x => x.Id != _parent.Id).Select(x => ((DetectionZoneManager)x.Manager).PopulateZoneItem(_parent.Model, null));
-				rule.Args.RuleInfo.SetElementValue("Zones", Zones, preservePrefix: true);
+				rule.Args.RuleInfo.SetElementValue("Zones", Zones, replaceChildren: true);
 				var outcome = await rule.Args.Onvif.UpdateRule(rule.Args.RuleInfo, rule.OriginalName);
 				if (outcome.Success)
 				{

@@ -106,7 +106,7 @@ namespace Broker.AnalyticsConfig.Rules.Welneria.Types
 				var localLines = rule.Lines.Where(x => x.Id != _parent.Id).Select(x => ((ObjectLineCounterManager)x.Manager).PopulateCounterItem(updateModel, null));
 				var xmlElement = PopulateCounterItem(updateModel, ixsarioModel);
 				var Lines = localLines.Append(xmlElement);
-				rule.Args.RuleInfo.SetElementValue("Lines", Lines, preservePrefix: true);
+				rule.Args.RuleInfo.SetElementValue("Lines", Lines, replaceChildren: true);
 
 				_parent.TrimUnsupportedParameters();
 				var outcome = await rule.Args.Onvif.UpdateRule(rule.Args.RuleInfo, rule.OriginalName);
@@ -127,7 +127,7 @@ namespace Broker.AnalyticsConfig.Rules.Welneria.Types
 			{
 				var rule = _parent.ParentRule as ObjectLineCounterRule;
 				var Lines = rule.Lines.Where(x => x.Id != _parent.Id).Select(x => ((ObjectLineCounterManager)x.Manager).PopulateCounterItem(_parent.Model, null));
-				rule.Args.RuleInfo.SetElementValue("Lines", Lines, preservePrefix: true);
+				rule.Args.RuleInfo.SetElementValue("Lines", Lines, replaceChildren: true);
 				var outcome = await rule.Args.Onvif.UpdateRule(rule.Args.RuleInfo, rule.OriginalName);
 				if (outcome.Success)
 				{

@@ -148,7 +148,7 @@ namespace Broker.AnalyticsConfig.Rules.Welneria.Types
                 var zoneItems = rule.Zones.Where(x => x.Id != _parent.Id).Select(x => ((WrongWayZoneManager)x.Manager).PopulateZoneItem(updateModel, default));
                 var item = PopulateZoneItem(updateModel, ixsarioModel);
                 var allItems = zoneItems.Append(item);
-                rule.Args.RuleInfo.SetElementValue("Zones", allItems);
+                rule.Args.RuleInfo.SetElementValue("Zones", allItems, replaceChildren: true);
                 _parent.TrimUnsupportedParameters();
                 var result = await rule.Args.Onvif.UpdateRule(rule.Args.RuleInfo, rule.OriginalName);
                 if (result.Success && adding)
@@ -171,7 +171,7 @@ namespace Broker.AnalyticsConfig.Rules.Welneria.Types
             {
                 var rule = _parent.ParentRule as WrongWayZoneRule;
                 var zoneItems = rule.Zones.Where(x => x.Id != _parent.Id).Select(x => ((WrongWayZoneManager)x.Manager).PopulateZoneItem(_parent.Model, null));
-                rule.Args.RuleInfo.SetElementValue("Zones", zoneItems);
+                rule.Args.RuleInfo.SetElementValue("Zones", zoneItems, replaceChildren: true);
                 var result = await rule.Args.Onvif.UpdateRule(rule.Args.RuleInfo, rule.OriginalName);
                 if (result.Success)
                 {

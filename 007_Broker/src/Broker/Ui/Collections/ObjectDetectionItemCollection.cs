@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using System.Windows.Data;
 
-using Broker.Ui.Controls.Ixsario.DrawingCanvas.ObjectDetectionDesignerControl.ShapesModels;
+using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.ObjectDetectionDesignerControl.ShapesModels;
 
 namespace Broker.Ui.Collections;
 

@@ -1,6 +1,6 @@
 using System.Windows.Data;
 using Broker.Common.Extensions;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 using static Broker.Ui.Rules.Types.Primitives.ClassFilters;
 
 namespace Broker.Ui.Converters;
@@ -20,7 +20,7 @@ internal class ClassFiltersToBoolConverter :IValueConverter
 
         if (value is ClassFilters filter)
         {
-            if (filter != None)
+            if (filter != Unknown)
             {
                 if (parameter is string p && p.IsValid())
                 {

@@ -1,6 +1,6 @@
 using System.Windows.Data;
 using Broker.Common.Extensions;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 
 namespace Broker.Ui.Converters;
 

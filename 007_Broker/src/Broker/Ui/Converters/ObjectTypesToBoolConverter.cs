@@ -4,13 +4,13 @@ namespace Broker.Ui.Converters
     using System.Globalization;
     using System.Windows.Data;
     using Extensions;
-    using Rules.Types.Primitives;
+    using static Rules.Types.Primitives;
 
     internal class ObjectTypesToBoolConverter : IValueConverter
     {
         #region Member Variables
 
-        private ObjectTypes _classType;
+        private ClassFilters _classType;
 
         #endregion
 
@@ -19,13 +19,13 @@ namespace Broker.Ui.Converters
         {
             object eval = false;
 
-            if (value is ObjectTypes types && types != ObjectTypes.None &&
+            if (value is ClassFilters types && types != ClassFilters.Unknown &&
                 parameter is string paramStr && paramStr.IsValid())
             {
                 _classType = types;
 
-                bool person = _classType.HasFlag(ObjectTypes.Person) && paramStr == "Person";
-                bool vehicle = _classType.HasFlag(ObjectTypes.Vehicle) && paramStr == "Vehicle";
+                bool person = _classType.HasFlag(ClassFilters.Person) && paramStr == "Person";
+                bool vehicle = _classType.HasFlag(ClassFilters.Vehicle) && paramStr == "Vehicle";
 
                 eval = person || vehicle;
             }
@@ -36,16 +36,16 @@ namespace Broker.Ui.Converters
         /// <inheritdoc />
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            ObjectTypes eval = _classType;
+            ClassFilters eval = _classType;
             if (value is bool b && parameter is string paramStr && paramStr.IsValid())
             {
                 if (paramStr == "Person")
                 {
-                    eval = b ? eval | ObjectTypes.Person : eval & ~ObjectTypes.Person;
+                    eval = b ? eval | ClassFilters.Person : eval & ~ClassFilters.Person;
                 }
                 if (paramStr == "Vehicle")
                 {
-                    eval = b ? eval | ObjectTypes.Vehicle : eval & ~ObjectTypes.Vehicle;
+                    eval = b ? eval | ClassFilters.Vehicle : eval & ~ClassFilters.Vehicle;
                 }
 
                 _classType = eval;

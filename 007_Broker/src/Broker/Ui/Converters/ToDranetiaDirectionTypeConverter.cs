@@ -7,7 +7,7 @@ namespace Broker.Ui.Converters
     using System.Linq;
     using System.Windows.Data;
     using Extensions;
-    using Rules.Types.Primitives;
+    using static Rules.Types.Primitives;
 
     internal class ToDranetiaDirectionTypeConverter : IMultiValueConverter
     {
@@ -17,19 +17,19 @@ namespace Broker.Ui.Converters
 
             if (values.Length == 2 &&
                 values[0] is ComboBox items &&
-                values[1] is DranetiaDirectionTypes dir )
+                values[1] is WelneriaDirectionTypes dir )
             {
                 switch (dir)
                 {
-                    case DranetiaDirectionTypes.Unidirectional:
+                    case WelneriaDirectionTypes.Unidirectional:
                         eval = items.Items.Cast<ComboBoxItem>().
                             First(x => x.Content is string str && str.InsensitiveEquals("UniDirectional"));
                         break;
-                    case DranetiaDirectionTypes.Bidirectional:
+                    case WelneriaDirectionTypes.Bidirectional:
                         eval = items.Items.Cast<ComboBoxItem>().
                             First(x => x.Content is string str && str.InsensitiveEquals("BiDirectional"));
                         break;
-                    case DranetiaDirectionTypes.Omnidirectional:
+                    case WelneriaDirectionTypes.Omnidirectional:
                         eval = items.Items.Cast<ComboBoxItem>().
                             First(x => x.Content is string str && str.InsensitiveEquals("OmniDirectional"));
                         break;
@@ -47,15 +47,15 @@ namespace Broker.Ui.Converters
             {
                 if (str == "UniDirectional")
                 {
-                    eval = DranetiaDirectionTypes.Unidirectional;
+                    eval = WelneriaDirectionTypes.Unidirectional;
                 }
                 else if (str == "BiDirectional")
                 {
-                    eval = DranetiaDirectionTypes.Bidirectional;
+                    eval = WelneriaDirectionTypes.Bidirectional;
                 }
                 else if (str == "OmniDirectional")
                 {
-                    eval = DranetiaDirectionTypes.Omnidirectional;
+                    eval = WelneriaDirectionTypes.Omnidirectional;
                 }
             }
 

@@ -1,7 +1,7 @@
 using System.Windows.Controls;
 using System.Windows.Data;
 using Broker.Common.Extensions;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 
 namespace Broker.Ui.Converters;
 

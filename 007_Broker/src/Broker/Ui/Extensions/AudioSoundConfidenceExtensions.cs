@@ -1,5 +1,5 @@
 using Broker.Ui.Resources.Languages;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 
 namespace Broker.Ui.Extensions
 {

@@ -1,5 +1,5 @@
 using Broker.Ui.Resources.Languages;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 
 namespace Broker.Ui.Extensions
 {
@@ -39,7 +39,7 @@ namespace Broker.Ui.Extensions
             };
         }
 
-        public static AudioSoundType GetSoundType(string value)
+        public static AudioSoundType GetSoundType(this string value)
         {
             return value switch
             {

@@ -4,7 +4,7 @@ namespace Broker.Ui.Extensions
 {
     internal static class CloneableExtensions
     {
-        public static T Copy<T>(this ICloneable self) where T: ICloneable
+        public static T Copy<T>(this T self) where T: ICloneable
         {
             return (T)self.Clone();
         }

@@ -1,12 +1,12 @@
 using Broker.Common.Extensions;
-using Broker.Ui.Controls.Ixsario.Types.Primitives;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Controls.Ixsario.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 
 namespace Broker.Ui.Extensions
 {
     internal static class RuleEnumExtensions
     {
-        public static ClassFilters GetClassFilter(string classFilterString)
+        public static ClassFilters GetClassFilter(this string classFilterString)
         {
             var classFilter = ClassFilters.Unknown;
 
@@ -39,7 +39,7 @@ namespace Broker.Ui.Extensions
         }
 
         
-        public static WelneriaDirectionTypes GetDirectionType(string directionType)
+        public static WelneriaDirectionTypes GetDirectionType(this string directionType)
         {
             var welneriaDirectionType = WelneriaDirectionTypes.Unknown;
             
@@ -116,7 +116,7 @@ namespace Broker.Ui.Extensions
             return value;
         }
         
-        public static ClassFilters GetClassFilter(ushort bitmask)
+        public static ClassFilters GetClassFilter(this ushort bitmask)
         {
             var value = ClassFilters.Unknown;
             
@@ -150,7 +150,7 @@ namespace Broker.Ui.Extensions
             return value;
         }
 
-        public static BeamDirectionTypes GetBeamDirection(bool isDirectional)
+        public static BeamDirectionTypes GetBeamDirection(this bool isDirectional)
         {
             return isDirectional ? BeamDirectionTypes.UniDirectional : BeamDirectionTypes.OmniDirectional;
         }

@@ -6,7 +6,7 @@ using System.Xml;
 using Broker.Common.Extensions;
 using Broker.Common.Services.Onvif.Types;
 using Broker.Common.Types;
-using Broker.Ui.Onvif.Analytics;
+using Broker.AnalyticsConfig.Onvif.Analytics;
 using Broker.Ui.Types;
 
 namespace Broker.Ui.Extensions
@@ -320,5 +320,12 @@ namespace Broker.Ui.Extensions
             return retVal;
         }
 
+        /// <summary>
+        /// The most rules of this type the camera takes, or null when it sets no limit.
+        /// </summary>
+        public static int? MaxInstances(this ConfigDescription self)
+        {
+            return int.TryParse(self?.maxInstances, out var maxInstances) ? maxInstances : null;
+        }
     }
 }

@@ -1,5 +1,4 @@
 using Broker.Common.Extensions;
-using Broker.Common.Models;
 using Broker.Ui.Models;
 using Broker.Ui.Rules.Unity;
 

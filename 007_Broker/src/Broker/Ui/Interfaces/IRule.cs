@@ -4,7 +4,7 @@ namespace Broker.Ui.Interfaces
     using System.Windows;
 
     using Broker.Ui.Rules;
-    using Broker.Ui.Rules.Types.Primitives;
+    using static Broker.Ui.Rules.Types.Primitives;
 
     internal interface IRule
     {
@@ -27,7 +27,7 @@ namespace Broker.Ui.Interfaces
 
         bool IsEnabled { get; }
 
-        ObjectTypes ObjectType { get; }
+        ClassFilters ObjectType { get; }
 
         string Name { get; }
 

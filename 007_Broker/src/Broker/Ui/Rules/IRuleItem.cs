@@ -4,7 +4,7 @@
  * capabilities.
  */
 using Broker.Ui.Rules.Types;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 
 namespace Broker.Ui.Rules
 {

@@ -47,7 +47,7 @@ namespace Broker.Ui.Types
 			dispatcher.BeginInvoke(action);
 		}
 
-		public static List<Point> TransformPoints(IList<Point> points, Rect source, Rect target)
+		public static List<Point> TransformPoints(this IList<Point> points, Rect source, Rect target)
 		{
 			return points.OrEmpty().Select(x => TransformPoint(x, source, target)).ToList();
 		}
@@ -102,7 +102,7 @@ namespace Broker.Ui.Types
 			return value;
 		}
 
-		public static XmlElement Serialize<T>(T deserialized)
+		public static XmlElement Serialize<T>(this T deserialized)
 		{
 			var doc = new XmlDocument();
 			try
@@ -193,7 +193,7 @@ namespace Broker.Ui.Types
 			return serialized;
 		}
 
-		public static T DeserializeXml<T>(string serialized) where T : class
+		public static T DeserializeXml<T>(this string serialized) where T : class
 		{
 			var deserialized = default(T);
 			if (!serialized.IsValid())

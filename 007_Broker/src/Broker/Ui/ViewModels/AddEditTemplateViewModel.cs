@@ -6,8 +6,7 @@ using System.Windows.Markup;
 using Broker.Common.Extensions;
 using Broker.Common.Services.Onvif.Types.Primitives;
 using Broker.Ui.Controls.Ixsario.DrawingCanvas.Extensions;
-using Broker.Ui.Controls.Ixsario.DrawingCanvas.RoutableDrawer;
-using Broker.Ui.Controls.Ixsario.Types.Primitives;
+using static Broker.Ui.Controls.Ixsario.Types.Primitives;
 using Broker.Ui.Events;
 using Broker.Ui.Extensions;
 using Broker.Ui.Rules;
@@ -15,6 +14,7 @@ using Broker.Ui.Types;
 using Microsoft.Extensions.Logging;
 using Prism.Commands;
 using Prism.Regions;
+using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.Extensions;
 
 namespace Broker.Ui.ViewModels;
 

@@ -12,6 +12,8 @@ using Broker.Ui.Rules.Unity;
 using Broker.Ui.Rules.Unity.Types;
 using Microsoft.Extensions.Logging;
 using Prism.Regions;
+using Const = Broker.Ui.Rules.Types.Const;
+using Broker.Ui.Extensions;
 
 namespace Broker.Ui.ViewModels
 {

@@ -17,6 +17,7 @@ using Broker.Ui.Types;
 using Microsoft.Extensions.Logging;
 using Prism.Commands;
 using Prism.Regions;
+using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.Extensions;
 
 namespace Broker.Ui.ViewModels
 {

@@ -3,6 +3,7 @@ using Broker.Common.Extensions;
 using Broker.Common.Services.Onvif.Types;
 using Broker.Ui.Extensions;
 using Broker.Ui.Types;
+using IHasLifetime = Broker.AnalyticsConfig.Types.IHasLifetime;
 using Broker.Ui.ViewModels;
 using Prism.Regions;
 

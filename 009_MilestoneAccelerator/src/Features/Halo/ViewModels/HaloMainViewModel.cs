@@ -64,13 +64,13 @@ public class HaloMainViewModel : BaseViewModel
     public bool IsEnableProcessing
     {
         get => _isEnableProcessing;
-        set => SetProperty(ref _isEnableProcessing, value);
+        set => SetProperty(ref _isEnableProcessing, value, RaiseCanExecuteChanged);
     }
 
     public bool IsDisableProcessing
     {
         get => _isDisableProcessing;
-        set => SetProperty(ref _isDisableProcessing, value);
+        set => SetProperty(ref _isDisableProcessing, value, RaiseCanExecuteChanged);
     }
 
     public override async Task OnLoaded()
@@ -241,6 +241,8 @@ public class HaloMainViewModel : BaseViewModel
         foreach (var haloItem in selectedHaloItems)
         {
             bool success;
+            HaloConfigResult haloResult = new(haloItem, false);
+            results.Add(haloResult);
             if (haloItem.Camera.Hardware is not MipHardware hardware)
             {
                 _logger.LogWarning($"Hardware type not found {haloItem.Name}.");
@@ -254,12 +256,10 @@ public class HaloMainViewModel : BaseViewModel
                 continue;
             }
 
-            HaloConfigResult haloResult = new(haloItem, false);
-            results.Add(haloResult);
             ConfigurationItem[] children;
             try
             {
-                children = await hardware.Connection.GetChildrenForDeviceAsync(haloItem.Camera.Camera);
+                children = await hardware.Connection.GetChildrenForDeviceAsync(haloItem.Camera.CameraConfigItem);
             }
             catch (Exception ex)
             {

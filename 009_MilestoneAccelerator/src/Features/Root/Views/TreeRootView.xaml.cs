@@ -11,7 +11,7 @@ public partial class TreeRootView
     {
         InitializeComponent();
         MipKind = Kind;
-        MipName = Resources.Locales.Strings.DranetiaConnectTitle;
+        MipName = global::Milestone.Accelerator.Resources.Locales.Strings.DranetiaConnectTitle;
         MipIcon = new Broker.Milestone.Types.MipImage(null, null, null, null, Properties.Resources.RootNode);
         Description = MipName + " Description";
     }

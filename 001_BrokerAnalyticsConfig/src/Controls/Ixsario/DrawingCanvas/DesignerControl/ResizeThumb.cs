@@ -89,7 +89,7 @@ namespace Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.DesignerControl
                                 // 10. Dragging up by 30 when the tightest item has 20 to spare
                                 // gives min(30, 20) = 20, so every item shrinks by 20.
                                 var deltaVertical = Math.Min(-e.VerticalChange, minDeltaVertical);
-                                _designerCanvas.ResizeItem(designerItem, height: element.ActualHeight - deltaVertical);
+                                _designerCanvas.ResizeItem(designerItem, null, element.ActualHeight - deltaVertical);
                                 break;
                             }
                         case VerticalAlignment.Top:
@@ -114,7 +114,7 @@ namespace Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.DesignerControl
                         case HorizontalAlignment.Right:
                             {
                                 var deltaHorizontal = Math.Min(-e.HorizontalChange, minDeltaHorizontal);
-                                _designerCanvas.ResizeItem(designerItem, width: element.ActualWidth - deltaHorizontal);
+                                _designerCanvas.ResizeItem(designerItem, element.ActualWidth - deltaHorizontal, null);
                                 break;
                             }
                     }

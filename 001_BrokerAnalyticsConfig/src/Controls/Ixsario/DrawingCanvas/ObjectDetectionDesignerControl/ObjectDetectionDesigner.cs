@@ -4,7 +4,6 @@
  * can read that point. The static constructor gives it its own default style key instead of the
  * base control's.
  */
-using Broker.AnalyticsConfig.Core;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -5,10 +5,7 @@ using Broker.AnalyticsConfig.Controls.Ixsario.Overlays.Types;
 using Broker.AnalyticsConfig.Controls.Ixsario.Types;
 using Broker.Common.Extensions;
 using static Broker.AnalyticsConfig.Controls.Ixsario.Types.Primitives;
-using static Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.AnalyticsConstants.AnalyticsConstants;
 
-using static Broker.AnalyticsConfig.Controls.Ixsario.Overlays.Extensions.AnalyticsExtensions;
-using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.ObjectDetectionDesignerControl.Extensions;
 using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.Extensions;
 namespace Broker.AnalyticsConfig.Controls.Ixsario.Overlays.Items
 {

@@ -82,8 +82,14 @@ namespace Broker.AnalyticsConfig.Rules.Unity.Types.Capabilities
 
         private async Task Init()
         {
-            _options = await _args.Onvif.GetRemovableDynamicObjectMaskOptions();
-            _init.Set();
+            try
+            {
+                _options = await _args.Onvif.GetRemovableDynamicObjectMaskOptions();
+            }
+            finally
+            {
+                _init.Set();
+            }
         }
     }
 }

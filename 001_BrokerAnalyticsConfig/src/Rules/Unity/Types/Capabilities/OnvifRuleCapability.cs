@@ -34,12 +34,13 @@ namespace Broker.AnalyticsConfig.Rules.Unity.Types.Capabilities
 
         private async Task Init()
         {
+            try
+            {
             var camRules = await _args.Onvif.GetPelravelSupportedRules();
-            _supportedRule = camRules.FirstOrDefault(x => x.SupportedRule.Name.Equals(_args.RuleInfo.FQRTN));
+            _supportedRule = camRules.FirstOrDefault(x => _args.RuleInfo.FQRTN.Equals(x.SupportedRule.Name));
 
             if (!_supportedRule?.SupportedRule?.Parameters.IsValid() ?? true)
             {
-                _init.Set();
                 return;
             }
 
@@ -49,8 +50,11 @@ namespace Broker.AnalyticsConfig.Rules.Unity.Types.Capabilities
                 .OrEmpty().Select(x => x.Name);
 
             _supportedRuleParamNames.AddRange(simples.Concat(elements));
-
-            _init.Set();
+            }
+            finally
+            {
+                _init.Set();
+            }
         }
 
         private IReadOnlyList<string> GetSupportedRuleParamNames()

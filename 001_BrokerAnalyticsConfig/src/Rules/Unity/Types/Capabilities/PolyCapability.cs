@@ -41,6 +41,8 @@ namespace Broker.AnalyticsConfig.Rules.Unity.Types.Capabilities
 
         private async Task Init()
         {
+            try
+            {
             var rules = await RuleFactory.GetRules(_args.Onvif, !_args.NewRule);
             _allRules.AddRange(rules);
             
@@ -63,8 +65,11 @@ namespace Broker.AnalyticsConfig.Rules.Unity.Types.Capabilities
             }
 
             if (_currentRule.IsValid()) _originalRule = (PolyRule) _currentRule!.Clone();
-            
-            _init.Set();
+            }
+            finally
+            {
+                _init.Set();
+            }
         }
         
         private PolyRule? GetRule()

@@ -27,7 +27,7 @@ namespace Broker.AnalyticsConfig.Rules.Welneria.Types.Capabilities
 
         public bool IsReady => _initTask.IsCompleted;
 
-        public IReadOnlyList<string> SupportedRuleParamNames => _supportedRuleParamNames;
+        public IReadOnlyList<string> SupportedRuleParamNames => TskExtensions.RunSync<bool>(IsValid) ? _supportedRuleParamNames : [];
 
         public bool IsParameterSupported(string parameter)
         {

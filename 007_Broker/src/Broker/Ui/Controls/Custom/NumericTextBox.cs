@@ -10,6 +10,7 @@ using System.Windows.Input;
 
 using Broker.Common.Extensions;
 using Broker.Ui.Extensions;
+using CompositeButton = Broker.AnalyticsConfig.Controls.Custom.CompositeButton;
 
 namespace Broker.Ui.Controls.Custom;
 

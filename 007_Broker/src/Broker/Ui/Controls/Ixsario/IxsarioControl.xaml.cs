@@ -3,6 +3,7 @@ using Broker.Common.Services.Onvif.Types;
 using Broker.Common.Types;
 using Broker.Ui.Controls.Ixsario.Types;
 using Broker.Ui.Types;
+using Locker = Broker.Common.Types.Locker;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -5,15 +5,15 @@ using System.Linq;
 using System.Threading.Tasks;
 using Broker.Common.Extensions;
 using Broker.Ui.Collections;
-using Broker.Ui.Controls.Ixsario.DrawingCanvas.Events;
-using Broker.Ui.Controls.Ixsario.DrawingCanvas.ObjectDetectionDesignerControl;
-using Broker.Ui.Controls.Ixsario.DrawingCanvas.ObjectDetectionDesignerControl.Events;
-using Broker.Ui.Controls.Ixsario.DrawingCanvas.ObjectDetectionDesignerControl.ShapesModels;
+using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.Events;
+using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.ObjectDetectionDesignerControl;
+using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.ObjectDetectionDesignerControl.Events;
+using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.ObjectDetectionDesignerControl.ShapesModels;
 using Broker.Ui.Controls.Ixsario.Overlays.Interfaces;
 using Broker.Ui.Controls.Ixsario.Overlays.Items;
 using Broker.Ui.Controls.Ixsario.Overlays.Types;
 using Broker.Ui.Controls.Ixsario.Types;
-using Broker.Ui.Controls.Ixsario.Types.Primitives;
+using static Broker.Ui.Controls.Ixsario.Types.Primitives;
 using Broker.Ui.Types;
 using Broker.Common.Services.Onvif;
 using Broker.Common.Services.Onvif.Types;
@@ -522,6 +522,11 @@ namespace Broker.Ui.Controls.Ixsario
             var snapshot                = (System.Windows.Media.Imaging.BitmapSource?)new System.Windows.Media.ImageSourceConverter().ConvertFrom(imageBuffer);
 
             Snapshot                    = snapshot;
+        }
+
+        private void    ClearReferences()
+        {
+            Snapshot                    = null;
         }
         
         private void    ValidateHasValidShapes()                    => HasValidShapes = 

@@ -6,7 +6,7 @@ using Broker.Common.Extensions;
 using Broker.Ui.Controls.Ixsario.Overlays.Interfaces;
 using Broker.Ui.Controls.Ixsario.Overlays.Types;
 using Broker.Ui.Controls.Ixsario.Types;
-using Broker.Ui.Controls.Ixsario.Types.Primitives;
+using static Broker.Ui.Controls.Ixsario.Types.Primitives;
 using Broker.Ui.ViewModels;
 using Prism.Commands;
 

@@ -2,12 +2,12 @@
  * Gives every Dranetia rule model an object class type, with change notification inherited from
  * RuleBaseModel.
  */
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 
 namespace Broker.Ui.Models.Dranetia {
     internal class DranetiaRuleBaseModel : RuleBaseModel {
-        private ObjectTypes _classType;
-        public ObjectTypes ClassType {
+        private ClassFilters _classType;
+        public ClassFilters ClassType {
             get => _classType;
             set => SetProperty(ref _classType, value);
         }

@@ -3,16 +3,16 @@
  * and timeout. Each of the three counts is an unsigned 16-bit value that starts at 0 and raises a
  * change notice when set through SetProperty.
  */
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 
 namespace Broker.Ui.Models.Galrarel {
     internal class GalrarelRuleBaseModel : RuleBaseModel {
-        private ObjectTypes _classType;
+        private ClassFilters _classType;
         private ushort _duration;
         private ushort _sensitivity;
         private ushort _timeout;
 
-        public ObjectTypes ClassType {
+        public ClassFilters ClassType {
             get => _classType;
             set => SetProperty(ref _classType, value);
         }

@@ -2,7 +2,7 @@
 
 using System;
 
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 
 #endregion
 

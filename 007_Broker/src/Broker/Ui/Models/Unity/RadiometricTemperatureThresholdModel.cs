@@ -1,6 +1,6 @@
 #region Using Directives
 
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 
 #endregion
 

@@ -1,6 +1,6 @@
 using Broker.Ui.Extensions;
-using Broker.Ui.Services.Onvif;
-using Broker.Ui.Services.Onvif.Types;
+using Broker.Common.Services.Onvif;
+using Broker.Common.Services.Onvif.Types;
 using Broker.Ui.Types;
 using Microsoft.Extensions.Logging;
 

@@ -1,4 +1,6 @@
 using Broker.Ui.Rules.Types.Presets;
+using Broker.Common.Services.Onvif;
+using Broker.Ui.Types;
 
 namespace Broker.Ui.Rules.Types;
 

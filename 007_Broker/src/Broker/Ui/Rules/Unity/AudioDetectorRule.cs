@@ -1,13 +1,12 @@
 using System;
 using Broker.Common.Extensions;
-using Broker.Common.Services.Onvif.Translation.Types;
 using Broker.Common.Services.Onvif.Types;
 using Broker.Common.Services.Onvif.Types.Primitives;
 using Broker.Common.Types;
 using Broker.Ui.Controls.Ixsario.Overlays.Types;
 using Broker.Ui.Controls.Ixsario.Types;
 using Broker.Ui.Models.Unity;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 using Broker.Ui.Rules.Unity.Types;
 using Broker.Ui.Types;
 using Microsoft.Extensions.Logging;
@@ -44,6 +43,7 @@ namespace Broker.Ui.Rules.Unity
 		private class AudioDetectorRuleManager : BaseRuleManager
 		{
 			private readonly AudioDetectorRule _parent;
+			public AudioDetectorRuleManager(AudioDetectorRule parent) : base(parent._logger, parent) { _parent = parent; }
 			public override Task<IxsarioModel> GetModel(bool displayOnly = false)
 			{
 				return Task.FromResult(new IxsarioModel { Regions = { RegionOverlay.Empty } });

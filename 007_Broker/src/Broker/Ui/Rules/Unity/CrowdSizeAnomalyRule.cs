@@ -3,7 +3,7 @@ using Broker.Common.Services.Onvif.Types.Primitives;
 using Broker.Common.Types;
 using Broker.Ui.Controls.Ixsario.Types;
 using Broker.Ui.Models.Unity;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 using Broker.Ui.Rules.Unity.Types;
 using Microsoft.Extensions.Logging;
 using Strings = Broker.Ui.Resources.Languages.Strings;
@@ -38,6 +38,7 @@ namespace Broker.Ui.Rules.Unity
 		private class CrowdSizeAnomalyRuleManager : BaseRuleManager
 		{
 			private readonly CrowdSizeAnomalyRule _parent;
+			public CrowdSizeAnomalyRuleManager(CrowdSizeAnomalyRule parent) : base(parent._logger, parent) { _parent = parent; }
 
 			protected override void PopulateRuleInfo(UnityRuleBaseModel ruleModel, IxsarioModel ixsarioModel)
 			{

@@ -10,6 +10,7 @@ using Broker.Ui.Rules.Unity.Types;
 using Broker.Ui.Controls.Ixsario.Types;
 
 using Microsoft.Extensions.Logging;
+using Primitives = Broker.Ui.Rules.Types.Primitives;
 using lsv = Broker.Ui.Resources.Languages.Strings;
 
 #endregion
@@ -95,6 +96,7 @@ namespace Broker.Ui.Rules.Unity
         private class CrowdSizeThresholdRuleManager : BaseRuleManager
         {
             private readonly CrowdSizeThresholdRule _parent;
+            public CrowdSizeThresholdRuleManager(CrowdSizeThresholdRule parent) : base(parent._logger, parent) { _parent = parent; }
 
             protected override void PopulateRuleInfo(UnityRuleBaseModel ruleModel, IxsarioModel ixsarioModel)
             {

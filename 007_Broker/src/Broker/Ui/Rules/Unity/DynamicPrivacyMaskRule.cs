@@ -18,6 +18,7 @@ using Broker.Ui.Controls.Ixsario.Types;
 using Broker.Ui.Controls.Ixsario.Overlays.Types;
 
 using Microsoft.Extensions.Logging;
+using Primitives = Broker.Ui.Rules.Types.Primitives;
 using lsv = Broker.Ui.Resources.Languages.Strings;
 using po = Broker.Common.Services.Onvif.Types.DynamicPrivacy;
 
@@ -114,8 +115,8 @@ namespace Broker.Ui.Rules.Unity
             Model.IsEnabled = mask.IsEnabled;
             Model.BlurRadius = mask.BlurRadius;
 
-            foreach (var w in mask.InclusionZones) Regions.Add(w.Points);
-            foreach (var w in mask.ExclustionZones) Rods.Add(w.Points);
+            foreach (var w in mask.InclusionZones) Regions.Add(w.Points.ToList());
+            foreach (var w in mask.ExclustionZones) Rods.Add(w.Points.ToList());
 
             foreach (var classFilter in mask.ClassFilters)
             {
@@ -145,6 +146,7 @@ namespace Broker.Ui.Rules.Unity
         private class DynamicPrivacyMaskRuleManager : BaseRuleManager
         {
             private readonly DynamicPrivacyMaskRule _parent;
+            public DynamicPrivacyMaskRuleManager(DynamicPrivacyMaskRule parent) : base(parent._logger, parent) { _parent = parent; }
 
             public override async Task<IxsarioModel> GetModel(bool displayOnly = false)
             {

@@ -5,7 +5,7 @@ using Broker.Ui.Resources.Languages;
 using Broker.Ui.Controls.Ixsario.Types;
 using Broker.Ui.Extensions;
 using Broker.Ui.Rules.Types;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 using Broker.Ui.Rules.Unity.Types;
 using Broker.Ui.Types;
 using Microsoft.Extensions.Logging;

@@ -1,13 +1,11 @@
 using System.Xml;
 using Broker.Common.Types;
-using Broker.Ui.Ext.Telemetry;
 using Broker.Ui.Extensions;
 using Broker.Ui.Models.Unity;
 using Broker.Ui.Resources.Languages;
-using Broker.Ui.Services.SupportFile.Extensions;
 using Broker.Ui.Controls.Ixsario.Types;
 using Broker.Ui.Rules.Types;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 using Broker.Ui.Rules.Unity.Types;
 using Broker.Ui.Types;
 using Microsoft.Extensions.Logging;

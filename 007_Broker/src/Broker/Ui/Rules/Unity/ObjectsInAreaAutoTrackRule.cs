@@ -7,7 +7,7 @@ using Broker.Ui.Models.Unity;
 using Broker.Ui.Types;
 using Broker.Ui.Rules.Types;
 using Broker.Ui.Rules.Unity.Types;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 using Broker.Ui.Resources.Languages;
 
 
@@ -66,6 +66,7 @@ namespace Broker.Ui.Rules.Unity
         {
             #region Variables
             private readonly ObjectsInAreaAutoTrackRule _parent;
+            public ObjectsInAreaAutoTrackRuleManager(ObjectsInAreaAutoTrackRule parent) : base(parent._logger, parent) { _parent = parent; }
             #endregion
 
 

@@ -11,10 +11,9 @@ using Broker.Common.Extensions;
 using Broker.Ui.Models.Unity;
 using Broker.Ui.Types;
 using Broker.Ui.Extensions;
-using Broker.Ui.Common.Types;
 using Broker.Ui.Rules.Types;
 using Broker.Ui.Rules.Unity.Types;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 using Broker.Ui.Resources.Languages;
 using Broker.Ui.Controls.Ixsario.Types;
 using Broker.Ui.Controls.Ixsario.Overlays.Types;
@@ -102,6 +101,7 @@ namespace Broker.Ui.Rules.Unity
         {
             #region Variables
             private readonly ProhibitedDirectionRule _parent;
+            public ProhibitedDirectionManager(ProhibitedDirectionRule parent) : base(parent._logger, parent) { _parent = parent; }
             #endregion
 
 

@@ -4,10 +4,9 @@ using Microsoft.Extensions.Logging;
 
 using Broker.Ui.Models.Unity;
 using Broker.Ui.Types;
-using Broker.Ui.Common.Types;
 using Broker.Ui.Rules.Types;
 using Broker.Ui.Rules.Unity.Types;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 using Broker.Ui.Resources.Languages;
 
 

@@ -1,4 +1,9 @@
 using Rect = System.Windows.Rect;
+using Broker.Ui.Rules.Types;
+using Broker.Ui.Rules.Welneria.Types;
+using Broker.Ui.Extensions;
+using Broker.Ui.Controls.Ixsario.Types;
+using AnalyticTypes = Broker.Ui.Rules.Welneria.Types.AnalyticTypes;
 
 namespace Broker.Ui.Rules.Welneria
 {

@@ -2,6 +2,7 @@ using Microsoft.Xaml.Behaviors;
 using Dranetia.Phoenix.Common.Extensions;
 using System.Windows;
 using System.Windows.Input;
+using Broker.Ui.Controls.Ixsario.DrawingCanvas.Behaviors;
 
 namespace Dranetia.Phoenix.Common.Behaviors
 {

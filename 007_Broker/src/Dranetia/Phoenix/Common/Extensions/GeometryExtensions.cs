@@ -11,7 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using Dranetia.Phoenix.Common.Model;
+using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.Model;
 
 namespace Dranetia.Phoenix.Common.Extensions
 {

@@ -9,7 +9,7 @@ namespace Dranetia.Phoenix.Common.Extensions
 {
     public static class MonitorWallExtensions
     {
-        public static double RoundToNearestPixel(double value, int snapToNearestPixel)
+        public static double RoundToNearestPixel(this double value, int snapToNearestPixel)
         {
             if (double.IsNaN(value))
                 return 0;

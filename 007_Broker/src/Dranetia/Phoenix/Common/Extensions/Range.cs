@@ -7,6 +7,7 @@
  */
 using System;
 using System.Collections.Generic;
+using Broker.Ui.Controls.Ixsario.DrawingCanvas.Extensions;
 
 namespace Dranetia.Phoenix.Common.Extensions
 {

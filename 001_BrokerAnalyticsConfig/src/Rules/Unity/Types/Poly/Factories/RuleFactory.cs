@@ -17,6 +17,7 @@ using Broker.Common.Extensions;
 using Broker.Common.Services.Onvif;
 using Broker.Common.Services.Onvif.Types;
 using Broker.Common.Types;
+using Const = Broker.AnalyticsConfig.Rules.Unity.Types.Poly.Types.Const;
 
 namespace Broker.AnalyticsConfig.Rules.Unity.Types.Poly.Factories;
 
@@ -195,7 +196,7 @@ internal static class RuleFactory
 
                 if (supportedParameter.ParameterType == PolyParameter.PolyParameterType.Simple)
                 {
-                    PolyParameter ruleParameter = supportedParameter.Copy();
+                    PolyParameter ruleParameter = supportedParameter.Copy<PolyParameter>();
                     ItemListSimpleItem? item = rule.Rule.Parameters.SimpleItem.FirstOrDefault(x => x.Name == ruleParameter.Name);
                     if (!item.IsValid())
                     {
@@ -224,7 +225,7 @@ internal static class RuleFactory
 
                     foreach (ItemListElementItem item in elementItems)
                     {
-                        PolyParameter ruleParameter = supportedParameter.Copy();
+                        PolyParameter ruleParameter = supportedParameter.Copy<PolyParameter>();
                         if (!item.IsValid() ||
                             !SetParameterValue(new ExtractorInfo(extractor, item.WrapItem()), ruleParameter))
                         {

@@ -4,7 +4,7 @@
  * Overlay groups are hidden or shown, and the beam direction is changed, through async calls.
  */
 using System;
-using Broker.Ui.Controls.Ixsario.Types.Primitives;
+using static Broker.Ui.Controls.Ixsario.Types.Primitives;
 using System.Windows;
 using System.Threading.Tasks;
 

@@ -20,7 +20,11 @@ namespace Broker.Ui.Controls.Ixsario.Types
       Region        = 1 << 3,
       Spot          = 1 << 4,
 
-      All           = Beam | Counterflow | ExRegion | Region | Spot
+      All           = Beam | Counterflow | ExRegion | Region | Spot,
+
+      // What an object-area rule hides in each measurement mode: the spot beside a box, the box beside a spot.
+      ObjectAreaBoxesRules = Spot,
+      ObjectAreaSpotsRules = Region
     }
 
     // ------------------------------------------------ //

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Data;
 using Broker.Common.Extensions;
 using Broker.Ui.Extensions;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 using Broker.Ui.Rules.Unity;
 
 namespace Broker.Ui.Controls.Rules.Unity;

@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Broker.Common.Extensions;
-using Broker.Ui.Controls.Ixsario.Types.Primitives;
+using static Broker.Ui.Controls.Ixsario.Types.Primitives;
 using Broker.Ui.Rules;
 using Broker.Ui.Rules.Unity;
 using Prism.Commands;
@@ -38,8 +38,8 @@ public partial class ObjectCrossesControl
     private void OnDirectionTypeChanged()
     {
         var value = UnityViewModel.Model.ObjectCrosses.IsDirectional
-            ? BeamDirectionTypes.Bidirectional
-            : BeamDirectionTypes.Unidirectional;
+            ? BeamDirectionTypes.UniDirectional
+            : BeamDirectionTypes.OmniDirectional;
 
         ViewModel.IxsarioControlModel.UpdateBeamDirectionType(value).RunAsync();
     }

@@ -1,7 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Broker.Common.Extensions;
-using Broker.Ui.Controls.Ixsario.Types.Primitives;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Controls.Ixsario.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 using Prism.Commands;
 
 namespace Broker.Ui.Controls.Rules.Unity

@@ -1,3 +1,6 @@
+using Broker.Common.Services.Onvif;
+using Broker.Common.Services.Onvif.Types;
+
 namespace Broker.Ui.Rules.Types.Presets
 {
     internal class HomePresetItem : IPresetItem

@@ -1,4 +1,7 @@
 using Prism.Ioc;
+using Broker.Common.Services.Onvif;
+using Broker.Common.Services.Onvif.Types;
+using Broker.Common.Services.SdkInvoke;
 
 namespace Broker.Ui.Rules.Types.Presets
 {

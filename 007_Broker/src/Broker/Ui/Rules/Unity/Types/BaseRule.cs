@@ -8,15 +8,15 @@ using Broker.Common.Extensions;
 using Broker.Common.Services.Onvif.Types;
 using Broker.Ui.Controls.Ixsario.Overlays.Types;
 using Broker.Ui.Extensions;
-using Broker.Ui.Onvif.Analytics;
+using Broker.AnalyticsConfig.Onvif.Analytics;
 using Broker.Ui.Rules.Types;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 using Broker.Ui.Rules.Unity.Types.Capabilities;
 using Broker.Ui.Rules.Unity.Types.Interpreter;
 
 namespace Broker.Ui.Rules.Unity.Types;
 
-abstract class BaseRule : IRule
+abstract class BaseRule : IRule, IRuleItem
 {
     public BaseRule(CameraRuleArgs args)
     {

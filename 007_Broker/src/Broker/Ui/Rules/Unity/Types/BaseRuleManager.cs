@@ -10,8 +10,6 @@ using Broker.Ui.Extensions;
 using System.Threading.Tasks;
 using Broker.Common.Extensions;
 using Broker.Common.Types;
-using Broker.Ui.Api.Http;
-using Broker.Ui.Behaviours;
 using Broker.Ui.Interfaces;
 using Broker.Ui.Types;
 using Microsoft.Extensions.Logging;

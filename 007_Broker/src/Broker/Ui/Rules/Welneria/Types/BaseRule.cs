@@ -1,4 +1,5 @@
 using Rect = System.Windows.Rect;
+using Broker.Ui.Rules.Types;
 
 namespace Broker.Ui.Rules.Welneria.Types;
 

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Broker.Common.Extensions;
 using Broker.Ui.Rules.Types;
+using static Broker.Ui.Rules.Types.Primitives;
+using Broker.Ui.Extensions;
 
 namespace Broker.Ui.Rules.Welneria.Types
 {

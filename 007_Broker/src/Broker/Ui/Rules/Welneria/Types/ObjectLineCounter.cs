@@ -16,7 +16,7 @@ using Broker.Ui.Models.Welneria;
 using Broker.Ui.Resources.Languages;
 using Broker.Ui.Rules.Welneria.Types.AnalyticTypes;
 using Broker.Ui.Rules.Welneria.Types.Capabilities;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 using Broker.Ui.Types;
 using Microsoft.Extensions.Logging;
 

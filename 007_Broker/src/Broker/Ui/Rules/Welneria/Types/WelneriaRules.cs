@@ -2,7 +2,7 @@ using System;
 using Broker.Common.Extensions;
 using Broker.Common.Services.Onvif.Types;
 using Broker.Ui.Extensions;
-using Broker.Ui.Onvif.Analytics;
+using Broker.AnalyticsConfig.Onvif.Analytics;
 using Broker.Ui.Resources.Languages;
 using Broker.Ui.Rules.Types;
 using Broker.Ui.Rules.Types.Presets;

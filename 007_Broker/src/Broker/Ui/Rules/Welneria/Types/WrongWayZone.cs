@@ -13,11 +13,12 @@ using Broker.Ui.Controls.Ixsario.Types;
 using Broker.Ui.Extensions;
 using Broker.Ui.Models.Welneria;
 using Broker.Ui.Rules.Welneria.Types.AnalyticTypes;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 using Broker.Ui.Resources.Languages;
 using Broker.Ui.Rules.Types;
 using Broker.Ui.Types;
 using Microsoft.Extensions.Logging;
+using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.Extensions;
 
 namespace Broker.Ui.Rules.Welneria.Types
 {

@@ -10,6 +10,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
+using Broker.Ui.Controls.Ixsario.DrawingCanvas.DesignerControl;
 
 namespace Dranetia.Phoenix.Common.Components.DesignerControl
 {

@@ -6,6 +6,7 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 using Dranetia.Phoenix.Common.Extensions;
+using Broker.Ui.Controls.Ixsario.DrawingCanvas.Extensions;
 
 namespace Dranetia.Phoenix.Common.Components.ObjectDetectionDesignerControl
 {

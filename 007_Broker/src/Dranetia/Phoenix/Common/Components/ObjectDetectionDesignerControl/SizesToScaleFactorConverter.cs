@@ -10,6 +10,7 @@ using System.Windows;
 using System.Windows.Data;
 using Dranetia.Phoenix.Common.Extensions;
 using Dranetia.Phoenix.Common.Extensions.NumericExtensions;
+using Broker.Ui.Controls.Ixsario.DrawingCanvas.Extensions;
 
 namespace Dranetia.Phoenix.Common.Components.ObjectDetectionDesignerControl
 {

@@ -1,3 +1,5 @@
+using RangeKind = Broker.Ui.Controls.Ixsario.DrawingCanvas.Extensions.RangeKind;
+
 namespace Dranetia.Phoenix.Common.Extensions.NumericExtensions
 {
     using System;

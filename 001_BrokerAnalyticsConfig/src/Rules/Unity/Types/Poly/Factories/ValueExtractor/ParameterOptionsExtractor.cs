@@ -50,8 +50,8 @@ internal class ParameterOptionsExtractor : IValueExtractor
         if (!minValue.IsValid() || !maxValue.IsValid())
             return null;
 
-        var minFloat = float.Parse(minValue);
-        var maxFloat = float.Parse(maxValue);
+        var minFloat = float.Parse(minValue, System.Globalization.CultureInfo.InvariantCulture);
+        var maxFloat = float.Parse(maxValue, System.Globalization.CultureInfo.InvariantCulture);
 
         return new FloatRange(minFloat, maxFloat);
     }

@@ -1,5 +1,4 @@
 using Broker.AnalyticsConfig.Rules.Unity.Types.AnalyticTypes;
-using Broker.AnalyticsConfig.Rules.Unity.Types.Poly.Factories.RuleArgs;
 using Broker.AnalyticsConfig.Rules.Unity.Types.Poly.Types;
 using Broker.Common.Extensions;
 using Broker.Common.Services.Utilities;

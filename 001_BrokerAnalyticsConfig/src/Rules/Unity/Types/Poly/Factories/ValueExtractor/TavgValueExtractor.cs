@@ -6,6 +6,7 @@ using Broker.AnalyticsConfig.Rules.Unity.Types.Poly.Types;
 using Broker.Common.Extensions;
 using Broker.Common.Services.Utilities;
 using Broker.Common.Types;
+using Const = Broker.AnalyticsConfig.Rules.Unity.Types.Poly.Types.Const;
 
 namespace Broker.AnalyticsConfig.Rules.Unity.Types.Poly.Factories.ValueExtractor
 {

@@ -3,7 +3,7 @@
  * class and allowed capabilities.
  */
 using Broker.Ui.Controls.Ixsario.Overlays.Types;
-using Broker.Ui.Controls.Ixsario.Types.Primitives;
+using static Broker.Ui.Controls.Ixsario.Types.Primitives;
 using System.Windows;
 
 namespace Broker.Ui.Controls.Ixsario.Overlays.Interfaces

@@ -5,7 +5,7 @@
 using System.Collections.Generic;
 using System.Windows;
 using Broker.Ui.Controls.Ixsario.Overlays.Types;
-using Broker.Ui.Controls.Ixsario.Types.Primitives;
+using static Broker.Ui.Controls.Ixsario.Types.Primitives;
 
 namespace Broker.Ui.Controls.Ixsario.Overlays.Interfaces
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Windows;
 
-using Broker.Ui.Controls.Ixsario.DrawingCanvas.ObjectDetectionDesignerControl.ShapesModels;
+using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.ObjectDetectionDesignerControl.ShapesModels;
 using Broker.Ui.Controls.Ixsario.Overlays.Types;
 
 namespace Broker.Ui.Controls.Ixsario.Overlays.Items

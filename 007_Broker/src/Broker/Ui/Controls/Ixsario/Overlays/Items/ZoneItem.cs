@@ -3,8 +3,9 @@ using System.Windows;
 
 using Broker.Common.Extensions;
 using Broker.Ui.Controls.Ixsario.DrawingCanvas.Extensions;
-using Broker.Ui.Controls.Ixsario.DrawingCanvas.ObjectDetectionDesignerControl.ShapesModels;
+using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.ObjectDetectionDesignerControl.ShapesModels;
 using Broker.Ui.Controls.Ixsario.Overlays.Types;
+using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.Extensions;
 
 namespace Broker.Ui.Controls.Ixsario.Overlays.Items
 {

@@ -45,7 +45,7 @@ namespace Broker.Ui.Rules.Unity.Types.Capabilities
 
         public bool IsParameterSupported(string parameter)
         {
-            var isValid = IsValid().RunSync();
+            var isValid = TskExtensions.RunSync(IsValid);
 
             if (!isValid)
                 return false;
@@ -64,7 +64,7 @@ namespace Broker.Ui.Rules.Unity.Types.Capabilities
             if (_subTypes.Any())
                 return _subTypes;
 
-            var isValid = IsValid().RunSync();
+            var isValid = TskExtensions.RunSync(IsValid);
 
             if (!isValid)
                 return _subTypes;

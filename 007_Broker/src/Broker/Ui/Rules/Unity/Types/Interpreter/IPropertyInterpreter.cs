@@ -5,7 +5,7 @@
  * zones, an area of interest and a spot point.
  */
 using Broker.Common.Types;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 using System;
 using System.Collections.Generic;
 using System.Windows;

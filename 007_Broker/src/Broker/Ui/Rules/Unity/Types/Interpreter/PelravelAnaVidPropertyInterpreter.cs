@@ -8,11 +8,9 @@ using Broker.Common.Services.MetadataParser.Types;
 using Broker.Common.Services.Onvif.Types;
 using Broker.Common.Types;
 using Broker.Ui.Extensions;
-using Broker.Ui.Rules.Primitives;
 using Broker.Ui.Rules.Unity.Types.AnalyticTypes;
-using Broker.Ui.Rules.Unity.Types.Configuration;
-using Broker.Ui.Rules.Unity.Types.Descriptor;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
+using Const = Broker.Common.Services.Onvif.Types.Const;
 
 namespace Broker.Ui.Rules.Unity.Types.Interpreter
 {
@@ -254,7 +252,7 @@ namespace Broker.Ui.Rules.Unity.Types.Interpreter
 
         private static Point ToAbsolutePoint(Point onvifPoint, Rect maxBounds)
         {
-            var result = Const.FromOnvifCoords(onvifPoint);
+            var result = Const.OnvifToNormalizedPoint(onvifPoint);
             result.X *= maxBounds.Width;
             result.Y *= maxBounds.Height;
             return result;
@@ -263,7 +261,7 @@ namespace Broker.Ui.Rules.Unity.Types.Interpreter
         private static Point ToOnvifPoint(Point absolutePoint, Rect maxBounds)
         {
             var scaledPoint = new Point { X = absolutePoint.X / maxBounds.Width, Y = absolutePoint.Y / maxBounds.Height };
-            return Const.ToOnvifCoords(scaledPoint);
+            return Const.NormalizedToOnvifPoint(scaledPoint);
         }
     }
 }

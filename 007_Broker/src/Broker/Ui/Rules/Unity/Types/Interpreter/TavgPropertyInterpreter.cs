@@ -8,7 +8,7 @@ using System.Xml;
 using Broker.Common.Extensions;
 using Broker.Common.Types;
 using Broker.Ui.Extensions;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 using Broker.Ui.Rules.Unity.Types.AnalyticTypes;
 
 namespace Broker.Ui.Rules.Unity.Types.Interpreter

@@ -6,7 +6,6 @@ using System.Collections.Concurrent;
 using System.Net.Sockets;
 using System.Windows;
 using Broker.Ui.Extensions;
-using Broker.Ui.Services.Rtsp.Types.Protocol.Logging;
 using System.IO;
 
 namespace Broker.Ui.Services.Rtsp.Types.Protocol {

@@ -1,5 +1,4 @@
 using System.Windows;
-using Broker.Ui.Controls.Ixsario.DrawingCanvas.Extensions.CollectionExtensions;
 
 namespace Broker.Ui.Controls.Ixsario.DrawingCanvas.Extensions.NumericExtensions;
 

@@ -6,6 +6,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Data;
 using Broker.Ui.Controls.Ixsario.DrawingCanvas.Extensions;
+using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.Extensions;
+using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.ObjectDetectionDesignerControl;
 
 namespace Broker.Ui.Controls.Ixsario.DrawingCanvas.ObjectDetectionDesignerControl.Converters
 {

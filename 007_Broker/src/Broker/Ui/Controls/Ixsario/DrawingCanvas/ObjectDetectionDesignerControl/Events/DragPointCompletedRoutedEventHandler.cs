@@ -2,7 +2,7 @@
  * Delegate signature for routed-event handlers that receive a DragPointCompletedRoutedEventArgs
  * payload.
  */
-using Broker.Ui.Controls.Ixsario.DrawingCanvas.ObjectDetectionDesignerControl.Events;
+using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.ObjectDetectionDesignerControl.Events;
 
 namespace Broker.Ui.Controls.Ixsario.DrawingCanvas.ObjectDetectionDesignerControl.Events
 {
