@@ -30,4 +30,12 @@ namespace Broker.AnalyticsConfig.Onvif.Analytics
         [XmlAnyElement]
         public XmlElement[] Any { get; set; }
     }
+
+    // The tt:Extension element of a MessageDescription (Description.cs); nothing reads it.
+    [XmlType(Namespace = "http://www.onvif.org/ver10/schema")]
+    public class MessageDescriptionExtension
+    {
+        [XmlAnyElement]
+        public XmlElement[] Any { get; set; }
+    }
 }

@@ -48,7 +48,6 @@ namespace Broker.AnalyticsConfig.Onvif.Analytics {
     public partial class LocationEntity { }
     public partial class MediaAttributes { }
     public partial class MediaUri { }
-    public partial class MessageDescription { }
     public partial class MessageExtension { }
     public partial class MetadataConfigurationOptions { }
     public partial class MetadataFilter { }

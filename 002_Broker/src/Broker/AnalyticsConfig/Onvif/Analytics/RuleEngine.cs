@@ -1,4 +1,4 @@
-namespace Broker.Ui.Onvif.Analytics {
+namespace Broker.AnalyticsConfig.Onvif.Analytics {
     using System.Xml.Serialization;
     using System.ServiceModel;
     

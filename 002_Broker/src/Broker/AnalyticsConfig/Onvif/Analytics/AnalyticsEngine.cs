@@ -6,7 +6,7 @@ using System.ServiceModel;
 using System.Threading.Tasks;
 using System.Xml;
 using System.Xml.Serialization;
-namespace Broker.Ui.Onvif.Analytics
+namespace Broker.AnalyticsConfig.Onvif.Analytics
 {
 	[DebuggerStepThrough]
 	[GeneratedCode("System.ServiceModel", "4.0.0.0")]
