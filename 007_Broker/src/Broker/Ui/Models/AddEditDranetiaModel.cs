@@ -2,7 +2,7 @@
  * Groups the detection zone, line counter and wrong-way zone settings for one add or edit session;
  * Reset always creates all three together.
  */
-using Broker.Ui.Models;
+using Broker.Ui.Models.Dranetia;
 
 using Prism.Mvvm;
 

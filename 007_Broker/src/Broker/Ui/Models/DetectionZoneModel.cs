@@ -4,7 +4,7 @@
  */
 using Broker.Ui.Models.Dranetia;
 
-namespace Broker.Ui.Models {
+namespace Broker.Ui.Models.Dranetia {
     internal class DetectionZoneModel : DranetiaRuleBaseModel {
         private ushort _severity;
         private ushort _sensitivity;

@@ -4,12 +4,12 @@
  * change.
  */
 using Broker.Ui.Models.Dranetia;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 
-namespace Broker.Ui.Models {
+namespace Broker.Ui.Models.Dranetia {
     internal class ObjectLineCounterModel : DranetiaRuleBaseModel {
         private ushort _severity;
-        private DranetiaDirectionTypes _type;
+        private WelneriaDirectionTypes _type;
         private string _leftLabel;
         private string _rightLabel;
         /// <summary>
@@ -29,7 +29,7 @@ namespace Broker.Ui.Models {
             get => _severity;
             set => SetProperty(ref _severity, value);
         }
-        public DranetiaDirectionTypes Type {
+        public WelneriaDirectionTypes Type {
             get => _type;
             set => SetProperty(ref _type, value);
         }

@@ -3,7 +3,7 @@
  */
 using Broker.Ui.Models.Dranetia;
 
-namespace Broker.Ui.Models {
+namespace Broker.Ui.Models.Dranetia {
     internal class WrongWayZoneModel : DranetiaRuleBaseModel {
         private ushort _severity;
 

@@ -12,13 +12,12 @@ using Prism.Regions;
 
 using Broker.Ui.Events;
 using Broker.Ui.Extensions;
-using Broker.Ui.Interfaces;
 using Broker.Ui.Models;
 using Broker.Ui.Rules.Dranetia;
 using Broker.Ui.Rules.Dranetia.Types;
 using Broker.Ui.Rules.Types;
 using Broker.Ui.Rules;
-using Broker.Ui.Services.Onvif.Types;
+using Broker.Common.Services.Onvif.Types;
 
 namespace Broker.Ui.ViewModels
 {
@@ -50,7 +49,7 @@ namespace Broker.Ui.ViewModels
         private void OnRuleChecked(string ruleItemName)
         {
             // Create new Rule and publish its first item
-            NewRuleArgs newRuleArgs = new(_onvif, _cameraBrand, _recentName, SelectedPreset);
+            NewRuleArgs newRuleArgs = new(_onvif, _firmware, _recentName, SelectedPreset);
             IRule? rule = null;
 
             if (ruleItemName == DetectionZone.FriendlyName)
@@ -89,7 +88,7 @@ namespace Broker.Ui.ViewModels
         public override void OnNavigatedTo(NavigationContext navigationContext)
         {
             base.OnNavigatedTo(navigationContext);
-            _navParams.TryGetObjectValue("IxsarioControlModelNp", out _ixsarioControlModel);
+            _ixsarioControlModel = IxsarioControlModel;
         }
 
         public override void Destroy()
@@ -132,7 +131,7 @@ namespace Broker.Ui.ViewModels
             {
                 Rect maxBounds = ruleItem.ParentRule.MaxBounds;
                 IxsarioModel ixsarioModel = _ixsarioControlModel.GetCurrentModel(maxBounds);
-                ActionCompletedArgs actionCompleteArgs = new(await manager!.Update(ixsarioModel, !IsEditMode), ruleItem);
+                ActionCompletedArgs actionCompleteArgs = new((await manager!.Update(ixsarioModel, null, !IsEditMode)).Success, ruleItem);
 
                 // If adding new Rule, raise this event
                 if(!IsEditMode)

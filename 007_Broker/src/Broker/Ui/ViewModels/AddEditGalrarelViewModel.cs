@@ -6,7 +6,7 @@ using System.Windows;
 
 using Broker.Ui.Controls.Ixsario.Overlays.Types;
 using Broker.Ui.Controls.Ixsario.Types;
-using Broker.Ui.Controls.Ixsario.Types.Primitives;
+using static Broker.Ui.Controls.Ixsario.Types.Primitives;
 
 using Prism.Commands;
 using Prism.Ioc;
@@ -14,7 +14,6 @@ using Prism.Regions;
 
 using Broker.Ui.Events;
 using Broker.Ui.Extensions;
-using Broker.Ui.Interfaces;
 using Broker.Ui.Models;
 using Broker.Ui.Rules.Galrarel;
 using Broker.Ui.Rules.Galrarel.Types;
@@ -60,7 +59,7 @@ namespace Broker.Ui.ViewModels
         private void OnRuleChecked(string ruleItemName)
         {
             // Create new Rule and publish its first item
-            NewRuleArgs newRuleArgs = new(_onvif, _cameraBrand, _recentName, SelectedPreset);
+            NewRuleArgs newRuleArgs = new(_onvif, _firmware, _recentName, SelectedPreset);
             IRule? rule = null;
 
             if (ruleItemName == ObjectCrossesRule.FriendlyName)
@@ -115,8 +114,7 @@ namespace Broker.Ui.ViewModels
             if(SelectedRuleItem is ObjectCrossesRule)
             {
                 BeamDirectionTypes beamDirectionType =
-                    Model.ObjectCrosses.IsDirectional ? BeamDirectionTypes.Directional :
-                                                        BeamDirectionTypes.Zigzag;
+                    Model.ObjectCrosses.IsDirectional.GetBeamDirection();
                 _ixsarioControlModel.UpdateBeamDirectionType(beamDirectionType).RunAsync();
             }
         }
@@ -144,7 +142,7 @@ namespace Broker.Ui.ViewModels
         public override void OnNavigatedTo(NavigationContext navigationContext)
         {
             base.OnNavigatedTo(navigationContext);
-            _navParams.TryGetObjectValue("IxsarioControlModelNp", out _ixsarioControlModel);
+            _ixsarioControlModel = IxsarioControlModel;
         }
 
         public override void Destroy()
@@ -201,7 +199,7 @@ namespace Broker.Ui.ViewModels
             {
                 Rect maxBounds = ruleItem.ParentRule.MaxBounds;
                 IxsarioModel ixsarioModel = _ixsarioControlModel.GetCurrentModel(maxBounds);
-                ActionCompletedArgs actionCompleteArgs = new(await manager!.Update(ixsarioModel, !IsEditMode), ruleItem);
+                ActionCompletedArgs actionCompleteArgs = new((await manager!.Update(ixsarioModel, null, !IsEditMode)).Success, ruleItem);
 
                 // If adding new Rule, raise this event
                 if(!IsEditMode)

@@ -1,6 +1,6 @@
 using Prism.Regions;
 
-using Broker.Ui.Interfaces;
+using Broker.Ui.Rules;
 using Broker.Ui.Models;
 using Broker.Ui.Extensions;
 using Broker.Ui.Rules.Galrarel;

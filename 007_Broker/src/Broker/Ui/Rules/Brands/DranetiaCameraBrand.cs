@@ -8,20 +8,21 @@ using Broker.Ui.Onvif;
 using Broker.Ui.Rules.Dranetia;
 using Broker.Ui.Rules.Types;
 using Broker.Ui.Rules.Types.Presets;
-using Broker.Ui.Services.Onvif;
-using Broker.Ui.Services.Onvif.Types;
-using Broker.Ui.Services.Onvif.Types.Primitives;
+using Broker.Common.Services.Onvif;
+using Broker.Common.Services.Onvif.Types;
+using Broker.Common.Services.Onvif.Types.Primitives;
 using Broker.Ui.Types;
 using Microsoft.Extensions.Logging;
 
 namespace Broker.Ui.Rules.Brands
 {
-    internal class DranetiaCameraBrand : ICameraBrand
+    internal class DranetiaCameraBrand : IFirmware
     {
         private readonly IOnvifService _onvif;
         private readonly ILogger<DranetiaCameraBrand> _logger;
 
-        public CameraBrands CameraBrand => CameraBrands.Dranetia;
+        public FirmwareBase FirmwareBase => FirmwareBase.Welneria;
+        public bool HasDynamicPrivacyMaskSupport => false;
         public bool PresetsFiltered => false;
 
         public DranetiaCameraBrand(IOnvifService onvif)

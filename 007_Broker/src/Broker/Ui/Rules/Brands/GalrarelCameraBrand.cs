@@ -7,21 +7,22 @@ using Broker.Ui.Onvif;
 using Broker.Ui.Rules.Galrarel;
 using Broker.Ui.Rules.Types;
 using Broker.Ui.Rules.Types.Presets;
-using Broker.Ui.Services.Onvif;
-using Broker.Ui.Services.Onvif.Types;
-using Broker.Ui.Services.Onvif.Types.Primitives;
+using Broker.Common.Services.Onvif;
+using Broker.Common.Services.Onvif.Types;
+using Broker.Common.Services.Onvif.Types.Primitives;
 using Broker.Ui.Types;
 using Microsoft.Extensions.Logging;
 using Enumerable = System.Linq.Enumerable;
 
 namespace Broker.Ui.Rules.Brands
 {
-    internal class GalrarelCameraBrand : ICameraBrand
+    internal class GalrarelCameraBrand : IFirmware
     {
         private readonly IOnvifService _onvif;
         private readonly ILogger<GalrarelCameraBrand> _logger;
 
-        public CameraBrands CameraBrand => CameraBrands.Galrarel;
+        public FirmwareBase FirmwareBase => FirmwareBase.Unity;
+        public bool HasDynamicPrivacyMaskSupport => false;
         public bool PresetsFiltered => true;
 
         public GalrarelCameraBrand(IOnvifService onvif)
@@ -75,7 +76,7 @@ namespace Broker.Ui.Rules.Brands
                 return returnValue;
             }
 
-            System.Windows.Rect maxBounds = TskExtensions.RunSync<System.Windows.Rect>(_onvif.GetAvoVideoSourceConfigurationBounds);
+            System.Windows.Rect maxBounds = TskExtensions.RunSync<System.Windows.Rect>(_onvif.GetUnityVideoSourceConfigurationBounds);
             var ruleTypeArgs = new CameraBrandArgs(_onvif, ruleInfo, maxBounds);
             try
             {

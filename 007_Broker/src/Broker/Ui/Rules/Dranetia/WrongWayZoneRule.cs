@@ -3,11 +3,11 @@ using System.Linq;
 using Broker.Ui.Extensions;
 using Broker.Ui.Interfaces;
 using Broker.Ui.Onvif;
-using Broker.Ui.Onvif.Analytics;
+using Broker.AnalyticsConfig.Onvif.Analytics;
 using Broker.Ui.Rules.Dranetia.Types;
 using Broker.Ui.Rules.Dranetia.Types.AnalyticTypes;
 using Broker.Ui.Rules.Types;
-using Broker.Ui.Services.Onvif.Types;
+using Broker.Common.Services.Onvif.Types;
 using Broker.Ui.Types;
 
 namespace Broker.Ui.Rules.Dranetia

@@ -1,3 +1,4 @@
+using Broker.Common.Types;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,8 +11,8 @@ using Broker.Ui.Rules.Galrarel.Types;
 using Broker.Ui.Rules.Galrarel.Types.AnalyticTypes;
 using Broker.Ui.Rules.Types;
 using Broker.Ui.Resources.Languages;
-using Broker.Ui.Rules.Types.Primitives;
-using Broker.Ui.Services.Onvif.Types;
+using static Broker.Ui.Rules.Types.Primitives;
+using Broker.Common.Services.Onvif.Types;
 using Broker.Ui.Types;
 using Microsoft.Extensions.Logging;
 
@@ -35,7 +36,7 @@ namespace Broker.Ui.Rules.Galrarel
         public override string AnalyticName { get; protected set; }
         public override string Id { get; protected set; }
         public override bool IsEnabled { get; set; }
-        public override ObjectTypes ObjectType { get; set; }
+        public override ClassFilters ObjectType { get; set; }
         public override string OriginalName { get; protected set; }
         public override Rect MaxBounds { get; protected set; }
         public override string Name { get; set; }
@@ -53,7 +54,7 @@ namespace Broker.Ui.Rules.Galrarel
             Name = Args.RuleInfo.Rule.Name;
             OriginalName = Name;
             var rawObjectType = Args.RuleInfo.GetSimpleValue<ushort>("ObjectType");
-            ObjectType = rawObjectType.GetMaskObjectTypes();
+            ObjectType = rawObjectType.GetClassFilter();
             IsEnabled = Args.RuleInfo.GetSimpleValue<byte>("Enabled") == 1;
             MinimumObjectCount = Args.RuleInfo.GetSimpleValue<ushort>("MinimumObjectCount");
             Duration = Args.RuleInfo.GetSimpleValue<ushort>("Duration");
@@ -106,7 +107,7 @@ namespace Broker.Ui.Rules.Galrarel
                 return true;
             }
 
-            public Task<IxsarioModel> GetModel()
+            public Task<IxsarioModel> GetModel(bool displayOnly = false)
             {
                 var ixsarioModel = new IxsarioModel();
 
@@ -119,7 +120,7 @@ namespace Broker.Ui.Rules.Galrarel
                 return Task.FromResult(ixsarioModel);
             }
 
-            public async Task<bool> Update(IxsarioModel ixsarioModel, bool adding = false)
+            public async Task<Outcome> Update(IxsarioModel ixsarioModel, ICloneable ruleModel, bool adding = false)
             {
                 var rule = _parent;
                 var info = rule.Args.RuleInfo;
@@ -127,7 +128,7 @@ namespace Broker.Ui.Rules.Galrarel
                 Serialize(ixsarioModel);
                 rule.TrimUnsupportedParameters();
                 var result = await rule.Args.Onvif.UpdateRule(info, adding ? null : rule.OriginalName);
-                if (result)
+                if (result.Success)
                 {
                     rule.OriginalName = rule.Name;
                 }

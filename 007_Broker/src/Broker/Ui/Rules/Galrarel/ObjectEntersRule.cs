@@ -1,3 +1,4 @@
+using Broker.Common.Types;
 using Broker.Ui.Controls.Ixsario.Overlays.Interfaces;
 using Broker.Ui.Controls.Ixsario.Overlays.Types;
 using Broker.Ui.Controls.Ixsario.Types;
@@ -7,14 +8,14 @@ using Broker.Ui.Rules.Galrarel.Types;
 using Broker.Ui.Rules.Galrarel.Types.AnalyticTypes;
 using Broker.Ui.Rules.Types;
 using Broker.Ui.Resources.Languages;
-using Broker.Ui.Services.Onvif.Types;
+using Broker.Common.Services.Onvif.Types;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Xml;
-using Broker.Ui.Rules.Types.Primitives;
+using static Broker.Ui.Rules.Types.Primitives;
 using Broker.Ui.Types;
 
 namespace Broker.Ui.Rules.Galrarel
@@ -35,7 +36,7 @@ namespace Broker.Ui.Rules.Galrarel
 
     public override bool IsEnabled { get; set; }
 
-    public override ObjectTypes ObjectType { get; set; }
+    public override ClassFilters ObjectType { get; set; }
 
     public override string OriginalName { get; protected set; }
     public override string Name { get; set; }
@@ -70,7 +71,7 @@ namespace Broker.Ui.Rules.Galrarel
       OriginalName = Name;
 
       var v = Args.RuleInfo.GetSimpleValue<ushort>("ObjectType");
-      ObjectType = v.GetMaskObjectTypes();
+      ObjectType = v.GetClassFilter();
 
       IsEnabled = Args.RuleInfo.GetSimpleValue<byte>("Enabled") == 1;
 
@@ -110,7 +111,7 @@ namespace Broker.Ui.Rules.Galrarel
 
         return true;
       }
-      public System.Threading.Tasks.Task<IxsarioModel> GetModel()
+      public System.Threading.Tasks.Task<IxsarioModel> GetModel(bool displayOnly = false)
       {
         var model = new IxsarioModel();
 
@@ -125,7 +126,7 @@ namespace Broker.Ui.Rules.Galrarel
 
         return System.Threading.Tasks.Task.FromResult(model);
       }
-      public async System.Threading.Tasks.Task<bool> Update(IxsarioModel ixsarioModel, bool adding = false)
+      public async System.Threading.Tasks.Task<Outcome> Update(IxsarioModel ixsarioModel, ICloneable ruleModel, bool adding = false)
       {
         var rule = _parent;
         var ri = rule.Args.RuleInfo;
@@ -136,7 +137,7 @@ namespace Broker.Ui.Rules.Galrarel
 
         var result = await rule.Args.Onvif.UpdateRule(ri, adding ? null : rule.OriginalName);
 
-        if (result)
+        if (result.Success)
         {
           rule.OriginalName = rule.Name;
         }
@@ -210,7 +211,7 @@ namespace Broker.Ui.Rules.Galrarel
           }
         }
 
-        return _parent.Args.RuleInfo.Rule.Serialize<Onvif.Analytics.Config>();
+        return _parent.Args.RuleInfo.Rule.Serialize<Broker.AnalyticsConfig.Onvif.Analytics.Config>();
       }
     }
   }

@@ -1,15 +1,16 @@
+using Broker.Common.Types;
 using Broker.Ui.Controls.Ixsario.Overlays.Interfaces;
 using Broker.Ui.Controls.Ixsario.Overlays.Types;
 using Broker.Ui.Controls.Ixsario.Types;
 using Broker.Ui.Extensions;
 using Broker.Ui.Interfaces;
-using Broker.Ui.Onvif.Analytics;
+using Broker.AnalyticsConfig.Onvif.Analytics;
 using Broker.Ui.Resources.Languages;
 using Broker.Ui.Rules.Galrarel.Types;
 using Broker.Ui.Rules.Galrarel.Types.AnalyticTypes;
 using Broker.Ui.Rules.Types;
-using Broker.Ui.Rules.Types.Primitives;
-using Broker.Ui.Services.Onvif.Types;
+using static Broker.Ui.Rules.Types.Primitives;
+using Broker.Common.Services.Onvif.Types;
 using Broker.Ui.Types;
 using Microsoft.Extensions.Logging;
 using System.Collections.Generic;
@@ -55,7 +56,7 @@ namespace Broker.Ui.Rules.Galrarel
 
         public override bool IsEnabled { get; set; }
 
-        public override ObjectTypes ObjectType { get; set; }
+        public override ClassFilters ObjectType { get; set; }
 
         public override string OriginalName { get; protected set; }
 
@@ -68,7 +69,7 @@ namespace Broker.Ui.Rules.Galrarel
             Name = Args.RuleInfo.Rule.Name;
             OriginalName = Name;
             var objectType = Args.RuleInfo.GetSimpleValue<ushort>("ObjectType");
-            ObjectType = objectType.GetMaskObjectTypes();
+            ObjectType = objectType.GetClassFilter();
             IsEnabled = Args.RuleInfo.GetSimpleValue<byte>("Enabled") == 1;
             Duration = Args.RuleInfo.GetSimpleValue<ushort>("Duration");
             Sensitivity = Args.RuleInfo.GetSimpleValue<ushort>("Sensitivity");
@@ -104,7 +105,7 @@ namespace Broker.Ui.Rules.Galrarel
                 return true;
             }
 
-            public Task<IxsarioModel> GetModel()
+            public Task<IxsarioModel> GetModel(bool displayOnly = false)
             {
                 var model = new IxsarioModel();
                 var region =
@@ -121,14 +122,14 @@ namespace Broker.Ui.Rules.Galrarel
                 return Task.FromResult(model);
             }
 
-            public async Task<bool> Update(IxsarioModel ixsarioModel, bool adding = false)
+            public async Task<Outcome> Update(IxsarioModel ixsarioModel, ICloneable ruleModel, bool adding = false)
             {
                 var rule = _parent;
                 var info = rule.Args.RuleInfo;
                 Serialize(ixsarioModel);
                 rule.TrimUnsupportedParameters();
                 var result = await rule.Args.Onvif.UpdateRule(info, adding ? null : rule.OriginalName);
-                if (result)
+                if (result.Success)
                 {
                     rule.OriginalName = rule.Name;
                 }

@@ -1,3 +1,4 @@
+using Broker.Common.Types;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -8,13 +9,13 @@ using Broker.Ui.Controls.Ixsario.Types;
 using Broker.Ui.Extensions;
 using Broker.Ui.Interfaces;
 using Broker.Ui.Onvif;
-using Broker.Ui.Onvif.Analytics;
+using Broker.AnalyticsConfig.Onvif.Analytics;
 using Broker.Ui.Resources.Languages;
 using Broker.Ui.Rules.Galrarel.Types;
 using Broker.Ui.Rules.Galrarel.Types.AnalyticTypes;
 using Broker.Ui.Rules.Types;
-using Broker.Ui.Rules.Types.Primitives;
-using Broker.Ui.Services.Onvif.Types;
+using static Broker.Ui.Rules.Types.Primitives;
+using Broker.Common.Services.Onvif.Types;
 using Broker.Ui.Types;
 using Microsoft.Extensions.Logging;
 
@@ -40,7 +41,7 @@ internal class ObjectPresentRule : BaseRule
             return true;
         }
 
-        public Task<IxsarioModel> GetModel()
+        public Task<IxsarioModel> GetModel(bool displayOnly = false)
         {
             var ixsarioModel = new IxsarioModel();
             var regionOverlay = new RegionOverlay(parent.Region.TransformPoints(parent.Args.MaxBounds, IxsarioModel.MaxBounds), parent.ObjectType.GetClassTypes());
@@ -54,7 +55,7 @@ internal class ObjectPresentRule : BaseRule
             return Task.FromResult(ixsarioModel);
         }
 
-        public async Task<bool> Update(IxsarioModel ixsarioModel, bool adding = false)
+        public async Task<Outcome> Update(IxsarioModel ixsarioModel, ICloneable ruleModel, bool adding = false)
         {
             var rule = parent;
             var ruleInfo = rule.Args.RuleInfo;
@@ -62,7 +63,7 @@ internal class ObjectPresentRule : BaseRule
             Serialize(ixsarioModel);
             rule.TrimUnsupportedParameters();
             var result = await rule.Args.Onvif.UpdateRule(ruleInfo, adding ? null : rule.OriginalName);
-            if (result)
+            if (result.Success)
             {
                 rule.OriginalName = rule.Name;
             }
@@ -161,7 +162,7 @@ internal class ObjectPresentRule : BaseRule
 
     public override bool IsEnabled { get; set; }
 
-    public override ObjectTypes ObjectType { get; set; }
+    public override ClassFilters ObjectType { get; set; }
 
     public override string OriginalName { get; protected set; }
 
@@ -201,7 +202,7 @@ internal class ObjectPresentRule : BaseRule
         OriginalName = Name;
 
         var objectTypeMask = Args.RuleInfo.GetSimpleValue<ushort>("ObjectType");
-        ObjectType = objectTypeMask.GetMaskObjectTypes();
+        ObjectType = objectTypeMask.GetClassFilter();
 
         IsEnabled = Args.RuleInfo.GetSimpleValue<byte>("Enabled") == 1;
         Duration = Args.RuleInfo.GetSimpleValue<ushort>("Duration");

@@ -1,3 +1,4 @@
+using Broker.Common.Types;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -7,13 +8,13 @@ using Broker.Ui.Controls.Ixsario.Overlays.Types;
 using Broker.Ui.Controls.Ixsario.Types;
 using Broker.Ui.Extensions;
 using Broker.Ui.Interfaces;
-using Broker.Ui.Onvif.Analytics;
+using Broker.AnalyticsConfig.Onvif.Analytics;
 using Broker.Ui.Resources.Languages;
 using Broker.Ui.Rules.Galrarel.Types;
 using Broker.Ui.Rules.Galrarel.Types.AnalyticTypes;
 using Broker.Ui.Rules.Types;
-using Broker.Ui.Rules.Types.Primitives;
-using Broker.Ui.Services.Onvif.Types;
+using static Broker.Ui.Rules.Types.Primitives;
+using Broker.Common.Services.Onvif.Types;
 using Broker.Ui.Types;
 using Microsoft.Extensions.Logging;
 
@@ -43,7 +44,7 @@ namespace Broker.Ui.Rules.Galrarel
         public override string AnalyticName { get; protected set; }
         public override string Id { get; protected set; }
         public override bool IsEnabled { get; set; }
-        public override ObjectTypes ObjectType { get; set; }
+        public override ClassFilters ObjectType { get; set; }
         public override string OriginalName { get; protected set; }
         public override string Name { get; set; }
 
@@ -64,7 +65,7 @@ namespace Broker.Ui.Rules.Galrarel
             OriginalName = Name;
 
             var mask = Args.RuleInfo.GetSimpleValue<ushort>("ObjectType");
-            ObjectType = mask.GetMaskObjectTypes();
+            ObjectType = mask.GetClassFilter();
             IsEnabled = Args.RuleInfo.GetSimpleValue<byte>("Enabled") == 1;
             Duration = Args.RuleInfo.GetSimpleValue<ushort>("Duration");
             Sensitivity = Args.RuleInfo.GetSimpleValue<ushort>("Sensitivity");
@@ -111,7 +112,7 @@ namespace Broker.Ui.Rules.Galrarel
                 return true;
             }
 
-            public Task<IxsarioModel> GetModel()
+            public Task<IxsarioModel> GetModel(bool displayOnly = false)
             {
                 var model = new IxsarioModel();
 
@@ -127,14 +128,14 @@ namespace Broker.Ui.Rules.Galrarel
                 return Task.FromResult(model);
             }
 
-            public async Task<bool> Update(IxsarioModel ixsarioModel, bool adding = false)
+            public async Task<Outcome> Update(IxsarioModel ixsarioModel, ICloneable ruleModel, bool adding = false)
             {
                 var target = _parent.Args.RuleInfo;
                 var xml = Serialize(ixsarioModel);
                 _parent.TrimUnsupportedParameters();
 
                 var result = await _parent.Args.Onvif.UpdateRule(target, adding ? null : _parent.OriginalName);
-                if (result) _parent.OriginalName = _parent.Name;
+                if (result.Success) _parent.OriginalName = _parent.Name;
                 return result;
             }
 

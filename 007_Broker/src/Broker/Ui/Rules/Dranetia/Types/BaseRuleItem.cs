@@ -4,11 +4,11 @@ using System.Threading.Tasks;
 using Broker.Ui.Extensions;
 using Broker.Ui.Interfaces;
 using Broker.Ui.Onvif;
-using Broker.Ui.Onvif.Analytics;
+using Broker.AnalyticsConfig.Onvif.Analytics;
 using Broker.Ui.Rules.Dranetia.Types.AnalyticTypes;
 using Broker.Ui.Rules.Types;
-using Broker.Ui.Rules.Types.Primitives;
-using Broker.Ui.Services.Onvif.Types;
+using static Broker.Ui.Rules.Types.Primitives;
+using Broker.Common.Services.Onvif.Types;
 using Broker.Ui.Types;
 
 namespace Broker.Ui.Rules.Dranetia.Types
@@ -37,9 +37,9 @@ namespace Broker.Ui.Rules.Dranetia.Types
         public abstract bool IsEnabled { get; set; }
 
         /// <summary>
-        /// Get/set the <see cref="ObjectTypes"/>
+        /// Get/set the <see cref="ClassFilters"/>
         /// </summary>
-        public abstract ObjectTypes ObjectType { get; set; }
+        public abstract ClassFilters ObjectType { get; set; }
 
         /// <summary>
         /// Get the name for this <see cref="BaseRuleItem"/>
@@ -50,6 +50,12 @@ namespace Broker.Ui.Rules.Dranetia.Types
         /// Gets/sets the <see cref="IRuleManager"/> for this <see cref="BaseRuleItem"/>
         /// </summary>
         public abstract IRuleManager Manager { get; protected set; }
+
+        public ClassFilters ClassFilter => ObjectType;
+
+        public bool CanDeleteRule => true;
+
+        public SupportedCapabilities Capabilities { get; }
 
         /// <summary>
         /// Gets all the supported rule names for this
@@ -82,6 +88,8 @@ namespace Broker.Ui.Rules.Dranetia.Types
         public BaseRuleItem(IRule parentRule)
         {
             this.ParentRule = parentRule;
+            var args = (parentRule as BaseRule).Args;
+            Capabilities = new SupportedCapabilities { OnvifRule = new Welneria.Types.Capabilities.OnvifRuleCapability(args.Onvif, args.RuleInfo.Rule.Type) };
             _initTask = Task.Run(Init);
         }
 
@@ -100,7 +108,7 @@ namespace Broker.Ui.Rules.Dranetia.Types
         /// </summary>
         public bool IsParameterSupported(string parameter)
         {
-            _initTask.RunSync();
+            TskExtensions.RunSync(() => _initTask);
             return SupportedRuleNames.Any(x => x == parameter);
         }
 

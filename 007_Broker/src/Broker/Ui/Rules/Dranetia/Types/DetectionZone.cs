@@ -1,3 +1,4 @@
+using Broker.Common.Types;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,8 +14,8 @@ using Broker.Ui.Interfaces;
 using Broker.Ui.Resources.Languages;
 using Broker.Ui.Rules.Dranetia.Types.AnalyticTypes;
 using Broker.Ui.Rules.Types;
-using Broker.Ui.Rules.Types.Primitives;
-using Broker.Ui.Services.Onvif.Types;
+using static Broker.Ui.Rules.Types.Primitives;
+using Broker.Common.Services.Onvif.Types;
 using Broker.Ui.Types;
 using Microsoft.Extensions.Logging;
 using Point = System.Windows.Point;
@@ -38,7 +39,7 @@ namespace Broker.Ui.Rules.Dranetia.Types
 
         public override bool IsEnabled { get; set; }
 
-        public override ObjectTypes ObjectType { get; set; }
+        public override ClassFilters ObjectType { get; set; }
 
         public override IRuleManager Manager { get; protected set; }
 
@@ -67,7 +68,7 @@ namespace Broker.Ui.Rules.Dranetia.Types
             IsEnabled = _zoneItem.Enabled == 1;
             Sensitivity = _zoneItem.Sensitivity;
             Severity = _zoneItem.Severity;
-            ObjectType = _zoneItem.ObjectType.GetObjectTypes();
+            ObjectType = _zoneItem.ObjectType.GetClassFilter();
 
             foreach (var point in _zoneItem.Polygon)
                 Polygon.Add(new Point(point.x, point.y));
@@ -104,7 +105,7 @@ namespace Broker.Ui.Rules.Dranetia.Types
                 return true;
             }
 
-            public Task<IxsarioModel> GetModel()
+            public Task<IxsarioModel> GetModel(bool displayOnly = false)
             {
                 var model = new IxsarioModel();
                 var region = new RegionOverlay(Utilities.TransformPoints(_parent.Polygon, _parent.ParentRule.MaxBounds, IxsarioModel.MaxBounds)
@@ -114,7 +115,7 @@ namespace Broker.Ui.Rules.Dranetia.Types
                 return Task.FromResult(model);
             }
 
-            public async Task<bool> Update(IxsarioModel ixsarioModel, bool adding = false)
+            public async Task<Outcome> Update(IxsarioModel ixsarioModel, ICloneable ruleModel, bool adding = false)
             {
                 var rule = _parent.ParentRule as ObjectInZoneRule;
                 var elements = rule.Zones.Where(x => x.Id != _parent.Id)
@@ -127,7 +128,7 @@ namespace Broker.Ui.Rules.Dranetia.Types
 
                 var success = await rule.Args.Onvif.UpdateRule(rule.Args.RuleInfo, rule.OriginalName);
 
-                if (success && adding)
+                if (success.Success && adding)
                 {
                     if (!rule.Zones.Any(x => x.Id == _parent.Id))
                         rule.Zones.Add(_parent);
@@ -143,7 +144,7 @@ namespace Broker.Ui.Rules.Dranetia.Types
                     .Select(x => ((DetectionZoneManager)x.Manager).Serialize(null));
                 rule.Args.RuleInfo.SetElementValue("Zones", elements, true);
 
-                var success = await rule.Args.Onvif.UpdateRule(rule.Args.RuleInfo, rule.OriginalName);
+                var success = (await rule.Args.Onvif.UpdateRule(rule.Args.RuleInfo, rule.OriginalName)).Success;
                 if (success)
                     rule.Zones.Remove(_parent);
                 else

@@ -2,10 +2,10 @@ using System;
 
 using Broker.Ui.Extensions;
 using Broker.Ui.Interfaces;
-using Broker.Ui.Onvif.Analytics;
+using Broker.AnalyticsConfig.Onvif.Analytics;
 using Broker.Ui.Rules.Types;
 using Broker.Ui.Rules.Types.Presets;
-using Broker.Ui.Services.Onvif.Types;
+using Broker.Common.Services.Onvif.Types;
 using Broker.Ui.Types;
 
 using static Broker.Ui.Resources.Languages.Strings;
@@ -138,7 +138,7 @@ namespace Broker.Ui.Rules.Dranetia.Types
 				var ruleInfo = new RuleInfo(ruleConfig);
 
 				// Add a ptz preset value for the selected camera brand if we need it
-				var presetValue = ruleArgs.CameraBrand.RulePresetValueFromPreset(ruleArgs.SelectedPreset);
+				var presetValue = ruleArgs.Firmware.RulePresetValueFromPreset(ruleArgs.SelectedPreset);
 				if (presetValue.IsValid())
 				{
 					ruleInfo.SetSimpleValue(PtzPresetElemName, presetValue);

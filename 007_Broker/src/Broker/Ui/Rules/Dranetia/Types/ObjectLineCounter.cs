@@ -1,3 +1,4 @@
+using Broker.Common.Types;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,8 +14,8 @@ using Broker.Ui.Interfaces;
 using Broker.Ui.Resources.Languages;
 using Broker.Ui.Rules.Dranetia.Types.AnalyticTypes;
 using Broker.Ui.Rules.Types;
-using Broker.Ui.Rules.Types.Primitives;
-using Broker.Ui.Services.Onvif.Types;
+using static Broker.Ui.Rules.Types.Primitives;
+using Broker.Common.Services.Onvif.Types;
 using Broker.Ui.Types;
 using Microsoft.Extensions.Logging;
 
@@ -36,13 +37,13 @@ namespace Broker.Ui.Rules.Dranetia.Types
 
         public override bool IsEnabled { get; set; }
 
-        public override ObjectTypes ObjectType { get; set; }
+        public override ClassFilters ObjectType { get; set; }
 
         public override IRuleManager Manager { get; protected set; }
 
         public ushort Severity { get; set; }
 
-        public DranetiaDirectionTypes Type { get; set; }
+        public WelneriaDirectionTypes Type { get; set; }
 
         public string LeftLabel { get; set; }
 
@@ -78,7 +79,7 @@ namespace Broker.Ui.Rules.Dranetia.Types
 
             Start = new Point(_counterItem.StartPoint.x, _counterItem.StartPoint.y);
             End = new Point(_counterItem.EndPoint.x, _counterItem.EndPoint.y);
-            ObjectType = _counterItem.ObjectType.GetObjectTypes();
+            ObjectType = _counterItem.ObjectType.GetClassFilter();
             Type = _counterItem.Type.GetDirectionType();
         }
 
@@ -114,7 +115,7 @@ namespace Broker.Ui.Rules.Dranetia.Types
                 return true;
             }
 
-            public Task<IxsarioModel> GetModel()
+            public Task<IxsarioModel> GetModel(bool displayOnly = false)
             {
                 var model = new IxsarioModel();
                 var beam = Utilities.TransformPoints(new[] {_parent.Start, _parent.End}, _parent.ParentRule.MaxBounds, IxsarioModel.MaxBounds);
@@ -124,7 +125,7 @@ namespace Broker.Ui.Rules.Dranetia.Types
                 return Task.FromResult(model);
             }
 
-            public async Task<bool> Update(IxsarioModel ixsarioModel, bool adding = false)
+            public async Task<Outcome> Update(IxsarioModel ixsarioModel, ICloneable ruleModel, bool adding = false)
             {
                 var rule = _parent.ParentRule as ObjectLineCounterRule;
                 var elements = rule.Lines.Where(x => x.Id != _parent.Id)
@@ -137,7 +138,7 @@ namespace Broker.Ui.Rules.Dranetia.Types
 
                 var success = await rule.Args.Onvif.UpdateRule(rule.Args.RuleInfo, rule.OriginalName);
 
-                if (success && adding)
+                if (success.Success && adding)
                 {
                     if (!rule.Lines.Any(x => x.Id == _parent.Id))
                         rule.Lines.Add(_parent);
@@ -153,7 +154,7 @@ namespace Broker.Ui.Rules.Dranetia.Types
                     .Select(x => ((ObjectLineCounterManager) x.Manager).Serialize(null));
                 rule.Args.RuleInfo.SetElementValue("Lines", elements, true);
 
-                var success = await rule.Args.Onvif.UpdateRule(rule.Args.RuleInfo, rule.OriginalName);
+                var success = (await rule.Args.Onvif.UpdateRule(rule.Args.RuleInfo, rule.OriginalName)).Success;
                 if (success)
                     rule.Lines.Remove(_parent);
                 else

@@ -1,3 +1,4 @@
+using Broker.Common.Types;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -14,7 +15,7 @@ using Broker.Ui.Extensions;
 using Broker.Ui.Interfaces;
 using Broker.Ui.Rules.Dranetia.Types.AnalyticTypes;
 using Broker.Ui.Rules.Types;
-using Broker.Ui.Services.Onvif.Types;
+using Broker.Common.Services.Onvif.Types;
 using Broker.Ui.Types;
 
 namespace Broker.Ui.Rules.Dranetia.Types
@@ -39,7 +40,7 @@ namespace Broker.Ui.Rules.Dranetia.Types
 		public override string Name { get; set; }
 		public override bool IsEnabled { get; set; }
 
-		public override Broker.Ui.Rules.Types.Primitives.ObjectTypes ObjectType { get; set; }
+		public override Broker.Ui.Rules.Types.Primitives.ClassFilters ObjectType { get; set; }
 
 		public override IRuleManager Manager { get; protected set; }
 
@@ -86,7 +87,7 @@ namespace Broker.Ui.Rules.Dranetia.Types
 			Severity = _zoneItem.Severity;
 			MinTriggerAngle = _zoneItem.MinTriggerAngle;
 			Direction = new Direction(new Point(_zoneItem.Direction.x, _zoneItem.Direction.y), _zoneItem.Direction.Angle);
-			ObjectType = _zoneItem.ObjectType.GetObjectTypes();
+			ObjectType = _zoneItem.ObjectType.GetClassFilter();
 
 			if (_zoneItem.Quadrilateral.OrEmpty().Any())
 			{
@@ -166,7 +167,7 @@ namespace Broker.Ui.Rules.Dranetia.Types
 				return true;
 			}
 
-			public Task<IxsarioModel> GetModel()
+			public Task<IxsarioModel> GetModel(bool displayOnly = false)
 			{
 				var model = new IxsarioModel();
 
@@ -184,7 +185,7 @@ namespace Broker.Ui.Rules.Dranetia.Types
 				return Task.FromResult(model);
 			}
 
-			public async Task<bool> Update(IxsarioModel ixsarioModel, bool adding = false)
+			public async Task<Outcome> Update(IxsarioModel ixsarioModel, ICloneable ruleModel, bool adding = false)
 			{
 				var rule = _parent.ParentRule as WrongWayZoneRule;
 				var elems = rule.Zones.Where(x => x.Id != _parent.Id).Select(x => ((WrongWayZoneManager)x.Manager).Serialize(null));
@@ -195,7 +196,7 @@ namespace Broker.Ui.Rules.Dranetia.Types
 				_parent.TrimUnsupportedParameters();
 
 				var result = await rule.Args.Onvif.UpdateRule(rule.Args.RuleInfo, rule.OriginalName);
-				if (result && adding && !rule.Zones.Any(x => x.Id == _parent.Id))
+				if (result.Success && adding && !rule.Zones.Any(x => x.Id == _parent.Id))
 				{
 					rule.Zones.Add(_parent);
 				}
@@ -209,7 +210,7 @@ namespace Broker.Ui.Rules.Dranetia.Types
 
 				rule.Args.RuleInfo.SetElementValue("Zones", elems);
 
-				var result = await rule.Args.Onvif.UpdateRule(rule.Args.RuleInfo, rule.OriginalName);
+				var result = (await rule.Args.Onvif.UpdateRule(rule.Args.RuleInfo, rule.OriginalName)).Success;
 				if (result)
 				{
 					rule.Zones.Remove(_parent);

@@ -5,20 +5,20 @@ using System.Threading.Tasks;
 using System.Windows;
 using Broker.Ui.Extensions;
 using Broker.Ui.Interfaces;
-using Broker.Ui.Onvif.Analytics;
+using Broker.AnalyticsConfig.Onvif.Analytics;
 using Broker.Ui.Rules.Galrarel.Types.AnalyticTypes;
 using Broker.Ui.Rules.Types;
-using Broker.Ui.Rules.Types.Primitives;
-using Broker.Ui.Services.Onvif.Types;
+using static Broker.Ui.Rules.Types.Primitives;
+using Broker.Common.Services.Onvif.Types;
 
 namespace Broker.Ui.Rules.Galrarel.Types
 {
-    abstract class BaseRule : IRule
+    abstract class BaseRule : IRule, IRuleItem
     {
         public abstract string AnalyticName { get; protected set; }
         public abstract string Id { get; protected set; }
         public abstract bool IsEnabled { get; set; }
-        public abstract ObjectTypes ObjectType { get; set; }
+        public abstract ClassFilters ObjectType { get; set; }
 
         public abstract string OriginalName { get; protected set; }
         public abstract string Name { get; set; }
@@ -33,11 +33,18 @@ namespace Broker.Ui.Rules.Galrarel.Types
 
         public IRule ParentRule { get; }
 
+        public ClassFilters ClassFilter => ObjectType;
+
+        public bool CanDeleteRule => true;
+
+        public SupportedCapabilities Capabilities { get; }
+
         public BaseRule(CameraBrandArgs args)
         {
             Args = args;
             ParentRule = this;
             MaxBounds = Args.MaxBounds;
+            Capabilities = new SupportedCapabilities { OnvifRule = new Unity.Types.Capabilities.OnvifRuleCapability(Args.Onvif, Args.RuleInfo.Rule.Type) };
             _initTask = Task.Run(Init);
         }
 
@@ -55,7 +62,7 @@ namespace Broker.Ui.Rules.Galrarel.Types
 
         public bool IsParameterSupported(string parameter)
         {
-            _initTask.RunSync();
+            TskExtensions.RunSync(() => _initTask);
 
             return SupportedRuleNames.Any(x => x == parameter);
         }
