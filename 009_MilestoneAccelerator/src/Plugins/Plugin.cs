@@ -1,9 +1,11 @@
 using System.Reflection;
 using Broker.Common.Extensions;
 using Broker.Common.Services.Injection;
+using Broker.ElevateAssistant;
 using Broker.Milestone;
 using Broker.Milestone.Plugins.Admin;
 using Broker.Milestone.Types;
+using Prism.Modularity;
 
 namespace Milestone.Accelerator.Plugins;
 
@@ -29,6 +31,12 @@ internal sealed class Plugin : Entrypoint
     public override string MipManufacturer { get; } = Resources.Locales.Strings.DranetiaTitle;
 
     public override string MipVersion { get; } = Assembly.GetExecutingAssembly().GetName().Version.ToString();
+
+    public override void RegisterModules(IModuleCatalog moduleCatalog)
+    {
+        base.RegisterModules(moduleCatalog);
+        moduleCatalog.AddModule<ElevateAssistantModule>(InitializationMode.WhenAvailable);
+    }
 
     public override void RegisterTypes(IInjectionRegistry registry)
     {

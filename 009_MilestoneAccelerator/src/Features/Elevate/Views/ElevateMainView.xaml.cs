@@ -1,4 +1,3 @@
-using System.Windows.Media;
 using Broker.Common.Extensions;
 using Broker.Common.Services.Elevate.Types;
 using Broker.ElevateAssistant.Types;
@@ -20,7 +19,7 @@ public partial class ElevateMainView
         MipParentKind = TreeRootView.Kind;
         MipKind = Guid.Parse("0193506e-40ff-7aa1-874c-72935b9c0112");
         MipName = Broker.ElevateAssistant.Resources.Locales.Strings.ElevateAssistantTitle;
-        MipIcon = new Broker.Milestone.Types.MipImage(geometry: Geometry.Parse("M2,6 H14 V18 H2 Z M14,10 L22,6 V18 L14,14 Z"));
+        MipIcon = new Broker.Milestone.Types.MipImage(image: Properties.Resources.RootNode);
         Description = $"Select the {MipName} plugin to connect cameras to Elevate";
     }
 
