@@ -13,7 +13,7 @@ namespace Broker.Common.Helpers
 
         /// <summary>
         /// The cached value, or the factory's, created once at a time per key. The factory sets the
-        /// entry's options; a null result is returned but not cached, so the next call tries again.
+        /// entry's options; a null result is cached too, for as long as the factory's options say.
         /// </summary>
         public static async Task<T?> GetOrCreateEx<T>(this IMemoryCache self, object key, Func<MemoryCacheEntryOptions, Task<T>> factory)
         {
@@ -33,10 +33,7 @@ namespace Broker.Common.Helpers
 
                 var options = new MemoryCacheEntryOptions();
                 value = await factory(options).IgnoreContext();
-                if (value != null)
-                {
-                    self.Set(key, value, options);
-                }
+                self.Set(key, value, options);
 
                 return value;
             }
