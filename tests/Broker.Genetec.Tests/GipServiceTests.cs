@@ -30,6 +30,17 @@ public class GipServiceTests
     }
 
     [Fact]
+    public async Task A_unit_whose_credentials_failed_is_not_asked_again_during_its_back_off()
+    {
+        var id = Guid.NewGuid();
+        Assert.False((await _host.Gip.GetUnitAuth(id)).Success);
+
+        _host.Engine.Add(new VideoUnit { Guid = id, Name = "Late", Manufacturer = "Other" });
+
+        Assert.False((await _host.Gip.GetUnitAuth(id)).Success);
+    }
+
+    [Fact]
     public async Task Data_is_kept_per_client_in_a_custom_entity()
     {
         Guid first = Guid.NewGuid(), second = Guid.NewGuid();
