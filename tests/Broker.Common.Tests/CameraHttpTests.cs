@@ -16,11 +16,13 @@ public class CameraHttpTests
 {
     private static readonly byte[] s_jpeg = { 0xFF, 0xD8, 0xFF, 0xE0, 0x01, 0x02, 0xFF, 0xD9 };
 
-    [Fact]
-    public async Task GetSnapshots_FetchesTheJpegWithDigest()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public async Task GetSnapshots_FetchesTheJpegWithDigest(bool qop)
     {
         using var camera = new DigestHttpServer((request, _) =>
-            request.Url.AbsolutePath == "/snapshot" ? (200, "image/jpeg", s_jpeg) : (404, "text/plain", Array.Empty<byte>()));
+            request.Url.AbsolutePath == "/snapshot" ? (200, "image/jpeg", s_jpeg) : (404, "text/plain", Array.Empty<byte>()), qop: qop);
         ContainerLocator.SetContainerExtension(() => new UnityContainerExtension());
         var endpoint = new OnvifEndpointInfo("127.0.0.1", (ushort)camera.Port, DigestHttpServer.User, DigestHttpServer.Password, 0, "device");
 

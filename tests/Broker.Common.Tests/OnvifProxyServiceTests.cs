@@ -85,4 +85,23 @@ public class OnvifProxyServiceTests
         Assert.Equal(_custom.Credentials.EndpointInfo.Host, _direct.Endpoint.Host);
         await proxy.Reset();
     }
+
+    [Fact]
+    public async Task Reset_DoesNotHangOnARenewalThatFindsTheLockHeld()
+    {
+        _custom.Credentials = Creds("secret", TimeSpan.FromSeconds(10));
+        var proxy = CreateProxy();
+        Assert.True(await proxy.SetEndpointInfo(NewCamera()));
+
+        var reset = Task.Run(async () =>
+        {
+            using (await proxy.Locker.Lock(proxy.GetLockId(true)))
+            {
+                await Task.Delay(1500); // the renewal comes due while a caller holds the lock
+                await proxy.Reset();
+            }
+        });
+
+        Assert.Same(reset, await Task.WhenAny(reset, Task.Delay(5000)));
+    }
 }

@@ -1,3 +1,4 @@
+using System.Runtime.Caching;
 using System.Text;
 using Broker.Common.Extensions;
 using Broker.Common.Services.Crypto;
@@ -41,5 +42,38 @@ public class ServiceTests
 
         Assert.Equal((new Version(2, 10, 0), "http://host/2.10"), (update!.Version, update.DownloadUrl));
         Assert.Null(await updates.GetMetadataById("missing", false));
+    }
+
+    [Fact]
+    public async Task Throttle_CountsEachRepeatAndKeepsLevelsApart()
+    {
+        var log = new RecordingLog();
+
+        foreach (var _ in Enumerable.Range(0, 2))
+            log.ThrottleWarn("camera lost");
+        log.ThrottleError("camera lost");
+        await Task.Delay(TimeSpan.FromSeconds(6));
+
+        Assert.Equal(new[] { "Error: camera lost", "Warning: Repeated 2x - camera lost" }, log.Lines.OrderBy(x => x));
+    }
+
+    private sealed class RecordingLog : QuietLog<RecordingLog>, DaemonLib.Services.LogPipe.ILogPipeService<RecordingLog>
+    {
+        public List<string> Lines { get; } = new();
+        public new void LogWarning(Exception ex, string message) => Lines.Add("Warning: " + message);
+        public new void LogError(Exception ex, string message) => Lines.Add("Error: " + message);
+    }
+
+    [Fact]
+    public async Task GetOrCreateEx_KeepsTheRemovedCallback()
+    {
+        var cache = new MemoryCache(nameof(GetOrCreateEx_KeepsTheRemovedCallback));
+        string? removed = null;
+
+        await cache.GetOrCreateEx("key", () => Task.FromResult("factory"),
+            () => new CacheItemPolicy { RemovedCallback = args => removed = (string)args.CacheItem.Value });
+        cache.Remove("key");
+
+        Assert.Equal("factory", removed);
     }
 }

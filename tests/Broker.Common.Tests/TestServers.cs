@@ -20,11 +20,13 @@ internal sealed class DigestHttpServer : IDisposable
     private readonly HttpListener _listener = new();
     private readonly Func<HttpListenerRequest, string, (int Status, string Type, byte[] Body)> _handler;
     private readonly bool _digest;
+    private readonly bool _qop;
 
-    public DigestHttpServer(Func<HttpListenerRequest, string, (int Status, string Type, byte[] Body)> handler, bool digest = true)
+    public DigestHttpServer(Func<HttpListenerRequest, string, (int Status, string Type, byte[] Body)> handler, bool digest = true, bool qop = true)
     {
         _handler = handler;
         _digest = digest;
+        _qop = qop;
         Port = FreePort();
         _listener.Prefixes.Add($"http://127.0.0.1:{Port}/");
         _listener.Start();
@@ -50,7 +52,7 @@ internal sealed class DigestHttpServer : IDisposable
             if (_digest && !IsAuthorized(request))
             {
                 context.Response.StatusCode = 401;
-                context.Response.AddHeader("WWW-Authenticate", $"Digest realm=\"{Realm}\", nonce=\"{Nonce}\", qop=\"auth\"");
+                context.Response.AddHeader("WWW-Authenticate", $"Digest realm=\"{Realm}\", nonce=\"{Nonce}\"{(_qop ? ", qop=\"auth\"" : "")}");
                 context.Response.Close();
                 continue;
             }
@@ -63,8 +65,8 @@ internal sealed class DigestHttpServer : IDisposable
         }
     }
 
-    /// <summary>RFC 7616 with qop=auth: the digest must cover the request target, query included.</summary>
-    private static bool IsAuthorized(HttpListenerRequest request)
+    /// <summary>RFC 7616 (qop=auth) or RFC 2069 (no qop): the digest must cover the request target, query included.</summary>
+    private bool IsAuthorized(HttpListenerRequest request)
     {
         var header = request.Headers["Authorization"];
         if (header == null || !header.StartsWith("Digest ", StringComparison.Ordinal))
@@ -77,7 +79,9 @@ internal sealed class DigestHttpServer : IDisposable
 
         var ha1 = Md5($"{values["username"]}:{Realm}:{Password}");
         var ha2 = Md5($"{request.HttpMethod}:{values["uri"]}");
-        return values["response"] == Md5($"{ha1}:{Nonce}:{values["nc"]}:{values["cnonce"]}:auth:{ha2}");
+        return _qop
+            ? values["response"] == Md5($"{ha1}:{Nonce}:{values["nc"]}:{values["cnonce"]}:auth:{ha2}")
+            : !values.ContainsKey("qop") && values["response"] == Md5($"{ha1}:{Nonce}:{ha2}");
     }
 
     public static string Md5(string value)

@@ -24,6 +24,8 @@ public class MipTests
     [InlineData("23.1", false, false, false)]
     [InlineData("23.2a", true, false, false)]
     [InlineData("24.1", true, true, false)]
+    [InlineData("24.1.2", true, true, false)]
+    [InlineData("2024 R1", true, true, false)]
     [InlineData("24.2", true, true, true)]
     public void Platform_version_is_compared_by_release(string product, bool r2023R2, bool r2024R1, bool r2024R2)
     {
@@ -40,6 +42,9 @@ public class MipTests
     {
         var onvif = Host.AddCamera("Generic");
         var other = Host.AddCamera("Generic", productId: "Other");
+        var https = Host.AddCamera("Generic");
+        var httpsHardware = Configuration.Instance.GetItem(Host.Server, https.FQID.ParentId, Kind.Hardware);
+        (httpsHardware.Properties["HttpsEnabled"], httpsHardware.Properties["HttpsPort"]) = ("Yes", ""); // port not set: 443
         var mip = Host.NewMipService();
         Assert.Empty(await mip.GetOnvifCameras());
 
@@ -52,6 +57,7 @@ public class MipTests
         Assert.Equal(new Uri("http://127.0.0.1:8080/"), camera.Hardware.EndpointAddress);
         Assert.Equal("secret", camera.Hardware.EndpointPassword);
         Assert.DoesNotContain(cameras, x => x.ObjectId == other.FQID.ObjectId);
+        Assert.Equal(new Uri("https://127.0.0.1:443/"), cameras.Single(x => x.ObjectId == https.FQID.ObjectId).Hardware.EndpointAddress);
     }
 
     [Fact]

@@ -46,10 +46,13 @@ public class SearchTests
     }
 
     [Fact]
-    public void Results_reach_the_host_in_batches_of_five_for_their_own_search_only()
+    public void Results_reach_the_host_in_batches_of_five_for_their_own_search_only_also_after_logoff_and_logon()
     {
         var plugin = new FakeSearchPlugin { Results = 7 };
-        var search = new SearchAgentPluginMgr(plugin).CreateSearchDefinition(new SearchScope());
+        var mgr = new SearchAgentPluginMgr(plugin);
+        mgr.Close(); // logoff
+        plugin.Setup(); // logon: the agent's Init sets the plug-in up again
+        var search = mgr.CreateSearchDefinition(new SearchScope());
         var batches = new List<SearchResultsReadyEventArgs>();
         search.SearchResultsReadyEvent += (_, e) => { lock (batches) batches.Add(e); };
         var session = Guid.NewGuid();

@@ -14,7 +14,7 @@ namespace Broker.Milestone.Plugins.Client
 {
 	public abstract class SCSearchPlugin : IHasLifecycle
 	{
-		private readonly Subject<SearchResultDataItem> _resultSubject = new Subject<SearchResultDataItem>();
+		private Subject<SearchResultDataItem> _resultSubject = new Subject<SearchResultDataItem>();
 		private bool _isSetup;
 
 		public abstract Guid Id { get; }
@@ -42,6 +42,7 @@ namespace Broker.Milestone.Plugins.Client
 		{
 			_isSetup = false;
 			_resultSubject.OnCompleted();
+			_resultSubject = new Subject<SearchResultDataItem>();
 			return Task.CompletedTask;
 		}
 		protected void FireSearchResults(SearchResultDataItem item) => _resultSubject.OnNext(item);

@@ -70,15 +70,15 @@ namespace Broker.Milestone.Services.MipVersion
                 return;
             }
 
-            // Keeps only digits and dots; for example, "24.1a" becomes "24.1".
-            var versionWithoutSymbols = Regex.Replace(version, @"[^\d\.]", string.Empty);
+            // Keeps the release's year and number; for example, "24.1a", "24.1.2" and "2024 R1" become "24.1".
+            var release = Regex.Match(version, @"(?:20)?(\d{2})(?:\.|\s*R)(\d)");
+            var versionWithoutSymbols = release.Success ? $"{release.Groups[1].Value}.{release.Groups[2].Value}" : string.Empty;
             if (!versionWithoutSymbols.IsValid())
             {
                 return;
             }
 
-            // The invariant culture makes the dot the decimal separator; a string with two dots,
-            // such as "24.1.2", fails to parse and leaves _version at 0.
+            // The invariant culture makes the dot the decimal separator.
             if (double.TryParse(versionWithoutSymbols, NumberStyles.Float, CultureInfo.InvariantCulture, out var parsedVersion))
             {
                 _version = parsedVersion;

@@ -17,7 +17,7 @@ namespace Broker.Common.Extensions
             _logSubject = new ();
             _logScheduler = new EventLoopScheduler();
             
-            _logSubscription = _logSubject.ObserveOn(_logScheduler).GroupByInactivityWindowWithAggregation(x => x.Message ?? string.Empty,
+            _logSubscription = _logSubject.ObserveOn(_logScheduler).GroupByInactivityWindowWithAggregation(x => x,
                 TimeSpan.FromSeconds(5),
                 (current, next) => 
                 {
@@ -93,7 +93,7 @@ namespace Broker.Common.Extensions
 
         class SubjectData
         {
-            public SubjectData(object logger, LogLevel level, Exception? exception, string message, uint repeated = 0)
+            public SubjectData(object logger, LogLevel level, Exception? exception, string message, uint repeated = 1)
             {
                 this.Repeated = repeated;
                 this.Logger = logger;

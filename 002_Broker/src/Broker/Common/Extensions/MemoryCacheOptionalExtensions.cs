@@ -16,11 +16,13 @@ public sealed class CacheEntryOptions
     public CacheItemPriority Priority { get; set; }
     public DateTimeOffset AbsoluteExpiration { get; set; } = ObjectCache.InfiniteAbsoluteExpiration;
     public TimeSpan SlidingExpiration { get; set; } = ObjectCache.NoSlidingExpiration;
+    public CacheEntryRemovedCallback? RemovedCallback { get; set; }
     internal CacheItemPolicy ToPolicy() => new CacheItemPolicy
     {
         AbsoluteExpiration = AbsoluteExpiration,
         SlidingExpiration = SlidingExpiration,
-        Priority = Priority
+        Priority = Priority,
+        RemovedCallback = RemovedCallback
     };
 }
 
@@ -53,6 +55,7 @@ public static class MemoryCacheExtensions
             entry.AbsoluteExpiration = policy.AbsoluteExpiration;
             entry.SlidingExpiration = policy.SlidingExpiration;
             entry.Priority = policy.Priority;
+            entry.RemovedCallback = policy.RemovedCallback;
 
             return func();
         });

@@ -88,10 +88,10 @@ public class HttpDigestHelper
     {
         var digestResponse = GenerateDigestResponse(username, password, cacheData);
         var header = $"username=\"{username}\", realm=\"{cacheData.Realm}\"";
-        header += $", nonce=\"{cacheData.Nonce}\", uri=\"{cacheData.Uri}\", qop=\"{cacheData.Qop}\"";
+        header += $", nonce=\"{cacheData.Nonce}\", uri=\"{cacheData.Uri}\"";
         
         if (cacheData.Qop == "auth")
-            header += $", nc=\"{cacheData.NcString}\", cnonce=\"{cacheData.Cnonce}\"";
+            header += $", qop=\"{cacheData.Qop}\", nc=\"{cacheData.NcString}\", cnonce=\"{cacheData.Cnonce}\"";
 
         header += $", response=\"{digestResponse}\"";
         return header;
@@ -105,7 +105,7 @@ public class HttpDigestHelper
                    $"{cacheData.Method}:{cacheData.Uri}".Md5()).Md5();
 
         return ($"{username}:{cacheData.Realm}:{password}".Md5() + ":" + cacheData.Nonce + ":" + 
-               cacheData.Qop + ":" + $"{cacheData.Method}:{cacheData.Uri}".Md5()).Md5();
+               $"{cacheData.Method}:{cacheData.Uri}".Md5()).Md5();
     }
 
     private static CacheData GenerateCacheData(HttpRequestMessage request, AuthenticationHeaderValue authHeader)

@@ -91,9 +91,9 @@ namespace Broker.Milestone.Services.Mip.Types
 			{
 				ushort result = 443;
 				string text = ((IEnumerable<string>)this._general.GetPropertyKeys()).FirstOrDefault((string x) => x.InsensitiveEquals("HttpsPort"));
-				if (text.IsValid())
+				if (text.IsValid() && ushort.TryParse(this._general.GetProperty(text), NumberStyles.Any, CultureInfo.InvariantCulture, out var port))
 				{
-					ushort.TryParse(this._general.GetProperty(text), NumberStyles.Any, CultureInfo.InvariantCulture, out result);
+					result = port;
 				}
 				return result;
 			}

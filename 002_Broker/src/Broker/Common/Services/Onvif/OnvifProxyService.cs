@@ -237,6 +237,7 @@ namespace Broker.Common.Services.Onvif {
 					&& !this._updateDirectCreds.BgItemCts.IsCancellationRequested
 				) {
 					using var _ = await this.Locker.TryLock(this.GetLockId(), TimeSpan.FromMilliseconds(20));
+					if (_ == System.Reactive.Disposables.Disposable.Empty) { continue; }
 					if (this._directCredsExpiration is { } c
 						&& c != default
 						&& !this._updateDirectCreds.BgItemCts.IsCancellationRequested

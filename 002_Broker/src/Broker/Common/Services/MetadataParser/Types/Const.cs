@@ -164,7 +164,7 @@ public static class Const
         colorspaces = Colorspaces.Rgb;
         if (element.GetAttribute<string>(Colorspace, out var colorspaceXml))
         {
-            if (colorspaceXml.InsensitiveEquals(YCbCr))
+            if (colorspaceXml.Substring(colorspaceXml.LastIndexOf('/') + 1).InsensitiveEquals(YCbCr))
                 colorspaces = Colorspaces.YCbCr;
         }
         else
