@@ -88,6 +88,7 @@ public class ImageViewerWpfControl : UserControl
     public void Initialize() { }
     public void Connect() => ImageDisplayed?.Invoke(this, new ImageDisplayedEventArgs { WindowSize = PaintSize });
     public void Disconnect() { }
+    public void Close() => Disconnect();
 }
 
 public delegate void NewBitmapEventHandler(Bitmap bitmap);

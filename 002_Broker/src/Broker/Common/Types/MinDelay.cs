@@ -29,14 +29,14 @@ namespace Broker.Common.Types
 
         public Task Start(TimeSpan timeSpan, Action action)
         {
-            _endTime = DateTime.Now.Add(timeSpan);
+            Start(timeSpan);
             action.Invoke();
             return Delay();
         }
 
         public async Task Start(TimeSpan timeSpan, Func<Task> func)
         {
-            _endTime = DateTime.Now.Add(timeSpan);
+            Start(timeSpan);
             await func.Invoke();
             await Delay();
         }

@@ -77,6 +77,12 @@ namespace Broker.Milestone.Services.Mip.Types
 
 		public bool IsHalo => HardwareConfigItem.Model.InsensitiveContains("Halo");
 
+		public string DriverClass => this.GeneralSetting("DriverClass");
+
+		public string Channel => this.GeneralSetting("Channel");
+
+		public ConfigurationApiConnection Connection => ConfigurationApiConnection.Get(this.ServerId);
+
 		private bool IsHttps
 		{
 			get
@@ -97,6 +103,11 @@ namespace Broker.Milestone.Services.Mip.Types
 				}
 				return result;
 			}
+		}
+		private string GeneralSetting(string key)
+		{
+			string name = this._general?.GetPropertyKeys().FirstOrDefault((string x) => x.InsensitiveEquals(key));
+			return name.IsValid() ? this._general.GetProperty(name) ?? string.Empty : string.Empty;
 		}
 		private void Init()
 		{

@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Threading.Tasks;
 using Broker.Common.Extensions;
 using VideoOS.Platform.ConfigurationItems;
@@ -21,30 +20,5 @@ public class MipHardwareDeviceEventConfig(HardwareDeviceEvent hardwareDeviceEven
             child.Enabled = enabled;
         hardwareDeviceEvent.Save();
         return Task.FromResult(true);
-    }
-}
-
-/// <summary>
-/// The hardware's driver as its driver settings ("Settings"/"General") name it, and the server's
-/// configuration API that holds its devices.
-/// </summary>
-public static class MipHardwareDriver
-{
-    extension(MipHardware hardware)
-    {
-        public string DriverClass => hardware.GeneralSetting("DriverClass");
-
-        public string Channel => hardware.GeneralSetting("Channel");
-
-        public ConfigurationApiConnection Connection => ConfigurationApiConnection.Get(hardware.ServerId);
-    }
-
-    private static string GeneralSetting(this MipHardware hardware, string key)
-    {
-        var general = hardware.HardwareConfigItem.HardwareDriverSettingsFolder.HardwareDriverSettings
-            .FirstOrDefault(x => x.DisplayName.InsensitiveEquals("Settings"))?.HardwareDriverSettingsChildItems
-            .FirstOrDefault(x => x.DisplayName.InsensitiveEquals("General"));
-        var name = general?.GetPropertyKeys().FirstOrDefault(x => x.InsensitiveEquals(key));
-        return name.IsValid() ? general!.GetProperty(name) ?? string.Empty : string.Empty;
     }
 }
