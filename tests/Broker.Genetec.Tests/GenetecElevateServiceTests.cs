@@ -1,6 +1,6 @@
+using Broker.Common.Services.Elevate;
 using Broker.Common.Services.Elevate.Types;
 using Broker.Common.Types;
-using Broker.Genetec.Services.Elevate;
 using Xunit;
 
 namespace Broker.Genetec.Tests;
@@ -8,15 +8,13 @@ namespace Broker.Genetec.Tests;
 public class GenetecElevateServiceTests
 {
     private readonly GenetecHost _host = new();
-    private readonly GenetecElevateService _elevate;
+    private readonly IElevateService _elevate;
 
     public GenetecElevateServiceTests()
     {
-        _elevate = new GenetecElevateService(GenetecHost.Log<GenetecElevateService>(), _host.Gip, _host.Utilities)
-        {
-            CameraEndpointInfo = new CameraEndpointInfo2("cam.local", "user", "secret", _host.Camera.Guid),
-            ElevateEndpointInfo = new ElevateEndpointInfo("cloud-user", "cloud-secret")
-        };
+        _elevate = _host.Resolve<IElevateService>("CustomElevateService");
+        _elevate.CameraEndpointInfo = new CameraEndpointInfo2("cam.local", "user", "secret", _host.Camera.Guid);
+        _elevate.ElevateEndpointInfo = new ElevateEndpointInfo("cloud-user", "cloud-secret");
     }
 
     [Fact]

@@ -1,5 +1,7 @@
+using Broker.Common.Services.Onvif;
 using Broker.Common.Services.Onvif.Types;
-using Broker.Genetec.Services.Onvif;
+using Broker.Genetec.Pages;
+using GenetecServerPlugin;
 using Xunit;
 
 namespace Broker.Genetec.Tests;
@@ -7,28 +9,40 @@ namespace Broker.Genetec.Tests;
 public class GenetecOnvifServiceTests
 {
     private readonly GenetecHost _host = new();
-    private readonly GenetecOnvifService _onvif;
+    private readonly IOnvifService _onvif;
 
     public GenetecOnvifServiceTests()
     {
-        _onvif = new GenetecOnvifService(GenetecHost.Log<GenetecOnvifService>(), _host.Gip, _host.Utilities, null);
+        _onvif = _host.Resolve<IOnvifService>("CustomOnvifService");
     }
 
     private Task<bool> SetCamera(string deviceId) =>
         _onvif.SetEndpointInfo(new OnvifEndpointInfo("cam.local", 80, null, null, 0, deviceId));
 
     [Fact]
-    public async Task Calls_go_through_the_server_plugin_for_the_set_camera()
+    public async Task The_page_camera_endpoints_go_through_the_proxy_and_the_server_plugin()
     {
-        Assert.True(await SetCamera(_host.Camera.Guid.ToString()));
+        var gate = _host.AddCamera("Gate", "Dranetia", new CameraModel { Host = "gate.local", Username = "user", Password = "secret" });
+        var page = (AnalyticsConfigPage)_host.Workspace.Pages.Single().CreatePage();
+        await page.ViewModel.LoadCameras();
+        var onvif = _host.Resolve<IOnvifService>();
 
-        Assert.Equal($"rtsp://cam.local:554/{_host.Camera.Guid:N}", await _onvif.GetFirstRtspUri());
-        Assert.True(await _onvif.HasPtz2Support());
-        Assert.False(await _onvif.HasAnnexSupport());
-        Assert.True(await _onvif.GoToPreset("1"));
-        Assert.False(await _onvif.GoToPreset("2"));
-        var credential = await _onvif.GetCredentials();
+        page.ViewModel.SelectedCamera = _host.Camera;
+        Assert.True(await onvif.SetEndpointInfo(page.ViewModel.OnvifEndpoint));
+        Assert.Equal($"rtsp://cam.local:554/{_host.Camera.Guid:N}", await onvif.GetFirstRtspUri());
+        Assert.True(await onvif.HasPtz2Support());
+        Assert.False(await onvif.HasAnnexSupport());
+        Assert.True(await onvif.GoToPreset("1"));
+        Assert.False(await onvif.GoToPreset("2"));
+        var credential = await onvif.GetCredentials();
         Assert.Equal(("cam.local", "user", "secret"), (credential!.EndpointInfo.Host, credential.EndpointInfo.User, credential.EndpointInfo.Password));
+
+        page.ViewModel.SelectedCamera = gate;
+        Assert.True(await onvif.SetEndpointInfo(page.ViewModel.OnvifEndpoint));
+        Assert.Equal($"rtsp://gate.local:554/{gate.Guid:N}", await onvif.GetFirstRtspUri());
+
+        Assert.False(await onvif.SetEndpointInfo(new OnvifEndpointInfo { DeviceId = Guid.NewGuid().ToString() }));
+        Assert.Null(await onvif.GetFirstRtspUri());
     }
 
     [Fact]

@@ -1,6 +1,6 @@
 using System.Reactive.Linq;
 using Broker.Common.Services.Onvif.Types;
-using Broker.Genetec.Services.Onvif;
+using Broker.Common.Services.Onvif.Types.Snapshots;
 using Xunit;
 
 namespace Broker.Genetec.Tests;
@@ -12,7 +12,7 @@ public class GenetecSnapshotServiceTests
     [Fact]
     public async Task Snapshots_fail_without_a_known_camera()
     {
-        var service = new GenetecSnapshotService(GenetecHost.Log<GenetecSnapshotService>(), _host.Engine, null);
+        var service = _host.Resolve<ISnapshotService>();
 
         foreach (var deviceId in new[] { "lobby-camera", Guid.NewGuid().ToString() })
             await Assert.ThrowsAnyAsync<Exception>(async () =>

@@ -9,19 +9,13 @@ public class GipServiceTests
 {
     private readonly GenetecHost _host = new();
 
-    private Camera AddCamera(string name, string manufacturer)
-    {
-        var unit = _host.Engine.Add(new VideoUnit { Name = name, Manufacturer = manufacturer });
-        return _host.Engine.Add(new Camera { Name = name, Unit = unit.Guid });
-    }
-
     [Fact]
     public async Task Cameras_are_filtered_by_manufacturer_and_name_up_to_the_count()
     {
         _host.Camera.Unit = _host.Engine.Add(new VideoUnit { Manufacturer = "Other" }).Guid;
-        for (var i = 0; i < 10; i++) AddCamera($"Other {i}", "Other");
-        var dock = AddCamera("Dock", "Dranetia");
-        var gate = AddCamera("Gate", "dranetia");
+        for (var i = 0; i < 10; i++) _host.AddCamera($"Other {i}", "Other");
+        var dock = _host.AddCamera("Dock", "Dranetia");
+        var gate = _host.AddCamera("Gate", "dranetia");
 
         Assert.Equal(new[] { dock, gate }, await _host.Gip.GetCameras(null));
         Assert.Equal(new[] { dock }, await _host.Gip.GetCameras(new CameraQueryOptions(1)));
@@ -66,8 +60,7 @@ public class GipServiceTests
         Assert.Contains("Unsupported proxy request type", unknownKind.Error);
 
         _host.Plugin.Dispose();
-        var gip = new Services.Gip.GipService(GenetecHost.Log<Services.Gip.GipService>(), _host.Engine, _host.Utilities);
-        var noPlugin = await gip.SendProxyRequest(new OnvifProxyRequest { CameraId = _host.Camera.Guid, MethodName = "GetRules", SerializeAs = Common.Types.SerializationMethod.Xml });
+        var noPlugin = await _host.Gip.SendProxyRequest(new OnvifProxyRequest { CameraId = _host.Camera.Guid, MethodName = "GetRules", SerializeAs = Common.Types.SerializationMethod.Xml });
         Assert.Contains("ForensicSearchServerPluginName", noPlugin.Error);
     }
 }
