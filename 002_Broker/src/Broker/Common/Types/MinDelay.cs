@@ -4,12 +4,15 @@ using System.Threading.Tasks;
 namespace Broker.Common.Types
 {
     /// <summary>
-    /// Makes a step last at least a given time: Start notes the end time, Delay waits for what is left of it.
+    /// Class intended to rate-limit actions (where only the lastest action matters), where an action.Invoke() will call queue up the next
+    /// action if the specified delay has elapsed, otherwise it will wait until then
+    /// 
+    /// Our use-case is basically where we can't block on UI thread while we wait for onvif calls to complete regarding updating
+    /// the ptz motor position for perimeter security rules
     /// </summary>
     public class MinDelay
     {
-        private DateTime _endTime;
-
+        DateTime _endTime;
         private int TimeLeftMs => Math.Max(0, (int)(_endTime - DateTime.Now).TotalMilliseconds);
 
         /// <summary>
@@ -17,11 +20,13 @@ namespace Broker.Common.Types
         /// </summary>
         public MinDelay() {}
 
+        /// <param name="timeSpan">The length of time to wait before performing the action</param>
         public MinDelay(TimeSpan timeSpan)
         {
             Start(timeSpan);
         }
 
+        /// <param name="timeSpan">The length of time to wait before performing the action</param>
         public void Start(TimeSpan timeSpan)
         {
             _endTime = DateTime.Now.Add(timeSpan);
@@ -29,20 +34,21 @@ namespace Broker.Common.Types
 
         public Task Start(TimeSpan timeSpan, Action action)
         {
-            Start(timeSpan);
+            _endTime = DateTime.Now.Add(timeSpan);
             action.Invoke();
             return Delay();
         }
 
         public async Task Start(TimeSpan timeSpan, Func<Task> func)
         {
-            Start(timeSpan);
+            _endTime = DateTime.Now.Add(timeSpan);
             await func.Invoke();
             await Delay();
         }
 
         public Task Delay()
         {
+            // Task.Delay completes immediately once the end time has passed
             return Task.Delay(TimeLeftMs);
         }
     }

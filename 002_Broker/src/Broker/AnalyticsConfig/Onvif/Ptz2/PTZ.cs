@@ -181,16 +181,6 @@ namespace Broker.AnalyticsConfig.Onvif.Ptz2 {
     public partial class MoveAndStartTrackingResponse {
     }
     
-    /// <remarks>tptz:Capabilities; MoveAndTrack lists the tracking methods the device supports.</remarks>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.4161.0")]
-    [System.SerializableAttribute()]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.onvif.org/ver20/ptz/wsdl")]
-    public partial class Capabilities {
-        
-        [System.Xml.Serialization.XmlAttributeAttribute()]
-        public string[] MoveAndTrack { get; set; }
-    }
-    
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.4161.0")]
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.onvif.org/ver10/schema")]

@@ -1,17 +1,13 @@
 using System.ServiceModel;
 using Broker.Common.Services.Onvif.Types;
 
-namespace Broker.Common.Types.Misc
+namespace Broker.Common.Types.Misc;
+
+internal static class ClientBaseExtensions
 {
-    public static class ClientBaseExtensions
+    public static DisposableClient<T> Disposable<T>(this T self)
+        where T : class, ICommunicationObject
     {
-        /// <summary>
-        /// Wraps a WCF client so a using block closes (or aborts) it.
-        /// </summary>
-        public static DisposableClient<T> Disposable<T>(this T self)
-            where T : class, ICommunicationObject
-        {
-            return new DisposableClient<T>(self);
-        }
+        return new DisposableClient<T>(self);
     }
 }

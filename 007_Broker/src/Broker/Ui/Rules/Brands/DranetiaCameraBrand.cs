@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Broker.Ui.Extensions;
 using Broker.Ui.Interfaces;
-using Broker.Ui.Onvif;
 using Broker.Ui.Rules.Dranetia;
 using Broker.Ui.Rules.Types;
 using Broker.Ui.Rules.Types.Presets;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Broker.Ui.Extensions;
 using Broker.Ui.Interfaces;
-using Broker.Ui.Onvif;
 using Broker.Ui.Rules.Galrarel;
 using Broker.Ui.Rules.Types;
 using Broker.Ui.Rules.Types.Presets;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Broker.Ui.Extensions;
 using Broker.Ui.Interfaces;
-using Broker.Ui.Onvif;
 using Broker.AnalyticsConfig.Onvif.Analytics;
 using Broker.Ui.Rules.Dranetia.Types;
 using Broker.Ui.Rules.Dranetia.Types.AnalyticTypes;

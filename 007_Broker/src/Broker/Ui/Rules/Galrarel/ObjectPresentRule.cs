@@ -8,7 +8,6 @@ using Broker.Ui.Controls.Ixsario.Overlays.Types;
 using Broker.Ui.Controls.Ixsario.Types;
 using Broker.Ui.Extensions;
 using Broker.Ui.Interfaces;
-using Broker.Ui.Onvif;
 using Broker.AnalyticsConfig.Onvif.Analytics;
 using Broker.Ui.Resources.Languages;
 using Broker.Ui.Rules.Galrarel.Types;

@@ -4,20 +4,16 @@
  */
 using Broker.Common.Extensions;
 
-namespace Broker.Common.Services.Rtsp.Types;
+namespace Broker.Common.Services.Rtsp.Types {
+    public class RtspEndpointInfo {
+        public string Endpoint { get; set; }
+        public string Username { get; set; }
+        public string Password { get; set; }
+        /// <summary>RTP over the RTSP connection rather than over UDP.</summary>
+        public bool PreferTcp { get; set; } = true;
 
-public class RtspEndpointInfo
-{
-    public string Endpoint { get; set; }
+        public bool HasCredentials => Username.IsValid() && Password.IsValid();
 
-    public string Username { get; set; }
-
-    public string Password { get; set; }
-
-    /// <summary>RTP over the RTSP connection rather than over UDP.</summary>
-    public bool PreferTcp { get; set; } = true;
-
-    public bool HasCredentials => Username.IsValid() && Password.IsValid();
-
-    public override string ToString() => $"{Endpoint}.{Username}.{Password?.Fnv1a64()}.{PreferTcp}";
+        public override string ToString() => $"{Endpoint}.{Username}.{Password?.Fnv1a64()}.{PreferTcp}";
+    }
 }

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Broker.Ui.Extensions;
 using Broker.Ui.Interfaces;
-using Broker.Ui.Onvif;
 using Broker.AnalyticsConfig.Onvif.Analytics;
 using Broker.Ui.Rules.Dranetia.Types.AnalyticTypes;
 using Broker.Ui.Rules.Types;

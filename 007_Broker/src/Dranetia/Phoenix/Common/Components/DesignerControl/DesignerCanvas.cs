@@ -17,10 +17,8 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Input;
 using Broker.Ui.Types;
-using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.Events;
+using Dranetia.Phoenix.Common.Events;
 using Dranetia.Phoenix.Common.Extensions;
-using Broker.Ui.Controls.Ixsario.DrawingCanvas.DesignerControl;
-using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.Extensions;
 
 namespace Dranetia.Phoenix.Common.Components.DesignerControl
 {

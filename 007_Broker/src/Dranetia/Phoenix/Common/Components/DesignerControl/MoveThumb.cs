@@ -9,8 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using Dranetia.Phoenix.Common.Extensions;
-using Broker.Ui.Controls.Ixsario.DrawingCanvas.DesignerControl;
-using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.Extensions;
 
 namespace Dranetia.Phoenix.Common.Components.DesignerControl
 {

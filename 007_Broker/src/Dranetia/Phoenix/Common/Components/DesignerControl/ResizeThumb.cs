@@ -10,7 +10,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
-using Broker.Ui.Controls.Ixsario.DrawingCanvas.DesignerControl;
 
 namespace Dranetia.Phoenix.Common.Components.DesignerControl
 {

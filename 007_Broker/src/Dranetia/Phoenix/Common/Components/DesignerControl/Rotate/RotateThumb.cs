@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using Dranetia.Phoenix.Common.Extensions;
-using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.Extensions;
 
 namespace Dranetia.Phoenix.Common.Components.DesignerControl.Rotate
 {

@@ -1,4 +1,4 @@
-namespace Broker.Ui.Onvif.Ptz2
+namespace Broker.AnalyticsConfig.Onvif.Ptz2
 {
     using System.Xml;
     using System.Xml.Serialization;

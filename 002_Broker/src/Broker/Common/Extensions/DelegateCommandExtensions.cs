@@ -1,8 +1,8 @@
 using Prism.Commands;
 using System.Windows.Input;
 
-namespace Broker.Ui.Extensions {
-    internal static class DelegateCommandExtensions {
+namespace Broker.Common.Extensions {
+    public static class DelegateCommandExtensions {
         public static void ExecuteIfCan(this ICommand self, object parameter = null) {
             if (self.IsValid() && self.CanExecute(parameter))
                 self.Execute(parameter);
