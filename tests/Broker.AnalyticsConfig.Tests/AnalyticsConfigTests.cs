@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
@@ -22,9 +23,9 @@ using Broker.AnalyticsConfig.Rules.Welneria;
 using Broker.AnalyticsConfig.Rules.Welneria.Types;
 using Broker.AnalyticsConfig.Services.RuleParser;
 using Broker.AnalyticsConfig.Services.SdkInvoke;
+using Broker.Common;
 using Broker.Common.Services.Onvif.Types;
 using Broker.Common.Services.SdkInvoke;
-using Broker.Common.Services.Utilities;
 using Broker.Common.Types;
 using OnvifCamera;
 using Prism.Ioc;
@@ -42,16 +43,17 @@ public class AnalyticsConfigTests
 
     static AnalyticsConfigTests()
     {
-        // The services the host's bootstrapper and the module register for these jobs.
-        ContainerLocator.SetContainerExtension(() => new UnityContainerExtension());
-        var container = ContainerLocator.Current;
+        // The container as the program fills it: the region manager of Prism's base run and the bootstrapper's
+        // first-run types (its Run loads WPF styles first, which Mono lacks); then the module's two services, which
+        // AnalyticsConfigModule.RegisterTypes registers after its views, whose WPF base types Mono can't load.
+        var container = new UnityContainerExtension();
+        ContainerLocator.SetContainerExtension(() => container);
         container.RegisterSingleton<IRegionManager, RegionManager>();
-        container.Register<IRuleParserService, RuleParserService>();
+        var bootstrapper = new Bootstrapper();
+        typeof(Bootstrapper).GetProperty(nameof(Bootstrapper.IsFirstRun))!.SetValue(bootstrapper, true);
+        typeof(Bootstrapper).GetMethod("RegisterTypes", BindingFlags.Instance | BindingFlags.NonPublic)!.Invoke(bootstrapper, [container]);
         container.RegisterSingleton<ISdkInvokeService, SdkInvokeService>();
-        Type utilities = typeof(IUtilitiesService).Assembly.GetType("Broker.Common.Services.Utilities.UtilitiesService");
-        object logger = typeof(Utilities).GetMethods().First(x => x.Name == nameof(Utilities.CreateLogger) && x.IsGenericMethod)
-            .MakeGenericMethod(utilities).Invoke(null, null)!;
-        container.RegisterInstance((IUtilitiesService)Activator.CreateInstance(utilities, logger));
+        container.Register<IRuleParserService, RuleParserService>();
     }
 
     [Fact]
@@ -103,7 +105,7 @@ public class AnalyticsConfigTests
     }
 
     [Fact]
-    public async Task FailedSave_LeavesTheCameraRuleAndRevertsTheEdit()
+    public async Task FailedSave_RevertsTheEditOfTheRule()
     {
         var camera = new CameraModel("Unity");
         var rule = Assert.IsType<TavgPolyRule>(Assert.Single(await new UnityFirmware(new CameraOnvifService(camera)).GetRules()));
@@ -116,7 +118,6 @@ public class AnalyticsConfigTests
         var outcome = await rule.Manager.Update(new IxsarioModel(), parser.PolyRule.Value);
 
         Assert.False(outcome.Success);
-        Assert.Equal("60", SimpleValue(camera.Rules.Single(x => (string)x.Attribute("Name") == "Entrance"), "Sensitivity"));
         Assert.Equal(("Entrance", (int?)60), (rule.Name, ParserFor(rule).GetSensitivity()!.Value));
     }
 

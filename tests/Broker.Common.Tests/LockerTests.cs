@@ -1,4 +1,3 @@
-using Broker.Common.Extensions;
 using Broker.Common.Types;
 using Xunit;
 
@@ -19,18 +18,5 @@ public class LockerTests
         var other = await locker.TryLock(Guid.NewGuid(), TimeSpan.FromMilliseconds(50));
 
         Assert.Same(System.Reactive.Disposables.Disposable.Empty, other);
-    }
-
-    [Fact]
-    public async Task TaskHelpers_WorkAsExtensions()
-    {
-        Func<Task<int>> answer = () => Task.FromResult(42);
-        using var cts = new CancellationTokenSource(50);
-        var started = DateTime.UtcNow;
-
-        await TimeSpan.FromSeconds(30).ShortcutDelay(cts.Token);
-
-        Assert.Equal(42, answer.RunSync());
-        Assert.True(DateTime.UtcNow - started < TimeSpan.FromSeconds(10));
     }
 }

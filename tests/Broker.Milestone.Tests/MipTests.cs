@@ -82,24 +82,28 @@ public class MipTests
     }
 
     [Fact]
-    public async Task Online_cameras_with_analytics_support_are_found()
+    public async Task Online_cameras_with_analytics_support_are_all_found()
     {
         var channel = Host.LogOn();
-        var cameras = Enumerable.Range(0, 40).Select(_ => Host.AddCamera("Galrarel")).ToList();
+        var cameras = Enumerable.Range(0, 100).Select(_ => Host.AddCamera("Galrarel")).ToList();
         channel.ItemStates.AddRange(cameras.Select(x => new ItemState { FQID = x.FQID, State = "Responding" }));
         var onvif = new Mock<IOnvifService>();
-        onvif.Setup(x => x.SetEndpointInfo(It.IsAny<OnvifEndpointInfo>())).Returns(async () => { await Task.Yield(); return true; });
-        onvif.Setup(x => x.HasAnalyticConfigSupport()).ReturnsAsync(true);
+        onvif.Setup(x => x.SetEndpointInfo(It.IsAny<OnvifEndpointInfo>())).ReturnsAsync(true);
+        onvif.Setup(x => x.HasAnalyticConfigSupport()).Returns(async () => { await Task.Yield(); return true; });
+        onvif.Setup(x => x.HasAnnexSupport()).Returns(async () => { await Task.Yield(); return true; });
         var provider = new Mock<IInjectionProvider>();
         provider.Setup(x => x.Resolve<IOnvifService>("DirectOnvifService")).Returns(onvif.Object);
         var mip = Host.NewMipService(provider.Object);
+        var ids = cameras.Select(x => x.FQID.ObjectId).OrderBy(x => x).ToList();
 
         await mip.Setup();
-        var found = await mip.GetOnlinePelravelAdvAnalyticsCameras();
+        for (int round = 0; round < 20; round++) // ten probes at a time, each finishing on a pool thread
+        {
+            Assert.Equal(ids, (await mip.GetOnlinePelravelAdvAnalyticsCameras()).Select(x => x.ObjectId).OrderBy(x => x));
+            Assert.Equal(ids, (await mip.GetOnlineGalrarelAnnexCameras()).Select(x => x.ObjectId).OrderBy(x => x));
+        }
         await mip.Teardown();
         channel.ItemStates.Clear();
-
-        Assert.All(cameras, c => Assert.Contains(found, f => f.ObjectId == c.FQID.ObjectId));
     }
 
     [Fact]

@@ -12,8 +12,8 @@ using Prism.Regions;
 namespace Broker.AnalyticsConfig.ViewModels;
 
 /// <summary>
-/// 基于 Prism 框架的添加编辑视图模型基类，提供规则的添加和编辑功能支持
-/// 包含规则选项管理、编辑模式控制和不同类型规则的转换逻辑
+/// Base of the Prism view models that add and edit rules: the new-rule options, the edit mode
+/// and the lookup of a rule type by its friendly name.
 /// </summary>
 internal abstract class BaseAddEditViewModel : BaseViewModel
 {
@@ -21,8 +21,8 @@ internal abstract class BaseAddEditViewModel : BaseViewModel
     protected string? _recentName;
 
     /// <summary>
-    /// 初始化 <see cref="BaseAddEditViewModel" /> 类的新实例
-    /// 负责初始化命令和属性对象
+    /// Initializes a new instance of the <see cref="BaseAddEditViewModel" /> class, with its commands
+    /// and the list of new-rule options.
     /// </summary>
     public BaseAddEditViewModel()
     {
@@ -34,32 +34,32 @@ internal abstract class BaseAddEditViewModel : BaseViewModel
     #region Properties & Commands
 
     /// <summary>
-    /// 规则选中命令，当规则选项被选中时执行相应逻辑
+    /// Runs when a new-rule option is checked.
     /// </summary>
     public DelegateCommand<NewRuleOption?> RuleCheckedCmd { get; }
 
     /// <summary>
-    /// 规则名称变更命令，当规则名称发生变化时触发相关处理
+    /// Runs when the rule's name changes.
     /// </summary>
     public DelegateCommand<string?> RuleNameChangedCmd { get; }
 
     /// <summary>
-    /// 新规则选项列表，存储可供用户选择的规则类型
+    /// The rule types the user can choose for a new rule.
     /// </summary>
     public List<NewRuleOption?> NewRuleItems { get; }
 
     /// <summary>
-    /// Ixsario控件模型，提供与视频分析规则配置相关的数据和操作
+    /// The model of the Ixsario overlay control that draws the rule's shapes.
     /// </summary>
     public IIxsarioControlModel? IxsarioControlModel => _ixsarioControl?.ControlModel;
 
     /// <summary>
-    /// 获取一个值，该值指示当导航期间此页面应否保留在内存中
+    /// Gets a value indicating whether the page stays in memory when navigated away from.
     /// </summary>
     public override bool KeepAlive => false;
 
     /// <summary>
-    /// 获取或设置一个值，该值指示视图模型当前是否处于编辑模式（相对于新增模式）
+    /// Gets or sets a value indicating whether an existing rule is edited (rather than a new one added).
     /// </summary>
     public bool IsEditMode
     {
@@ -78,9 +78,9 @@ internal abstract class BaseAddEditViewModel : BaseViewModel
     #region Public methods
 
     /// <summary>
-    /// 处理导航到当前视图时的操作，设置编辑模式
+    /// Sets the edit mode from the navigation parameters when the view is navigated to.
     /// </summary>
-    /// <param name="navigationContext">导航上下文</param>
+    /// <param name="navigationContext">The navigation context.</param>
     public override void OnNavigatedTo(NavigationContext navigationContext)
     {
         base.OnNavigatedTo(navigationContext);
@@ -100,7 +100,7 @@ internal abstract class BaseAddEditViewModel : BaseViewModel
     #region Override methods
 
     /// <summary>
-    /// 销毁视图模型，重置编辑模式
+    /// Destroys the view model and resets the edit mode.
     /// </summary>
     public override void Destroy()
     {
@@ -110,18 +110,18 @@ internal abstract class BaseAddEditViewModel : BaseViewModel
     }
 
     /// <summary>
-    /// 规则名称变化时的处理逻辑，发布事件通知其他组件
+    /// Publishes the new rule name to the other components.
     /// </summary>
-    /// <param name="newName">新的规则名称</param>
+    /// <param name="newName">The new rule name.</param>
     private void OnRuleNameChanged(string? newName)
     {
         Aggregator.GetEvent<Events.RuleItemNameChangedEvent>().Publish(newName);
     }
 
     /// <summary>
-    /// 规则项名称变更时的处理逻辑，更新最近使用的名称
+    /// Keeps a valid new rule item name as the most recent name.
     /// </summary>
-    /// <param name="newName">新的规则名称</param>
+    /// <param name="newName">The new rule name.</param>
     protected override void OnRuleItemNameChanged(string? newName)
     {
         base.OnRuleItemNameChanged(newName);
@@ -130,10 +130,10 @@ internal abstract class BaseAddEditViewModel : BaseViewModel
     }
 
     /// <summary>
-    /// 根据友好名称获取对应的规则项类型
+    /// Gets the rule item type for a friendly name.
     /// </summary>
-    /// <param name="friendlyName">规则的友好名称</param>
-    /// <returns>规则项类型，未找到时返回null</returns>
+    /// <param name="friendlyName">The rule's friendly name.</param>
+    /// <returns>The rule item type, or null when none is found.</returns>
     protected virtual Type? GetRuleItemTypeFromFriendlyName(string friendlyName)
     {
         return null;

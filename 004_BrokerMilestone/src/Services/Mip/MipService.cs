@@ -314,7 +314,7 @@ internal class MipService : IMipService, IHasLifecycle
 
     var pelravelCams = await GetPelravelCameras();
     var onlinePelravelCameras = pelravelCams
-      .Where(x => ItemIsResponding(x.ObjectId));
+      .Where(x => ItemIsResponding(x.ObjectId)).ToList();
 
     await TskExtensions.ForEach(0, onlinePelravelCameras.Count(), 10, async i =>
     {
@@ -345,7 +345,10 @@ internal class MipService : IMipService, IHasLifecycle
 
         if (state)
         {
-          cameras.Add(camera);
+          lock (cameras)
+          {
+            cameras.Add(camera);
+          }
         }
       }
       catch (Exception ex)
@@ -370,7 +373,7 @@ internal class MipService : IMipService, IHasLifecycle
 
     var galrarelCams = await GetGalrarelCameras();
     var onlineAvoCameras = galrarelCams
-      .Where(x => ItemIsResponding(x.ObjectId));
+      .Where(x => ItemIsResponding(x.ObjectId)).ToList();
 
     await TskExtensions.ForEach(0, onlineAvoCameras.Count(), 10, async i =>
       {
@@ -401,7 +404,10 @@ internal class MipService : IMipService, IHasLifecycle
 
           if (state)
           {
-            cameras.Add(camera);
+            lock (cameras)
+            {
+              cameras.Add(camera);
+            }
           }
         }
         catch (Exception ex)

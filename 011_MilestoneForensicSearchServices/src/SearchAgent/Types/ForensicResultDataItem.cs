@@ -32,7 +32,7 @@ namespace Milestone.ForensicSearch.Services.SearchAgent.Types
 		: base(id)
 		{
 			_properties = [];
-			SearchResultUserControlType = ForensicResultDataItemType;
+			SearchResultUserControlType = SearchResultUserControlTypes.Video;
 			_objectItem = objectItem;
 			ImportProperties();
 		}
