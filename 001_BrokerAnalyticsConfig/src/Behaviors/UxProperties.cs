@@ -43,6 +43,21 @@ namespace Broker.AnalyticsConfig.Behaviors
             if (sender is TextBlock textBlock)
             {
                 Unsubscribe(textBlock);
+                textBlock.Loaded -= OnTextBlockLoaded;
+                textBlock.Loaded += OnTextBlockLoaded;
+            }
+        }
+
+        static void OnTextBlockLoaded(object sender, RoutedEventArgs e)
+        {
+            if (sender is TextBlock textBlock)
+            {
+                textBlock.Loaded -= OnTextBlockLoaded;
+                Unsubscribe(textBlock);
+                if (GetAutoTooltip(textBlock))
+                {
+                    Subscribe(textBlock);
+                }
             }
         }
 
@@ -157,6 +172,21 @@ namespace Broker.AnalyticsConfig.Behaviors
             if (sender is TextBox textBox)
             {
                 Unsubscribe(textBox);
+                textBox.Loaded -= TextBoxLoaded;
+                textBox.Loaded += TextBoxLoaded;
+            }
+        }
+
+        static void TextBoxLoaded(object sender, RoutedEventArgs e)
+        {
+            if (sender is TextBox textBox)
+            {
+                textBox.Loaded -= TextBoxLoaded;
+                Unsubscribe(textBox);
+                if (GetChangedCmd(textBox).IsValid())
+                {
+                    Subscribe(textBox);
+                }
             }
         }
 
