@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Reactive;
 using System.Reactive.Linq;
@@ -26,6 +27,8 @@ namespace Broker.AnalyticsConfig.Controls.Custom
         private System.Text.RegularExpressions.Regex _regex;
 
         private CompositeButton _upButton;
+
+        private List<(DependencyProperty Property, BindingBase Binding)> _clearedBindings;
 
         static NumericTextBox()
         {
@@ -72,6 +75,7 @@ namespace Broker.AnalyticsConfig.Controls.Custom
             OnlyWholeNumbers = true;
 
             Unloaded += OnUnloaded;
+            Loaded += OnLoaded;
         }
 
         public static readonly DependencyProperty MinValueProperty;
@@ -101,7 +105,33 @@ namespace Broker.AnalyticsConfig.Controls.Custom
         private void OnUnloaded(object sender, RoutedEventArgs e)
         {
             Unloaded -= OnUnloaded;
+            _clearedBindings = new List<(DependencyProperty Property, BindingBase Binding)>();
+            var enumerator = GetLocalValueEnumerator();
+            while (enumerator.MoveNext())
+            {
+                var binding = BindingOperations.GetBindingBase(this, enumerator.Current.Property);
+                if (binding != null)
+                {
+                    _clearedBindings.Add((enumerator.Current.Property, binding));
+                }
+            }
             BindingOperations.ClearAllBindings(this);
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            if (_clearedBindings == null)
+            {
+                return;
+            }
+
+            foreach (var (property, binding) in _clearedBindings)
+            {
+                BindingOperations.SetBinding(this, property, binding);
+            }
+
+            _clearedBindings = null;
+            Unloaded += OnUnloaded;
         }
 
         public override void OnApplyTemplate()
@@ -223,7 +253,7 @@ namespace Broker.AnalyticsConfig.Controls.Custom
             }
 
             if (double.TryParse(numericTextBox.Text, NumberStyles.Any, CultureInfo.InvariantCulture,
-                    out var result))
+                    out var result) && result < value)
             {
                 numericTextBox.SetTextAndUpdateSource(value.ToString(CultureInfo.InvariantCulture));
             }
