@@ -29,7 +29,7 @@ namespace Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.Converters
             {
             }
 
-            return false;
+            return targetType == typeof(Visibility) ? Visibility.Collapsed : (object)false;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
