@@ -56,8 +56,8 @@ namespace Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.DesignerControl 
             new FrameworkPropertyMetadata(SNAP_TO_NEAREST_PIXEL_DEFAULT));
 
         /// <summary>
-        /// Read only by the mouse handlers and ResizeItem; when true, background clicks and
-        /// rubber-band drags do nothing and ResizeItem returns early.
+        /// Read by the mouse handlers, arrow keys and ResizeItem; when true, background clicks,
+        /// rubber-band drags and arrow-key moves do nothing and ResizeItem returns early.
         /// </summary>
         public static readonly DependencyProperty IsReadOnlyProperty = DependencyProperty.Register(
             "IsReadOnly",
@@ -357,7 +357,7 @@ namespace Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.DesignerControl 
                 }
             }
 
-            if (IsSelectionOnlyMode)
+            if (IsSelectionOnlyMode || IsReadOnly)
                 return;
 
             double left = 0;
@@ -539,7 +539,7 @@ namespace Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.DesignerControl 
             else if (designerItem is not null) {
                 itemsToMove.Add(designerItem);
             }
-            else if (_lastSelectedItem is not null) {
+            else if (_lastSelectedItem is not null && _lastSelectedItem.IsSelected) {
                 itemsToMove.Add(_lastSelectedItem);
             }
 

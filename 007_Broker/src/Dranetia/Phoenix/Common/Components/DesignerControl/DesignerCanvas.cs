@@ -483,7 +483,7 @@ namespace Dranetia.Phoenix.Common.Components.DesignerControl
             }
             else
             {
-                if (_lastSelectedItem != null)
+                if (_lastSelectedItem != null && _lastSelectedItem.IsSelected)
                 {
                     dragItems.Add(_lastSelectedItem);
                 }

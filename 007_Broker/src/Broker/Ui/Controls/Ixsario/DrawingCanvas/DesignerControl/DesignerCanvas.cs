@@ -330,7 +330,7 @@ namespace Broker.Ui.Controls.Ixsario.DrawingCanvas.DesignerControl
             {
                 itemsToMove.Add(designerItem);
             }
-            else if (_lastSelectedItem != null)
+            else if (_lastSelectedItem != null && _lastSelectedItem.IsSelected)
             {
                 itemsToMove.Add(_lastSelectedItem);
             }
