@@ -255,8 +255,8 @@ namespace Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.ObjectDetectionD
                         }
                     }
 
-                    var leftDelta = minX > 0 ? -minX : 0.0;
-                    var topDelta = minY > 0 ? -minY : 0.0;
+                    var leftDelta = -minX;
+                    var topDelta = -minY;
 
                     var relativePoints = new List<ObjectDetectionRelativePoint>();
                     foreach (var point in points)
@@ -344,7 +344,7 @@ namespace Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.ObjectDetectionD
             IList<Point> newAbsolutePoints = new List<Point>();
             foreach (var relativePoint in RelativePoints)
             {
-                newAbsolutePoints.Add(relativePoint.ToAbsolutePoint(ScaleFactor));
+                newAbsolutePoints.Add(relativePoint.ToUnscaledAbsolutePoint());
             }
             newAbsolutePoints.Insert(insertIndex, UnscalePoint(absolutePosition));
             SetAbsolutePoints(newAbsolutePoints);
@@ -460,7 +460,7 @@ namespace Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.ObjectDetectionD
 
         public override int GetHashCode()
         {
-            return HashHelper.GetHashCode(Left, Top, ScaleFactor, AbsolutePoints, RelativePoints, ObjectShapeType, ObjectDetectionType);
+            return HashHelper.GetHashCode(ObjectShapeType, ObjectDetectionType, AbsolutePoints?.Count);
         }
 
         private byte[] GetEqualityHash()
