@@ -1,8 +1,8 @@
 /*
  * Base user control for rule editors that enables two add-zone commands through derived-class
- * checks and keeps them current as the shared overlay model changes. On the first Loaded it
+ * checks and keeps them current as the shared overlay model changes. On each Loaded it
  * subscribes to the view model's ItemsChanged event. Each throttled change stores a snapshot in
- * _transientModel and re-queries both commands. The first Unloaded disposes that subscription and
+ * _transientModel and re-queries both commands. Each Unloaded disposes that subscription and
  * clears the snapshot. The add commands build a fixed square overlay in a new model and pass it to
  * the same control model.
  */
@@ -78,9 +78,10 @@ abstract class ControlRuleBase : UserControl, System.ComponentModel.INotifyPrope
    void OnLoaded (object sender,
                   RoutedEventArgs e)
    {
-      // Detaching first means the setup runs only on the first Loaded, even if the control is
-      // loaded again.
+      // Detaching first means the setup runs only once per load; Unloaded attaches it again.
       Loaded -= OnLoaded;
+      Unloaded -= OnUnloaded;
+      Unloaded += OnUnloaded;
       OnLoaded ();
    }
 
@@ -88,6 +89,7 @@ abstract class ControlRuleBase : UserControl, System.ComponentModel.INotifyPrope
                     RoutedEventArgs e)
    {
       Unloaded -= OnUnloaded;
+      Loaded += OnLoaded;
       OnUnloaded ();
    }
 
