@@ -29,7 +29,7 @@ partial class DynamicPrivacyMaskControl
 
     protected override bool CanAddZone ()
     {
-        if (!IsReady)
+        if (!base.IsReady || !_transientModel.IsValid())
         {
             return false;
         }
