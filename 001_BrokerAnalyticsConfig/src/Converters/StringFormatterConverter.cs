@@ -26,7 +26,11 @@ namespace Broker.AnalyticsConfig.Converters
             string result = null;
             try
             {
-                int formatIndexCountMax = Regex.Matches(format, @"\{[\d]+\}").Count;
+                int formatIndexCountMax = Regex.Matches(format, @"\{([\d]+)\}")
+                                               .Cast<Match>()
+                                               .Select(m => int.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture))
+                                               .DefaultIfEmpty(-1)
+                                               .Max() + 1;
 
                 List<string> additionalStrings = values.Skip(1)
                                      .Select(x => x.ToString())
@@ -50,6 +54,7 @@ namespace Broker.AnalyticsConfig.Converters
             }
             catch
             {
+                result = format;
             }
 
             return result;

@@ -18,7 +18,7 @@ internal class StringFormatterConverter :IMultiValueConverter
 
             try
             {
-                var matchCount = Regex.Matches(formatItem, @"\{[\d]+\}").Count;
+                var matchCount = Regex.Matches(formatItem, @"\{([\d]+)\}").Cast<Match>().Select(m => int.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture)).DefaultIfEmpty(-1).Max() + 1;
 
                 List<string> replaceItems = [];
 
