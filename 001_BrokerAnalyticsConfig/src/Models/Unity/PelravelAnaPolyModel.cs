@@ -133,10 +133,17 @@ internal class PelravelAnaPolyModel : BasePelravelAnaPolyModel
         if (!IsValid)
             return;
 
-        _ruleParser.SetSoundType(SoundType);
-        _ruleParser.SetConfidenceLevel(ConfidenceLevel);
+        var soundType = _ruleParser.GetSoundType();
+        _ruleParser.SetSoundType(ToRawValue(SoundType, (soundType?.Option as StringItemsOption)?.Options.OrEmpty(),
+            soundType?.Value, x => AudioSoundTypeExtensions.GetTranslation(x)));
+        var confidenceLevel = _ruleParser.GetConfidenceLevel();
+        _ruleParser.SetConfidenceLevel(ToRawValue(ConfidenceLevel, (confidenceLevel?.Option as StringItemsOption)?.Options.OrEmpty(),
+            confidenceLevel?.Value, x => AudioSoundConfidenceExtensions.GetTranslation(x)));
         // Save writes the name, sound type, confidence level and interval in that order. The
         // interval is rebuilt from whole seconds, so 30 becomes a 30-second TimeSpan.
         _ruleParser.SetMinIntervalBetweenEvents(TimeSpan.FromSeconds(MinIntervalBetweenEvents));
     }
+
+    private static string? ToRawValue(string? display, IEnumerable<string?>? options, string? current, Func<string, string?> translate)
+        => (options ?? []).Append(current).FirstOrDefault(x => x != null && translate(x) == display) ?? display;
 }
