@@ -856,7 +856,7 @@ namespace Broker.AnalyticsConfig.Models.Unity
 
             _ruleParser.SetMinUpdateThrottle(MinUpdateThrottle);
 
-            _ruleParser.SetTemperature(Temperature);
+            _ruleParser.SetTemperature(GetValueInCelsius(Temperature));
 
             _ruleParser.SetThresholdType(ThresholdType.ApiValue);
 
