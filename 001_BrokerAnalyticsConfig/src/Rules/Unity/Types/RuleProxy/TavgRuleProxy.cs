@@ -318,7 +318,7 @@ internal class TavgRuleProxy
 
     public virtual bool? GetIsBeamDirectional()
     {
-        return _ruleInfo.GetElementValue<OnvifBeam>("Beam")?.IsDirectional ?? false;
+        return _ruleInfo.GetElementValue<OnvifBeam>("Beam")?.IsDirectional;
     }
 
     public virtual Outcome SetBeamPoints(IReadOnlyList<Point> points)
