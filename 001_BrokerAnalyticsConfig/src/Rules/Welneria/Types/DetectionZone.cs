@@ -96,6 +96,13 @@ namespace Broker.AnalyticsConfig.Rules.Welneria.Types
 			{
 				var updateModel = ruleModel as DetectionZoneModel;
 				var rule = _parent.ParentRule as ObjectInZoneRule;
+				var zoneItem = _parent._zoneItem;
+				var savedName = zoneItem.FriendlyName;
+				var savedEnabled = zoneItem.Enabled;
+				var savedObjectType = zoneItem.ObjectType;
+				var savedSeverity = zoneItem.Severity;
+				var savedSensitivity = zoneItem.Sensitivity;
+				var savedPolygon = zoneItem.Polygon;
 
 				var localZones = rule.Zones.Where(x => x.Id != _parent.Id).Select(x => ((DetectionZoneManager)x.Manager).PopulateZoneItem(updateModel, null));
 				var xmlElement = PopulateZoneItem(updateModel, ixsarioModel);
@@ -112,6 +119,15 @@ namespace Broker.AnalyticsConfig.Rules.Welneria.Types
 				if (outcome.Success)
 				{
 					_parent.Init();
+				}
+				else
+				{
+					zoneItem.FriendlyName = savedName;
+					zoneItem.Enabled = savedEnabled;
+					zoneItem.ObjectType = savedObjectType;
+					zoneItem.Severity = savedSeverity;
+					zoneItem.Sensitivity = savedSensitivity;
+					zoneItem.Polygon = savedPolygon;
 				}
 
 				return outcome;
