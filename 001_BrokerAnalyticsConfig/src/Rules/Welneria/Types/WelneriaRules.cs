@@ -133,7 +133,7 @@ namespace Broker.AnalyticsConfig.Rules.Welneria.Types
             var ruleXml = getRuleXml();
             if (ruleArgs.RuleName.IsValid())
             {
-                ruleXml = ruleXml.Replace(NewRuleName, ruleArgs.RuleName);
+                ruleXml = ruleXml.Replace(NewRuleName, System.Security.SecurityElement.Escape(ruleArgs.RuleName));
             }
 
             var ruleSuffix = string.Empty;
