@@ -35,7 +35,7 @@ namespace Broker.AnalyticsConfig.Types
         action = _ => { }; //Ensures a Dispatcher message without any actions cause no issues
       }
 
-      dispatcher.BeginInvoke(action);
+      dispatcher.BeginInvoke(action, new object[] { default(T) });
     }
 
     /// <summary>
