@@ -120,6 +120,9 @@ namespace Broker.AnalyticsConfig.ViewModels
             if (ruleItem.IsValid() && ruleItem.Manager.IsValid())
             {
                 model = await ruleItem.Manager.GetModel(false);
+
+                if (!ReferenceEquals(ruleItem, SelectedRuleItem))
+                    return;
             }
 
             SelectedModel = model;
