@@ -82,8 +82,14 @@ namespace Broker.Common.Behaviors
                 var validText = RemoveDisallowedCharacters(pastedText);
                 if (sender is TextBox textBox)
                 {
-                    var caretIndex = textBox.CaretIndex;
-                    textBox.Text = textBox.Text.Insert(caretIndex, validText);
+                    var caretIndex = textBox.SelectionStart;
+                    var selectionLength = textBox.SelectionLength;
+                    if (textBox.MaxLength > 0)
+                    {
+                        var remaining = Math.Max(0, textBox.MaxLength - (textBox.Text.Length - selectionLength));
+                        validText = validText.Substring(0, Math.Min(validText.Length, remaining));
+                    }
+                    textBox.Text = textBox.Text.Remove(caretIndex, selectionLength).Insert(caretIndex, validText);
                     textBox.CaretIndex = caretIndex + validText.Length;
                 }
                 e.CancelCommand();
@@ -130,11 +136,6 @@ namespace Broker.Common.Behaviors
         /// </summary>
         protected override void OnDetaching()
         {
-            if (!IsEnabled)
-            {
-                return;
-            }
-
             if (AssociatedObject is not TextBox textBox || !textBox.IsValid())
             {
                 base.OnDetaching();
