@@ -298,6 +298,7 @@ namespace Broker.Common.Controls.Drawing
                 Header = Strings.ActivateDPTZ,
                 Command = new DelegateCommand(() =>
                 {
+                    _contextState.MenuItemClicked = true;
                     ActivateDptz.Execute(clickPoint);
                 })
             };
