@@ -18,7 +18,9 @@ namespace Broker.Common.Controls.Drawing.Types;
 public abstract class ShapeItem : BindableBase, IEquatable<ShapeItem>, IDisposable
 {
     private Subject<ShapeItem> _hideSubject;
+    private IDisposable _hideSubscription;
     private Subject<ShapeItem> _evictionSubject;
+    private IDisposable _evictionSubscription;
 
     private bool _isVisible;
     protected bool _isDisposed;
@@ -61,9 +63,10 @@ public abstract class ShapeItem : BindableBase, IEquatable<ShapeItem>, IDisposab
         if (!idleTimeout.IsValid())
             idleTimeout = TimeSpan.FromSeconds(1.0);
 
+        _hideSubscription?.Dispose();
         _hideSubject?.Dispose();
         _hideSubject = new();
-        _hideSubject
+        _hideSubscription = _hideSubject
             .Throttle(idleTimeout)
             .ObserveOnDispatcher()
             .Subscribe(callback, EmptyAction<Exception>())
@@ -78,9 +81,10 @@ public abstract class ShapeItem : BindableBase, IEquatable<ShapeItem>, IDisposab
         if (!idleTimeout.IsValid())
             idleTimeout = TimeSpan.FromSeconds(1.0);
 
+        _evictionSubscription?.Dispose();
         _evictionSubject?.Dispose();
         _evictionSubject = new();
-        _evictionSubject
+        _evictionSubscription = _evictionSubject
             .Throttle(idleTimeout)
             .Take(1)
             .ObserveOnDispatcher()
@@ -102,7 +106,9 @@ public abstract class ShapeItem : BindableBase, IEquatable<ShapeItem>, IDisposab
         {
             if (disposing)
             {
+                _hideSubscription?.Dispose();
                 _hideSubject?.Dispose();
+                _evictionSubscription?.Dispose();
                 _evictionSubject?.Dispose();
             }
 
