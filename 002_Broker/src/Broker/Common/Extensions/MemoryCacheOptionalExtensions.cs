@@ -77,10 +77,21 @@ public static class MemoryCacheExtensions
 
         // 2) Get/create a keyed lock entry with ref counting
         var lockKey = new LockKey(cache, strKey); // key includes cache identity and key string
-        var entry = s_locks.GetOrAdd(lockKey, _ => new LockEntry());
+        LockEntry entry;
+        while (true)
+        {
+            entry = s_locks.GetOrAdd(lockKey, _ => new LockEntry());
 
-        // Mark that we are using it. The entry isn't removed unless RefCount hits 0.
-        Interlocked.Increment(ref entry.RefCount);
+            // Mark that we are using it. The entry isn't removed unless RefCount hits 0.
+            lock (entry)
+            {
+                if (entry.RefCount >= 0)
+                {
+                    entry.RefCount++;
+                    break;
+                }
+            }
+        }
 
         await entry.Semaphore.WaitAsync().IgnoreContext();
         try
@@ -108,9 +119,13 @@ public static class MemoryCacheExtensions
             entry.Semaphore.Release();
 
             // 6) only remove when the count is zero
-            if (Interlocked.Decrement(ref entry.RefCount) == 0)
+            lock (entry)
             {
-                s_locks.TryRemove(lockKey, out _);
+                if (--entry.RefCount == 0)
+                {
+                    entry.RefCount = -1;
+                    s_locks.TryRemove(lockKey, out _);
+                }
             }
         }
     }
