@@ -18,8 +18,8 @@ namespace Broker.Common.Extensions
             var x = Math.Max(0, self.X - margin); //calculate the x so that it starts relative to the net rect and not the image - and also make sure that it doesn't overflow the image limit
             var y = Math.Max(0, self.Y - margin); //calculate the y so that it starts relative to the net rect and not the image - and also make sure that it doesn't overflow the image limit
 
-            var width = Math.Min(self.Width + (margin * 2), maxSize!.Width - x); //calculate the width to include the margin in each side
-            var height = Math.Min(self.Height + (margin * 2), maxSize!.Height - y); //calculate the height to include the margin in each side
+            var width = Math.Min(self.X + self.Width + margin - x, maxSize!.Width - x); //calculate the width to include the margin in each side
+            var height = Math.Min(self.Y + self.Height + margin - y, maxSize!.Height - y); //calculate the height to include the margin in each side
 
             return new Rect(new Point(x, y), new Size(width, height));
         }
