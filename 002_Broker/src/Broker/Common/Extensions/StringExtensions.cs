@@ -198,7 +198,7 @@ namespace Broker.Common.Extensions
 
             using (var hash = MD5.Create())
             {
-                return string.Concat(hash.ComputeHash(Encoding.ASCII.GetBytes(self)).Select(x => x.ToString("x2")));
+                return string.Concat(hash.ComputeHash(Encoding.UTF8.GetBytes(self)).Select(x => x.ToString("x2")));
             }
         }
 

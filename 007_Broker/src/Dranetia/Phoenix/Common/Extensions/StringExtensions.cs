@@ -38,8 +38,7 @@ namespace Dranetia.Phoenix.Common.Extensions
 
         public static string IncludeTrailingBackslash(this string str)
         {
-            // An empty string throws, because Right asks for one character.
-            return Right(str, 1) == '\\'.ToString() ? str : str + "\\";
+            return str.EndsWith("\\") ? str : str + "\\";
         }
 
         public static string Truncate(this string value, int numberOfCharactersToKeep)
@@ -219,13 +218,13 @@ namespace Dranetia.Phoenix.Common.Extensions
         /// </summary>
         public static string GetUniqueName(this string name, IList<string> existingNames)
         {
-            // With a non-empty list the counter starts at 1, or at the number in a matched " (n)",
+            // When the name is in the list the counter starts at 1, or at the number in a matched " (n)",
             // and is raised before each try until the candidate is absent from existingNames, so
-            // "Cam" with "Cam" and "Cam (2)" present gives "Cam (3)". A null or empty list returns
-            // the name unchanged.
+            // "Cam" with "Cam" and "Cam (2)" present gives "Cam (3)". A name absent from the list
+            // comes back unchanged.
             string uniqueName = name;
 
-            if (existingNames != null && existingNames.Any())
+            if (existingNames != null && existingNames.Contains(name))
             {
                 // Check to see if the name already ends in "(x)", where x is a number.
                 int num = 1;
