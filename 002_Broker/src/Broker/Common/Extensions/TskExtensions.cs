@@ -33,17 +33,25 @@ public static class TskExtensions
         }
 
         var tcs = new TaskCompletionSource<object?>();
-        var thread = new Thread(async () =>
+        var thread = new Thread(() =>
         {
-            try
+            // Pump the STA thread's dispatcher so that code after each await comes back to this thread
+            var dispatcher = System.Windows.Threading.Dispatcher.CurrentDispatcher;
+            dispatcher.InvokeAsync(async () =>
             {
-                await func();
-                tcs.SetResult(null);
-            }
-            catch (Exception ex)
-            {
-                tcs.SetException(ex);
-            }
+                try
+                {
+                    await func();
+                    tcs.SetResult(null);
+                }
+                catch (Exception ex)
+                {
+                    tcs.SetException(ex);
+                }
+
+                dispatcher.BeginInvokeShutdown(System.Windows.Threading.DispatcherPriority.Normal);
+            });
+            System.Windows.Threading.Dispatcher.Run();
         });
         thread.SetApartmentState(ApartmentState.STA);
         thread.Start();
@@ -105,10 +113,11 @@ public static class TskExtensions
             var task = Task.Run(() =>
             {
                 action(idx);
-            }).ContinueWith(_ =>
+            }).ContinueWith(t =>
             {
                 sem.Release();
-            });
+                return t;
+            }).Unwrap();
             tasks.Add(task);
         }
 
@@ -139,10 +148,11 @@ public static class TskExtensions
             var task = Task.Run(() =>
             {
                 return func(idx);
-            }).ContinueWith(_ =>
+            }).ContinueWith(t =>
             {
                 sem.Release();
-            });
+                return t;
+            }).Unwrap();
             tasks.Add(task);
         }
 
