@@ -5,6 +5,7 @@ using Broker.Common.Services.Utilities;
 using Broker.Common.Types;
 using Broker.DaemonLib.Services.LogPipe;
 using System;
+using System.Collections.Concurrent;
 using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -49,6 +50,7 @@ namespace Broker.Common.Services.Elevate
         private readonly IUtilitiesService _utilities;
 
         private static volatile Uri _elevateBaseAddress;
+        private static readonly ConcurrentDictionary<string, byte> _cameraHosts = new ConcurrentDictionary<string, byte>(StringComparer.OrdinalIgnoreCase);
 
         public ElevateService(IHttpClientFactory httpClientFactory, ILogPipeService<ElevateService> logger, IUtilitiesService utilities)
         {
@@ -80,7 +82,7 @@ namespace Broker.Common.Services.Elevate
                     return false;
                 }
 
-                return true;
+                return webRequest?.RequestUri != null && _cameraHosts.ContainsKey(webRequest.RequestUri.Host);
             };
 
             System.Net.ServicePointManager.DefaultConnectionLimit = 100;
@@ -886,7 +888,23 @@ namespace Broker.Common.Services.Elevate
         }
 
         private string GetScheme(CameraEndpointInfo cameraInfo) => cameraInfo.TlsEnabled ? "https" : "http";
-        private string GetBaseUrl(CameraEndpointInfo cameraInfo) => $"{GetScheme(cameraInfo)}://{cameraInfo.Host}:{cameraInfo.Port}";
+        private string GetBaseUrl(CameraEndpointInfo cameraInfo)
+        {
+            var baseUrl = $"{GetScheme(cameraInfo)}://{cameraInfo.Host}:{cameraInfo.Port}";
+            TrustCameraHost(baseUrl);
+            return baseUrl;
+        }
+
+        /// <summary>
+        /// Lets the host of a camera URL present a certificate of its own (see the static constructor).
+        /// </summary>
+        internal static void TrustCameraHost(string url)
+        {
+            if (Uri.TryCreate(url, UriKind.Absolute, out var uri))
+            {
+                _cameraHosts.TryAdd(uri.Host, 0);
+            }
+        }
         private string GetReferer(CameraEndpointInfo cameraInfo) => Utilities.CombineUrl(GetBaseUrl(cameraInfo), CameraRefererPath);
     }
 }
