@@ -137,8 +137,8 @@ public static class Const
         var      height                 = mask.GetLength(0);
         var      width                  = mask.GetLength(1);
 
-        var      row                    = (int)((1 - point.Y) * height / 2);
-        var      col                    = (int)((point.X + 1) * width / 2);
+        var      row                    = Math.Min((int)((1 - point.Y) * height / 2), height - 1);
+        var      col                    = Math.Min((int)((point.X + 1) * width / 2), width - 1);
 
         mask[row, col] = 1;
     }
