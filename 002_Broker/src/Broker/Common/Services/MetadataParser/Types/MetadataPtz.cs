@@ -65,7 +65,8 @@ namespace Broker.Common.Services.MetadataParser.Types
 				return;
 			}
 
-			if (!utcTimeElem.GetAttribute("UtcTime", out string? utcTime))
+			string? utcTime = utcTimeElem?.Value;
+			if (string.IsNullOrWhiteSpace(utcTime))
 			{
 				return;
 			}
