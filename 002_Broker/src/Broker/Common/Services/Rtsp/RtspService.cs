@@ -86,7 +86,15 @@ internal class RtspService : IRtspService
         var config = new PlayerConfiguration(info.Endpoint, 5, info.Username, info.Password,
             info.PreferTcp ? PlayerConfiguration.SessionType_TCP : PlayerConfiguration.SessionType_UDP);
         _metaPlayer = await Task.Factory.StartNew(() => new VxMetadataPlayer(config));
-        await _metaPlayer.OpenSessionAsync();
+        try
+        {
+            await _metaPlayer.OpenSessionAsync();
+        }
+        catch
+        {
+            _metaPlayer.Dispose();
+            throw;
+        }
         _mimeType = await _metaPlayer.GetMimeType(CancellationToken.None);
         _info = info;
         IsStarted = true;
@@ -119,11 +127,18 @@ internal class RtspService : IRtspService
         var config = new PlayerConfiguration(info.Endpoint, 5, info.Username, info.Password,
             info.PreferTcp ? PlayerConfiguration.SessionType_TCP : PlayerConfiguration.SessionType_UDP);
         var metaPlayer = await Task.Factory.StartNew(() => new VxMetadataPlayer(config));
-        await metaPlayer.OpenSessionAsync();
-        var sdp = metaPlayer.TracksInfo;
-        await metaPlayer.CloseSession();
+        try
+        {
+            await metaPlayer.OpenSessionAsync();
+            var sdp = metaPlayer.TracksInfo;
+            await metaPlayer.CloseSession();
 
-        return sdp;
+            return sdp;
+        }
+        finally
+        {
+            metaPlayer.Dispose();
+        }
     }
 
     /// <summary>
@@ -170,7 +185,7 @@ internal class RtspService : IRtspService
             if (_reconnectCts.IsValid())
                 _reconnectCts.Cancel();
 
-            if (_reconnectTask.IsValid()) await _reconnectTask;
+            if (!force && _reconnectTask.IsValid()) await _reconnectTask;
             _metaPlayer?.Dispose();
             _reconnectCts?.Dispose();
 
@@ -226,7 +241,10 @@ internal class RtspService : IRtspService
             {
                 await TskExtensions.ShortcutDelay(TimeSpan.FromSeconds(15), _reconnectCts.Token);
                 if (IsStarted && !_isReceiving)
+                {
                     await TryReconnect();
+                    return;
+                }
             }
             else
             {
