@@ -174,10 +174,10 @@ internal static class SdpParser
                 // matches.
                 var items = avgParamsItems.Select(x => x.Split(new[] { '=' }, StringSplitOptions.RemoveEmptyEntries));
 
-                string? origin_x = items.FirstOrDefault(x => "origin-x".InsensitiveEquals(x[0]))?.ElementAt(1);
-                string? origin_y = items.FirstOrDefault(x => "origin-y".InsensitiveEquals(x[0]))?.ElementAt(1);
-                string? source_w = items.FirstOrDefault(x => "source-width".InsensitiveEquals(x[0]))?.ElementAt(1);
-                string? source_h = items.FirstOrDefault(x => "source-height".InsensitiveEquals(x[0]))?.ElementAt(1);
+                string? origin_x = items.FirstOrDefault(x => x.Length > 1 && "origin-x".InsensitiveEquals(x[0]))?.ElementAt(1);
+                string? origin_y = items.FirstOrDefault(x => x.Length > 1 && "origin-y".InsensitiveEquals(x[0]))?.ElementAt(1);
+                string? source_w = items.FirstOrDefault(x => x.Length > 1 && "source-width".InsensitiveEquals(x[0]))?.ElementAt(1);
+                string? source_h = items.FirstOrDefault(x => x.Length > 1 && "source-height".InsensitiveEquals(x[0]))?.ElementAt(1);
 
                 double x = 0.0f;
                 double y = 0.0f;
@@ -203,8 +203,8 @@ internal static class SdpParser
             {
                 var items = avgParamsItems.Select(x => x.Split(new[] { '=' }, StringSplitOptions.RemoveEmptyEntries));
 
-                string? w = items.FirstOrDefault(x => "source-width".InsensitiveEquals(x[0]))?.ElementAt(1);
-                string? h = items.FirstOrDefault(x => "source-height".InsensitiveEquals(x[0]))?.ElementAt(1);
+                string? w = items.FirstOrDefault(x => x.Length > 1 && "source-width".InsensitiveEquals(x[0]))?.ElementAt(1);
+                string? h = items.FirstOrDefault(x => x.Length > 1 && "source-height".InsensitiveEquals(x[0]))?.ElementAt(1);
 
                 double width = 0.0f;
                 double height = 0.0f;
