@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 using System.Threading;
 
@@ -43,7 +44,7 @@ public sealed class InvocationIntervalMeter
         var newCount = Interlocked.Increment(ref _count);
         if (_printInterval.HasValue && _printInterval.Value > 0 && newCount % _printInterval.Value == 0)
         {
-            GetAverageMilliseconds();
+            Console.WriteLine($"Average interval over {newCount} invocations: {GetAverageMilliseconds():F3} ms");
         }
     }
 
