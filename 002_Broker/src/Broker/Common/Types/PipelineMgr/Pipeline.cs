@@ -39,7 +39,16 @@ public sealed class Pipeline<TIn, TOut>
                 {
                     // drain
                     while (_output.Reader.TryRead(out var item))
-                        await finalAction(item).IgnoreContext();
+                    {
+                        try
+                        {
+                            await finalAction(item).IgnoreContext();
+                        }
+                        catch (Exception) when (!Token.IsCancellationRequested)
+                        {
+                            // swallow per item, keep consuming
+                        }
+                    }
                 }
             }
             catch
