@@ -34,14 +34,28 @@ public sealed class PipelineStep<TIn, TOut>
                     // non-blocking drain
                     while (reader.TryRead(out var item))
                     {
-                        var result = await Func(item, token);
+                        TOut result;
+                        try
+                        {
+                            result = await Func(item, token);
+                        }
+                        catch (Exception) when (!token.IsCancellationRequested)
+                        {
+                            // skip the failing item, keep the step running
+                            continue;
+                        }
                         await writer.WriteAsync(result, token);
                     }
                 }
             }
-            catch
+            catch (OperationCanceledException) when (token.IsCancellationRequested)
             {
-                // swallow exceptions
+                // cancellation ends the step normally
+            }
+            catch (Exception ex)
+            {
+                // complete the output with the error so downstream readers observe it
+                writer.TryComplete(ex);
             }
             finally
             {
