@@ -57,7 +57,7 @@ public class GipCamera
         Password = password;
         
         Address =  videoUnit.IPAddress.IsValid() && videoUnit.CommandPort.IsValid()
-            ? new Uri($"http://{videoUnit.IPAddress}:{videoUnit.CommandPort}") 
+            ? new UriBuilder("http", videoUnit.IPAddress.ToString(), videoUnit.CommandPort).Uri
             : null;
     }
 
