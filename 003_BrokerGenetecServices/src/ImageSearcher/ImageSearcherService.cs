@@ -48,9 +48,13 @@ namespace Broker.Genetec.Services.ImageSearcher
                             video.Id);
 
 
-                    var queryResponse = await Task.Factory.FromAsync(
+                    var queryTask = Task.Factory.FromAsync(
                         query.BeginQuery(null, null),
                         query.EndQuery);
+                    await Task.WhenAny(queryTask, Task.Delay(System.Threading.Timeout.Infinite, cts.Token));
+                    if (!queryTask.IsCompleted)
+                        return result;
+                    var queryResponse = await queryTask;
 
                     if (!cts.IsCancellationRequested
                         && queryResponse.IsValid()
