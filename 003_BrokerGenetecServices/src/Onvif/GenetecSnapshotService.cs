@@ -46,6 +46,7 @@ namespace Broker.Genetec.Services.Onvif
                 try
                 {
                     var cancel = false;
+                    Exception failure = null;
                     var nextFrameTime = DateTimeOffset.Now;
 
                     using var registerToken = token.Register(() => { cancel = true; });
@@ -61,11 +62,13 @@ namespace Broker.Genetec.Services.Onvif
                     filter.UnhandledException += UnhandledException;
                     filter.FrameDecoded += FrameDecoded;
                     while (!cancel) await TimeSpan.FromSeconds(1).ShortcutDelay(token);
-                    observer.OnCompleted();
+                    if (failure != null) observer.OnError(failure);
+                    else observer.OnCompleted();
                     return;
 
                     void UnhandledException(object sender, UnhandledExceptionEventArgs e)
                     {
+                        failure = e?.ExceptionObject as Exception ?? new Exception("Video source filter raised an unhandled exception");
                         cancel = true;
                     }
 
