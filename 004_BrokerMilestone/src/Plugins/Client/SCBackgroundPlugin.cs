@@ -27,7 +27,7 @@ namespace Broker.Milestone.Plugins.Client
 
 		public override void Init()
 		{
-			this.Setup();
+			TskExtensions.RunSync(this.Setup);
 		}
 		public override void Close()
 		{
