@@ -26,7 +26,7 @@ namespace Broker.Milestone.Plugins.Client.SearchTypes.FilterItems
 			get { return Math.Min(Maximum, Math.Max(Minimum, _defaultValue)); }
 			init
 			{
-				_defaultValue = Math.Min(Maximum, Math.Max(Minimum, value));
+				_defaultValue = value;
 			}
 		}
 		public double Minimum { get; init; }
