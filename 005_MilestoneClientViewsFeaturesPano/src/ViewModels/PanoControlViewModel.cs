@@ -398,6 +398,7 @@ namespace Milestone.ClientViews.Features.PanoView.ViewModels {
                                 var item = new RectDrawingItem(objectId) {
                                     TopLeft = topLeft,
                                     Size = bounds.Size,
+                                    IsTrackedByPtz = frameObject.IsTrackedByPtz,
                                     HeaderImages = {
                                         new ImageShapeItem(objectId) {
                                             Source = s_targetImage,
