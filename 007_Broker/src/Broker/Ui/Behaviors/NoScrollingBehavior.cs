@@ -3,6 +3,7 @@ namespace Broker.Ui.Behaviors
     using System.Windows;
     using System.Windows.Input;
     using System.Windows.Controls;
+    using System.Windows.Media;
 
     using Microsoft.Xaml.Behaviors;
 
@@ -27,8 +28,8 @@ namespace Broker.Ui.Behaviors
             MouseWheelEventArgs e2 = new MouseWheelEventArgs(e.MouseDevice, e.Timestamp, e.Delta);
             e2.RoutedEvent = UIElement.MouseWheelEvent;
             e2.Source = sender;
-            var parent = ((Control)sender).Parent as UIElement;
-            parent.RaiseEvent(e2);
+            var parent = ((sender as FrameworkElement)?.Parent ?? VisualTreeHelper.GetParent((DependencyObject)sender)) as UIElement;
+            parent?.RaiseEvent(e2);
         }
     }
 }
