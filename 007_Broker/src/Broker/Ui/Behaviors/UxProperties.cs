@@ -53,18 +53,29 @@ internal static class UxProperties
     {
         if (sender is TextBlock textBlock)
         {
+            textBlock.SizeChanged -= OnTextBlockSizeChanged;
+        }
+    }
+
+    private static void OnTextBlockLoaded(object sender, RoutedEventArgs e)
+    {
+        if (sender is TextBlock textBlock)
+        {
             Unsubscribe(textBlock);
+            Subscribe(textBlock);
         }
     }
 
     private static void Subscribe(TextBlock textBlock)
     {
+        textBlock.Loaded += OnTextBlockLoaded;
         textBlock.Unloaded += OnTextBlockUnloaded;
         textBlock.SizeChanged += OnTextBlockSizeChanged;
     }
 
     private static void Unsubscribe(TextBlock textBlock)
     {
+        textBlock.Loaded -= OnTextBlockLoaded;
         textBlock.Unloaded -= OnTextBlockUnloaded;
         textBlock.SizeChanged -= OnTextBlockSizeChanged;
     }
@@ -142,19 +153,30 @@ internal static class UxProperties
     {
         if (sender is TextBox textBox)
         {
+            textBox.TextChanged -= TextBoxTextChanged;
+        }
+    }
+
+    private static void TextBoxLoaded(object sender, RoutedEventArgs e)
+    {
+        if (sender is TextBox textBox)
+        {
             Unsubscribe(textBox);
+            Subscribe(textBox);
         }
     }
 
     private static void Subscribe(TextBox textBox)
     {
         textBox.TextChanged += TextBoxTextChanged;
+        textBox.Loaded += TextBoxLoaded;
         textBox.Unloaded += TextBoxUnloaded;
     }
 
     private static void Unsubscribe(TextBox textBox)
     {
         textBox.TextChanged -= TextBoxTextChanged;
+        textBox.Loaded -= TextBoxLoaded;
         textBox.Unloaded -= TextBoxUnloaded;
     }
 
