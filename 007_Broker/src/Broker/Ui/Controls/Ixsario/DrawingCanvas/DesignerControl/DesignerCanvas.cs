@@ -150,7 +150,7 @@ namespace Broker.Ui.Controls.Ixsario.DrawingCanvas.DesignerControl
                 return;
             }
 
-            if (IsSelectionOnlyMode)
+            if (IsSelectionOnlyMode || IsReadOnly)
             {
                 return;
             }
