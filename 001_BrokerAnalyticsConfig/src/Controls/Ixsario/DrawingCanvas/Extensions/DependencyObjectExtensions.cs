@@ -192,6 +192,11 @@ namespace Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.Extensions {
                 if (!string.IsNullOrEmpty(childName)) {
                     // if the child's name is of the request name
                     if (child is not FrameworkElement frameworkElement || frameworkElement.Name != childName) {
+                        // recursively drill down the tree
+                        foundChild = child.FindChild<T>(childName);
+                        if (foundChild != null) {
+                            break;
+                        }
                         continue;
                     }
                     // child element found.
