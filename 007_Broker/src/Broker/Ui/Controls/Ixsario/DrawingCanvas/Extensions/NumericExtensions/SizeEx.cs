@@ -36,12 +36,12 @@ public static class SizeEx
         return aggregateSize;
     }
 
-    public static void TakeMaxWidth(this Size size, double width)
+    public static void TakeMaxWidth(this ref Size size, double width)
     {
         size.Width = Math.Max(size.Width, width);
     }
 
-    public static void TakeMaxWidth(this Size size, Size otherSize)
+    public static void TakeMaxWidth(this ref Size size, Size otherSize)
     {
         size.Width = Math.Max(size.Width, otherSize.Width);
     }
