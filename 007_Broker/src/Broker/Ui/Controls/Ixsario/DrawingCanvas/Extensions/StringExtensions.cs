@@ -33,7 +33,7 @@ public static class StringExtensions
     /// <returns></returns>
     public static string IncludeTrailingBackslash(this string str)
     {
-        return str.Right(1) == @"\" ? str : str + @"\";
+        return str.EndsWith(@"\") ? str : str + @"\";
     }
 
     public static string Truncate(this string value, int numberOfCharactersToKeep)
@@ -151,21 +151,23 @@ public static class StringExtensions
                                        IList<string> existingNames)
     {
         string? result = name;
-        if (existingNames != null && existingNames.Any())
+        if (existingNames != null && existingNames.Contains(name))
         {
             var count = 1;
-            var match = Regex.Match(result, @"(.+) \((\d+)\)");
+            var baseName = name;
+            var match = Regex.Match(result, @"^(.+) \((\d+)\)$");
 
             if (match.Success)
             {
                 count = int.Parse(match.Groups[2].Value);
+                baseName = match.Groups[1].Value;
             }
 
             do
             {
                 count++;
 
-                result = $@"{string.Format("{0} ({1})", name, count)}";
+                result = $@"{string.Format("{0} ({1})", baseName, count)}";
             } while (existingNames.Contains(result));
         }
 
