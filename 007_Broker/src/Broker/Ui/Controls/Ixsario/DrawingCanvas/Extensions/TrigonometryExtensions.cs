@@ -32,7 +32,7 @@ public static class TrigonometryExtensions
     /// <returns>The 1-based quadrant.</returns>
     public static int RadiansToQuadrant(this double radians)
     {
-        if (radians is > 0 and < Math.PI / 2)
+        if (radians is > 0 and <= Math.PI / 2)
         {
             return 1;
         }
