@@ -245,8 +245,8 @@ namespace Broker.Ui.Controls.Ixsario.DrawingCanvas.ObjectDetectionDesignerContro
                             top = point.Y;
                     }
 
-                    var offsetX = left > 0 ? -left : 0;
-                    var offsetY = top > 0 ? -top : 0;
+                    var offsetX = -left;
+                    var offsetY = -top;
 
                     var relativePoints = new List<ObjectDetectionRelativePoint>();
                     foreach (var point in points)
@@ -434,8 +434,8 @@ namespace Broker.Ui.Controls.Ixsario.DrawingCanvas.ObjectDetectionDesignerContro
             return AbsolutePoints.SequenceEqual(model.AbsolutePoints);
         }
 
-        public override int GetHashCode() => HashHelper.GetHashCode(Left, Top, ScaleFactor,
-            AbsolutePoints, RelativePoints, ObjectShapeType, ObjectDetectionType);
+        public override int GetHashCode() => HashHelper.GetHashCode(
+            ObjectShapeType, ObjectDetectionType, AbsolutePoints?.Count);
 
         private byte[] GetEqualityHash() => HashHelper.GetEqualityHash(
             ObjectShapeType, ObjectDetectionType, AbsolutePoints?.Count);
