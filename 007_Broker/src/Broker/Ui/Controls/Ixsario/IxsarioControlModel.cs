@@ -40,6 +40,7 @@ namespace Broker.Ui.Controls.Ixsario
         private double                                  _aspectRatio;
         private System.Windows.Media.Imaging.BitmapSource? _snapshot;
         private IDisposable?                            _snapshotSub;
+        private int                                     _endpointVersion;
 
         private IxsarioModel?                 _currentModel;
         private Types.Primitives.OverlayItems _hiddenItems;
@@ -493,6 +494,7 @@ namespace Broker.Ui.Controls.Ixsario
         private async void OnSetOnvifEndpoint(OnvifEndpointInfo? onvifEndpoint)
         {
             var endpoint = onvifEndpoint.GetValueOrDefault();
+            var version = ++_endpointVersion;
             OnvifEndpoint = endpoint;
             
             ClearOverlays();
@@ -502,8 +504,10 @@ namespace Broker.Ui.Controls.Ixsario
             if (!endpoint.IsValid()) return;
 
             if (!await _onvif.SetEndpointInfo(endpoint)) return;
+            if (version != _endpointVersion) return;
             
             var imageBufferObs          = await _onvif.GetSnapshots();
+            if (version != _endpointVersion) return;
             var imageBufferSub          = imageBufferObs.Subscribe(SnapshotImageAvailable, 
                 e =>
                 {
