@@ -33,7 +33,7 @@ public partial class DynamicPrivacyMaskControl
 
     protected override Boolean CanAddZone()
     {
-        if(!IsReady)
+        if(!IsReady || _transientModel == null)
             return false;
 
         var count = _transientModel.Regions.Count;
@@ -44,7 +44,7 @@ public partial class DynamicPrivacyMaskControl
 
     protected override Boolean CanAddExclusionZone()
     {
-        if(!IsReady)
+        if(!IsReady || _transientModel == null)
             return false;
 
         var count = _transientModel.ExRegions.Count;
