@@ -22,7 +22,7 @@ internal class StringFormatterConverter :IMultiValueConverter
 
                 List<string> replaceItems = [];
 
-                replaceItems.AddRange(values.Skip(1).Select(x => x.ToString()));
+                replaceItems.AddRange(values.Skip(1).Select(x => x?.ToString() ?? string.Empty));
 
                 while (matchCount > replaceItems.Count)
                 {
@@ -41,8 +41,9 @@ internal class StringFormatterConverter :IMultiValueConverter
                     result += item;
                 }
             }
-            catch
+            catch (FormatException)
             {
+                result = formatItem;
             }
 
             return result;
