@@ -29,7 +29,7 @@ internal class TimespanToSecondsConverter : IValueConverter
     {
         if (value.IsValid())
         {
-            if (value is string strValue && long.TryParse(strValue, out long lResult))
+            if (value is string strValue && double.TryParse(strValue, out double lResult))
             {
                 return TimeSpan.FromSeconds(lResult);
             }
