@@ -20,7 +20,7 @@ internal class ToBoolConverter :IValueConverter
         {
             result = rVal;
         }
-        else if (result.IsValid())
+        else if (value.IsValid())
         {
             result = true;
         }
