@@ -18,7 +18,7 @@ namespace Broker.Ui.Extensions
                 try
                 {
                     value = (T2)(object)dictionarySingleValue;
-                    tryPass = !EqualityComparer<T>.Default.Equals(value);
+                    tryPass = !EqualityComparer<T2>.Default.Equals(value, default);
                 }
                 catch (System.Exception ex)
                 {
