@@ -69,7 +69,7 @@ namespace Broker.Ui.Extensions {
                             var cnonceValue = Guid.NewGuid().ToString().Replace("-", String.Empty).ToLowerInvariant();
 
                             var a1 = (username + ":" + realm + ":" + password).Md5();
-                            var a2 = $"{digestRequest.Method}:{digestRequest.RequestUri.AbsolutePath}".Md5();
+                            var a2 = $"{digestRequest.Method}:{digestRequest.RequestUri.PathAndQuery}".Md5();
 
                             // Get Response
                             var response1 = (a1 + ":" + nonce + ":" + ncValue + ":" + cnonceValue + ":" + qop + ":" + a2).Md5();
@@ -79,7 +79,7 @@ namespace Broker.Ui.Extensions {
                             sb.Append("username=\"" + username + "\",");
                             sb.Append("realm=\"" + realm + "\",");
                             sb.Append("nonce=\"" + nonce + "\",");
-                            sb.Append("uri=\"" + digestRequest.RequestUri.AbsolutePath + "\",");
+                            sb.Append("uri=\"" + digestRequest.RequestUri.PathAndQuery + "\",");
                             sb.Append("qop=\"" + qop + "\",");
                             sb.Append("nc=\"" + ncValue + "\",");
                             sb.Append("cnonce=\"" + cnonceValue + "\",");
@@ -100,7 +100,7 @@ namespace Broker.Ui.Extensions {
         internal static String GetDirectiveValue(String[] strParts, String key) {
             var result = String.Empty;
             foreach (var part in strParts) {
-                var keyval = part.Split(new char[] { '=' }, StringSplitOptions.RemoveEmptyEntries).Select(x => x.Trim()).ToArray();
+                var keyval = part.Split(new char[] { '=' }, 2, StringSplitOptions.RemoveEmptyEntries).Select(x => x.Trim()).ToArray();
                 if (keyval.Any() && keyval[0] == key) {
                     if (keyval.Length != 2)
                         break;
