@@ -272,24 +272,29 @@ namespace Broker.Ui.Extensions
             {
                 if (replaceChildren && targetItem.Any.IsValid())
                 {
-                    if (targetItem.Any.HasChildNodes)
-                    {
-                        while (targetItem.Any.ChildNodes.Count > 0)
-                        {
-                            var c = targetItem.Any.ChildNodes[0];
-                            targetItem.Any.RemoveChild(c);
-                        }
-                    }
-
                     try
                     {
-                        foreach (var newNOde in newElements)
+                        var importedNodes = newElements.Select(newNOde => targetItem.Any.OwnerDocument.ImportNode(newNOde, true)).ToList();
+
+                        if (targetItem.Any.HasChildNodes)
                         {
-                            var newChild = targetItem.Any.OwnerDocument.ImportNode(newNOde, true);
+                            while (targetItem.Any.ChildNodes.Count > 0)
+                            {
+                                var c = targetItem.Any.ChildNodes[0];
+                                targetItem.Any.RemoveChild(c);
+                            }
+                        }
+
+                        foreach (var newChild in importedNodes)
+                        {
                             targetItem.Any.AppendChild(newChild);
                         }
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        retVal.Error = ex.Message;
+                        return retVal;
+                    }
                 }
                 else
                 {
