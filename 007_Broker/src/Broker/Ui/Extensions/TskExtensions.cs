@@ -29,7 +29,7 @@ namespace Broker.Ui.Extensions
                 await sem.WaitAsync();
 
                 // Start the long running operation.
-                Task tsk = Task.Run(() => action(count)).ContinueWith(_ => sem.Release());
+                Task tsk = Task.Run(() => action(count)).ContinueWith(t => { sem.Release(); t.GetAwaiter().GetResult(); });
                 tasks.Add(tsk);
             }
 
@@ -55,7 +55,7 @@ namespace Broker.Ui.Extensions
                 await sem.WaitAsync();
 
                 // Start the long running operation.
-                Task tsk = Task.Run(async() => await func(count)).ContinueWith(_ => sem.Release());
+                Task tsk = Task.Run(async() => await func(count)).ContinueWith(t => { sem.Release(); t.GetAwaiter().GetResult(); });
                 tasks.Add(tsk);
             }
 
