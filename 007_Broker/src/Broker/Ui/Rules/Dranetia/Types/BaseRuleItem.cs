@@ -116,6 +116,7 @@ namespace Broker.Ui.Rules.Dranetia.Types
         /// </summary>
         protected void TrimUnsupportedParameters()
         {
+            TskExtensions.RunSync(() => _initTask);
             BaseRule parentRule = this.ParentRule as BaseRule;
             var unsupportedParameters = AllRuleParameters.Except(SupportedRuleNames);
             foreach (var unsupportedParameter in unsupportedParameters)
