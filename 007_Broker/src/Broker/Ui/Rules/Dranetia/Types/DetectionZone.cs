@@ -98,7 +98,10 @@ namespace Broker.Ui.Rules.Dranetia.Types
                     .Where(x => x.RuleType == RuleInfo.RuleTypes.ObjectInZone)
                     .Select(x => new ObjectInZoneRule(new CameraBrandArgs(rule.Args.Onvif, x)))
                     .FirstOrDefault(x => x.GetItems().Any(xx => xx.Id == _parent.Id))
-                    .Zones.FirstOrDefault(x => x.Id == _parent.Id);
+                    ?.Zones.FirstOrDefault(x => x.Id == _parent.Id);
+
+                if (parent == null)
+                    return false;
 
                 _parent._zoneItem = parent._zoneItem;
                 _parent.Init();
