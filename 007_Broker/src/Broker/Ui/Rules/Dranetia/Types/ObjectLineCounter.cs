@@ -108,7 +108,10 @@ namespace Broker.Ui.Rules.Dranetia.Types
                     .Where(x => x.RuleType == RuleInfo.RuleTypes.ObjectLineCounter)
                     .Select(x => new ObjectLineCounterRule(new CameraBrandArgs(rule.Args.Onvif, x)))
                     .FirstOrDefault(x => x.GetItems().Any(xx => xx.Id == _parent.Id))
-                    .Lines.FirstOrDefault(x => x.Id == _parent.Id);
+                    ?.Lines.FirstOrDefault(x => x.Id == _parent.Id);
+
+                if (parent == null)
+                    return false;
 
                 _parent._counterItem = parent._counterItem;
                 _parent.Init();
@@ -188,8 +191,9 @@ namespace Broker.Ui.Rules.Dranetia.Types
                     var beam = model.Beams.FirstOrDefault();
                     if (beam.IsValid())
                     {
-                        _parent.Start = beam.Start;
-                        _parent.End = beam.End;
+                        var points = Utilities.TransformPoints(new[] {beam.Start, beam.End}, IxsarioModel.MaxBounds, _parent.ParentRule.MaxBounds);
+                        _parent.Start = points[0];
+                        _parent.End = points[1];
 
                         _parent._counterItem.StartPoint = new ObjectLineCounterPoint { x = _parent.Start.X, y = _parent.Start.Y};
                         _parent._counterItem.EndPoint = new ObjectLineCounterPoint { x = _parent.End.X, y = _parent.End.Y};
