@@ -161,6 +161,9 @@ namespace Broker.Ui.Rules.Dranetia.Types
 					.FirstOrDefault(x => x.GetItems().Any(xx => xx.Id == _parent.Id))?.Zones
 					.FirstOrDefault(x => x.Id == _parent.Id);
 
+				if (zone == null)
+					return false;
+
 				_parent._zoneItem = zone._zoneItem;
 				_parent.Init();
 
@@ -235,12 +238,13 @@ namespace Broker.Ui.Rules.Dranetia.Types
 					var circle = model.Counterflows.FirstOrDefault();
 					if (circle.IsValid())
 					{
-						var calculatedPoint = circle.Region.ToList().CalculatePolygonCentroid();
+						var region = circle.Region.ToList().TransformPoints(IxsarioModel.MaxBounds, _parent.ParentRule.MaxBounds).ToList();
+						var calculatedPoint = region.CalculatePolygonCentroid();
 						var angle = _parent.FromCounterflowAngle((ushort)circle.Angle);
 						_parent.Direction = new Direction(calculatedPoint, angle);
 
 						_parent.Zone.Clear();
-						_parent.Zone.AddRange(circle.Region);
+						_parent.Zone.AddRange(region);
 
 						_parent._zoneItem.Direction = new WrongWayZoneDirection()
 						{
