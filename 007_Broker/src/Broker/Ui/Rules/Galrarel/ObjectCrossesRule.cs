@@ -102,6 +102,11 @@ namespace Broker.Ui.Rules.Galrarel
                     .Where(x => x.RuleType == RuleInfo.RuleTypes.ObjectCrosses)
                     .Select(x => new ObjectCrossesRule(new CameraBrandArgs(rule.Args.Onvif, x, _parent.Args.MaxBounds)))
                     .FirstOrDefault(x => x.GetItems().Any(xx => xx.Id == _parent.Id));
+                if (newRule == null)
+                {
+                    return false;
+                }
+
                 _parent.Args = newRule.Args;
                 _parent.Init();
                 return true;
