@@ -106,6 +106,9 @@ namespace Broker.Ui.Rules.Galrarel
           .Select(x => new ObjectLeavesRule(new CameraBrandArgs(rule.Args.Onvif, x, _parent.Args.MaxBounds)))
           .FirstOrDefault(x => x.GetItems().Any(xx => xx.Id == _parent.Id));
 
+        if (obj == null)
+          return false;
+
         _parent.Args = obj.Args;
         _parent.Init();
 
