@@ -100,6 +100,11 @@ namespace Broker.Ui.Rules.Galrarel
                         x => new ObjectLoiteringRule(
                             new CameraBrandArgs(rule.Args.Onvif, x, _parent.Args.MaxBounds)))
                     .FirstOrDefault(x => x.GetItems().Any(xx => xx.Id == _parent.Id));
+                if (liveRule == null)
+                {
+                    return false;
+                }
+
                 _parent.Args = liveRule.Args;
                 _parent.Init();
                 return true;
