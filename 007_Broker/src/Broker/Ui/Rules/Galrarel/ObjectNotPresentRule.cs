@@ -101,6 +101,11 @@ namespace Broker.Ui.Rules.Galrarel
                     .Where(x => x.RuleType == RuleInfo.RuleTypes.ObjectNotPresent)
                     .Select(x => new ObjectNotPresentRule(new CameraBrandArgs(rule.Args.Onvif, x, _parent.Args.MaxBounds)))
                     .FirstOrDefault(x => x.GetItems().Any(xx => xx.Id == _parent.Id));
+                if (liveRule == null)
+                {
+                    return false;
+                }
+
                 _parent.Args = liveRule.Args;
                 _parent.Init();
                 return true;
