@@ -34,6 +34,11 @@ internal class ObjectPresentRepeatedRule : BaseRule
                 .Where(x => x.RuleType == RuleInfo.RuleTypes.ObjectPresentRepeated)
                 .Select(x => new ObjectPresentRepeatedRule(new CameraBrandArgs(rule.Args.Onvif, x, parent.Args.MaxBounds)))
                 .FirstOrDefault(x => x.GetItems().Any(xx => xx.Id == parent.Id));
+            if (info == null)
+            {
+                return false;
+            }
+
             parent.Args = info.Args;
             parent.Init();
             return true;
