@@ -35,6 +35,11 @@ internal class ObjectPresentRule : BaseRule
                 .Where(x => x.RuleType == RuleInfo.RuleTypes.ObjectPresent)
                 .Select(x => new ObjectPresentRule(new CameraBrandArgs(rule.Args.Onvif, x, parent.Args.MaxBounds)))
                 .FirstOrDefault(x => x.GetItems().Any(xx => xx.Id == parent.Id));
+            if (info == null)
+            {
+                return false;
+            }
+
             parent.Args = info.Args;
             parent.Init();
             return true;
