@@ -107,6 +107,8 @@ namespace Broker.Ui.Rules.Galrarel
                     .Select(x => new ProhibitedDirectionRule(new CameraBrandArgs(_parent.Args.Onvif, x, _parent.Args.MaxBounds)))
                     .FirstOrDefault(x => x.GetItems().Any(xx => xx.Id == _parent.Id));
 
+                if (update == null) return false;
+
                 _parent.Args = update.Args;
                 _parent.Init();
                 return true;
