@@ -49,7 +49,7 @@ namespace Broker.Ui.Rules.Galrarel.Types
         }
 
         private RuleInfo _supportedRule;
-        private IEnumerable<string> SupportedRuleNames => _supportedRule.SupportedRule.Parameters.SimpleItemDescription.Select(x => x.Name).Concat(_supportedRule.SupportedRule.Parameters.ElementItemDescription.Select(x => x.Name));
+        private IEnumerable<string> SupportedRuleNames => _supportedRule == null ? Enumerable.Empty<string>() : _supportedRule.SupportedRule.Parameters.SimpleItemDescription.Select(x => x.Name).Concat(_supportedRule.SupportedRule.Parameters.ElementItemDescription.Select(x => x.Name));
 
         private async Task Init()
         {
@@ -69,6 +69,9 @@ namespace Broker.Ui.Rules.Galrarel.Types
 
         protected void TrimUnsupportedParameters()
         {
+            TskExtensions.RunSync(() => _initTask);
+            if (_supportedRule == null) return;
+
             foreach (var item in AllRuleParameters.Except(SupportedRuleNames))
             {
                 Args.RuleInfo.DeleteSimpleValue(item);
@@ -86,7 +89,7 @@ namespace Broker.Ui.Rules.Galrarel.Types
             {
                 var rod = new List<Point>();
 
-                foreach (var point in rodInfo.Point)
+                foreach (var point in rodInfo.Point.OrEmpty())
                 {
                     rod.Add(new Point(point.X, point.Y));
                 }
