@@ -15,13 +15,13 @@ namespace Broker.Ui.Rules.Unity
     internal class SmartMotionRule : BaseRule
     {
         #region Variables
-        private readonly ILogger<ObjectPresentRule> _logger;
+        private readonly ILogger<SmartMotionRule> _logger;
         #endregion
 
         #region Constructors
         public SmartMotionRule(CameraRuleArgs args) : base(args)
         {
-            _logger = Utilities.CreateLogger<ObjectPresentRule>();
+            _logger = Utilities.CreateLogger<SmartMotionRule>();
             Model = new SmartMotionModel();
             Manager = new SmartMotionRuleManager(this);
             CanDeleteRule = false;
