@@ -69,7 +69,7 @@ namespace Broker.Ui.Rules.Unity.Types.Capabilities
             if (!isValid)
                 return _subTypes;
 
-            var xmlElements = _supportedRule.SupportedRule?.Extension?.Any;
+            var xmlElements = _supportedRule?.SupportedRule?.Extension?.Any;
 
             if (!xmlElements.IsValid())
                 return _subTypes;
