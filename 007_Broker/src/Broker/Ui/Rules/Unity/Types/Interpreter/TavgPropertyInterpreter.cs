@@ -299,7 +299,9 @@ namespace Broker.Ui.Rules.Unity.Types.Interpreter
 
             var roi = new OnvifRoi
             {
-                Id = GetZonesId()
+                Id = GetZonesId(),
+                ProhibitedAngle = GetProhibitedAngle(),
+                ProhibitedAngleSpecified = _ruleInfo.GetElementValue<OnvifRoi>("Roi")?.ProhibitedAngleSpecified ?? false
             };
             foreach (var zone in zones)
             {
