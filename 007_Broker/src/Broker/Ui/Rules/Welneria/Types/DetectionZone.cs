@@ -82,6 +82,8 @@ namespace Broker.Ui.Rules.Welneria.Types
                     .Where(x => x.Id != _parent.Id)
                     .Select(x => ((DetectionZoneManager) x.Manager).PopulateZoneItem(x.Model, null));
 
+                var previousPolygon = _parent._zoneItem.Polygon;
+
                 var item = PopulateZoneItem(updateModel, ixsarioModel);
 
                 var zones = existingZones.Append(item);
@@ -100,6 +102,10 @@ namespace Broker.Ui.Rules.Welneria.Types
                 if (outcome.Success)
                 {
                     _parent.Init();
+                }
+                else
+                {
+                    _parent._zoneItem.Polygon = previousPolygon;
                 }
 
                 return outcome;
@@ -143,7 +149,7 @@ namespace Broker.Ui.Rules.Welneria.Types
 
                     if (overlay.IsValid())
                     {
-                        var points = overlay.Region.ToArray();
+                        var points = Utilities.TransformPoints(overlay.Region.ToList(), IxsarioModel.MaxBounds, _parent.ParentRule.MaxBounds).ToArray();
                         _parent._zoneItem.Polygon = new ObjectInZonePoint[points.Length];
                         for (int i = 0; i < points.Length; i++)
                         {
