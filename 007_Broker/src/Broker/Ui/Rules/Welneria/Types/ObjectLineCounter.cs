@@ -84,6 +84,9 @@ namespace Broker.Ui.Rules.Welneria.Types
                     .Where(x => x.Id != _parent.Id)
                     .Select(x => ((ObjectLineCounterManager) x.Manager).PopulateCounterItem(x.Model, null));
 
+                var previousStart = _parent._counterItem.StartPoint;
+                var previousEnd = _parent._counterItem.EndPoint;
+
                 var item = PopulateCounterItem(updateModel, ixsarioModel);
 
                 var lines = existingLines.Append(item);
@@ -102,6 +105,11 @@ namespace Broker.Ui.Rules.Welneria.Types
                 if (outcome.Success)
                 {
                     _parent.Init();
+                }
+                else
+                {
+                    _parent._counterItem.StartPoint = previousStart;
+                    _parent._counterItem.EndPoint = previousEnd;
                 }
 
                 return outcome;
