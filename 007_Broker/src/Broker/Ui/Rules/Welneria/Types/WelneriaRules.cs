@@ -97,7 +97,7 @@ namespace Broker.Ui.Rules.Welneria.Types
             var ruleXml = getRuleXml();
             if (ruleArgs.RuleName.IsValid())
             {
-                ruleXml = ruleXml.Replace(NewRuleName, ruleArgs.RuleName);
+                ruleXml = ruleXml.Replace(NewRuleName, System.Security.SecurityElement.Escape(ruleArgs.RuleName));
             }
 
             var presetSuffix = string.Empty;
