@@ -148,6 +148,8 @@ namespace Broker.Ui.Rules.Welneria.Types
                     .Where(x => x.Id != _parent.Id)
                     .Select(x => ((WrongWayZoneManager)x.Manager).PopulateZoneItem(x.Model, null));
 
+                var previousDirection = _parent._zoneItem.Direction;
+                var previousQuadrilateral = _parent._zoneItem.Quadrilateral;
                 var zone = PopulateZoneItem(updateModel, ixsarioModel);
 
                 var newZones = zones.Append(zone);
@@ -168,6 +170,12 @@ namespace Broker.Ui.Rules.Welneria.Types
                 if (outcome.Success)
                 {
                     _parent.Init();
+                }
+                else
+                {
+                    PopulateZoneItem(_parent.Model, null);
+                    _parent._zoneItem.Direction = previousDirection;
+                    _parent._zoneItem.Quadrilateral = previousQuadrilateral;
                 }
 
                 return outcome;
