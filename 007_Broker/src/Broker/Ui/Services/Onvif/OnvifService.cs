@@ -227,7 +227,8 @@ namespace Broker.Ui.Services.Onvif
         // Note: This uses the cached version of the devices's getservices result not the actual device
         public async Task<bool> HasPtz2Support()
         {
-            return (await GetPtz2Service()).IsValid();
+            using var ptz2 = await GetPtz2Service();
+            return ptz2.IsValid();
         }
 
         private async Task<DisposableClient<T>> GetClient<T>(string onvifNamespace) where T : class, ICommunicationObject
@@ -312,7 +313,7 @@ namespace Broker.Ui.Services.Onvif
                     {
                         var res = await Task.Run(() => device.Client.GetDeviceInformationAsync(request)).EatExceptions();
 
-                        model = res?.Model;
+                        model = res?.Manufacturer;
                     }
                 }
 
