@@ -34,7 +34,7 @@ namespace Broker.Ui.Services.Rtsp {
             var parameters = new ConnectionParameters(new(endpointInfo.Endpoint),
                                                       new NetworkCredential(endpointInfo.Username, endpointInfo.Password));
             // The token cancels twenty seconds after creation, which bounds the whole request.
-            var cts = new CancellationTokenSource(TimeSpan.FromSeconds(20));
+            using var cts = new CancellationTokenSource(TimeSpan.FromSeconds(20));
             var client = new RtspClientInternal(parameters);
             try {
                 bounds = await client.GetBounds(cts.Token);
