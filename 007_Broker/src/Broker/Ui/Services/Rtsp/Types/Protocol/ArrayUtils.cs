@@ -24,6 +24,7 @@ namespace Broker.Ui.Services.Rtsp.Types.Protocol {
 			var      patternIndex = 0;
 			for(; startIndex < totalLength; startIndex++) {
 				if(array[startIndex] != pattern[patternIndex]) {
+					startIndex -= patternIndex;
 					patternIndex = 0;
 				}
 				else if(++patternIndex == patternTotalLength) {
