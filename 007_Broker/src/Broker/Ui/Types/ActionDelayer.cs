@@ -124,18 +124,28 @@ namespace Broker.Ui.Types
                 IsRunning = true;
                 IsPending = false;
 
-                action();
-
-                IsRunning = false;
+                try
+                {
+                    action();
+                }
+                finally
+                {
+                    IsRunning = false;
+                }
             }
             else if (func.IsValid())
             {
                 IsRunning = true;
                 IsPending = false;
 
-                await func();
-
-                IsRunning = false;
+                try
+                {
+                    await func();
+                }
+                finally
+                {
+                    IsRunning = false;
+                }
             }
         }
     }
