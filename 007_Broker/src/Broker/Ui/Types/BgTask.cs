@@ -42,8 +42,13 @@ namespace Broker.Ui.Types
             }
 
             BgItemCts = new CancellationTokenSource();
-            _bgItemTask = bgFunc.RunLong()
-                .ContinueWith(t => Stop());
+            _bgItemTask = bgFunc.RunLong();
+            _bgItemTask = _bgItemTask.ContinueWith(t =>
+            {
+                if (t.IsFaulted)
+                    _logger.LogError(t.Exception, "BgTask faulted");
+                return Stop();
+            });
         }
 
         public async Task Stop()
