@@ -44,7 +44,7 @@ namespace Broker.Ui.Types
 				};
 			}
 
-			dispatcher.BeginInvoke(action);
+			dispatcher.BeginInvoke(action, new object[] { default(T) });
 		}
 
 		public static List<Point> TransformPoints(this IList<Point> points, Rect source, Rect target)
