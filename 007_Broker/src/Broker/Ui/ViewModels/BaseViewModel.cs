@@ -139,9 +139,11 @@ internal abstract class BaseViewModel : BasicViewModel
     protected virtual async void SetSelectedModelFromSelectedRule()
     {
         var ruleItem = SelectedRuleItem;
-        SelectedModel = ruleItem.IsValid() && ruleItem!.Manager.IsValid()
+        IxsarioModel? model = ruleItem.IsValid() && ruleItem!.Manager.IsValid()
             ? await ruleItem.Manager!.GetModel(false)
             : null;
+        if (ReferenceEquals(ruleItem, SelectedRuleItem))
+            SelectedModel = model;
     }
 
     #endregion
