@@ -293,7 +293,7 @@ namespace Dranetia.Phoenix.Common.Components.DesignerControl
                 return;
             }
 
-            if (IsSelectionOnlyMode)
+            if (IsSelectionOnlyMode || IsReadOnly)
                 return;
 
             double deltaX = 0;
