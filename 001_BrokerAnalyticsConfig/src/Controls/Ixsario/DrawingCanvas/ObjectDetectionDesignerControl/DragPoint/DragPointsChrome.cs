@@ -5,9 +5,11 @@
  * DeletePointCommand with that data, and closing the menu clears it. The click handler is attached
  * to the ContextMenu on Loaded and detached on Unloaded.
  */
+using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Threading;
 using Broker.Common.Extensions;
 using Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.ObjectDetectionDesignerControl.ShapesModels;
 
@@ -43,7 +45,7 @@ namespace Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.ObjectDetectionD
 
         private RoutedEventHandler _menuItemClickedHandler;
         /// <summary>
-        /// Non-null only between the menu opening and closing; the click handler does nothing while
+        /// Non-null only from the menu opening until just after it closes; the click handler does nothing while
         /// it is null.
         /// </summary>
         private object _contextMenuData;
@@ -97,7 +99,8 @@ namespace Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.ObjectDetectionD
         {
             base.OnContextMenuClosing(e);
             // Clearing the data keeps a later click from acting on the point of an earlier menu.
-            _contextMenuData = null;
+            // It is deferred so that a menu item click dispatched after closing still sees the data.
+            Dispatcher.BeginInvoke(new Action(() => _contextMenuData = null), DispatcherPriority.Background);
         }
         #endregion
         /*====================================================================*/
