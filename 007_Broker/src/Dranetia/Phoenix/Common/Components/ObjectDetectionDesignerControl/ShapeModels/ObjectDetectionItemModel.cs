@@ -242,8 +242,8 @@ namespace Dranetia.Phoenix.Common.Components.ObjectDetectionDesignerControl.Shap
                         }
                     }
 
-                    var xOffset = minX > 0 ? -minX : 0;
-                    var yOffset = minY > 0 ? -minY : 0;
+                    var xOffset = -minX;
+                    var yOffset = -minY;
                     
                     var updatedRelativePoints = new List<ObjectDetectionRelativePoint>();
                     foreach (var point in points)
@@ -435,7 +435,7 @@ namespace Dranetia.Phoenix.Common.Components.ObjectDetectionDesignerControl.Shap
 
         public override int GetHashCode()
         {
-            return HashHelper.GetHashCode(Left, Top, ScaleFactor, AbsolutePoints, RelativePoints, ObjectShapeType, ObjectDetectionType);
+            return HashHelper.GetHashCode(ObjectShapeType, ObjectDetectionType, AbsolutePoints?.Count);
         }
 
         private byte[] GetEqualityHash()
