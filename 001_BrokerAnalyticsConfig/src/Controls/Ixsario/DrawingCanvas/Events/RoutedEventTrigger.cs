@@ -15,6 +15,8 @@ namespace Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.Events
     public class RoutedEventTrigger : EventTriggerBase<DependencyObject>
     {
         private RoutedEvent routedEvent;
+        private FrameworkElement attachedElement;
+        private RoutedEvent attachedEvent;
 
         /// <summary>
         /// Gets or sets the targeted routed event.
@@ -50,7 +52,22 @@ namespace Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.Events
             if (RoutedEvent != null)
             {
                 associatedElement.AddHandler(RoutedEvent, new RoutedEventHandler(OnRoutedEvent));
+                attachedElement = associatedElement;
+                attachedEvent = RoutedEvent;
             }
+        }
+
+        /// <inheritdoc/>
+        protected override void OnDetaching()
+        {
+            if (attachedElement != null && attachedEvent != null)
+            {
+                attachedElement.RemoveHandler(attachedEvent, new RoutedEventHandler(OnRoutedEvent));
+            }
+
+            attachedElement = null;
+            attachedEvent = null;
+            base.OnDetaching();
         }
 
         private void OnRoutedEvent(object sender, RoutedEventArgs args)
