@@ -584,20 +584,27 @@ namespace Dranetia.Phoenix.Common.Extensions.CollectionExtensions
                 {
                     using (partition)
                     {
+                        var errors = new List<Exception>();
                         while (partition.MoveNext())
                         {
                             try
                             {
                                 await body(partition.Current);
                             }
-                            catch (System.Exception)
+                            catch (System.Exception ex)
                             {
+                                errors.Add(ex);
                             }
 
                             if (cancelToken?.IsCancellationRequested == true)
                             {
                                 break;
                             }
+                        }
+
+                        if (errors.Count > 0)
+                        {
+                            throw new AggregateException(errors);
                         }
                     }
                 }));
