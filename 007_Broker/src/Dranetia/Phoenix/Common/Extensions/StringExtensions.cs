@@ -228,11 +228,12 @@ namespace Dranetia.Phoenix.Common.Extensions
             {
                 // Check to see if the name already ends in "(x)", where x is a number.
                 int num = 1;
-                var match = Regex.Match(uniqueName, @"(.+) \((\d+)\)");
+                var match = Regex.Match(uniqueName, @"^(.+) \((\d+)\)$");
 
                 if (match.Success)
                 {
                     num = int.Parse(match.Groups[2].Value);
+                    name = match.Groups[1].Value;
                 }
 
                 do
