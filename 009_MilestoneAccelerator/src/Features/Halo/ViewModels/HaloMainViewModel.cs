@@ -301,6 +301,7 @@ public class HaloMainViewModel : BaseViewModel
                 catch (Exception ex)
                 {
                     _logger.LogError(ex, $"Failed to enable/disable {haloItem.Name}.");
+                    haloResult.Success = false;
                     continue;
                 }
 
