@@ -24,9 +24,9 @@ internal class TreeItemPlugin : MCTreePlugin
                 provider.Resolve<AboutMainView>()
             ];
         }
-        catch (Exception)
+        catch (Exception ex)
         {
-            // ignored
+            Broker.Common.Types.Utilities.CreateLogger<TreeItemPlugin>().LogError(ex, "Failed to create the accelerator tree");
         }
     }
 
