@@ -49,6 +49,7 @@ namespace Milestone.ForensicSearch.Services.MetadataSearcher
             endTime = endTime.ToUniversalTime();
 
             using var subject = new Subject<MetadataObjectItem>();
+            Exception failure = null;
 
             using var _ = subject.GroupByInactivityWindowWithAggregation(
                 x => new IntGuidKey(x.ObjectId, x.CameraId), 
@@ -58,7 +59,7 @@ namespace Milestone.ForensicSearch.Services.MetadataSearcher
                 }).Subscribe(
                     observer.OnNext,
                     observer.OnError,
-                    observer.OnCompleted);
+                    () => { if (failure != null) observer.OnError(failure); else observer.OnCompleted(); });
             
             MetadataPlaybackSource src = null;
 
@@ -150,6 +151,7 @@ namespace Milestone.ForensicSearch.Services.MetadataSearcher
             catch (Exception ex)
             {
                 _logger.LogError(ex, "Threw while GetResults");
+                failure = ex;
             }
 
             src?.Close();
