@@ -314,7 +314,14 @@ internal sealed class SearchAgentPlugin : SCSearchPlugin
                        .Where(predicate: x => FiltersMatch(objectItem: x, selectedOptions: selectedOptions,
                                                         objectTypes: objectTypes))
                        .Subscribe(onNext: ReportResults,
-                                  onError: e => _ = Interlocked.Decrement(location: ref threadsRunning),
+                                  onError: e =>
+                                  {
+                                      _logger.LogError(string.Format("Metadata result stream failed for item {0}: {1}",
+                                                                     metaDataItem.FQID.ObjectId,
+                                                                     e));
+
+                                      _ = Interlocked.Decrement(location: ref threadsRunning);
+                                  },
                                   onCompleted: () => _ = Interlocked.Decrement(location: ref threadsRunning));
                 
                 subscriptions.Add(subscriber);
