@@ -157,6 +157,8 @@ internal sealed class SearchMgr
 	{
 		_resultIsHuman = false;
 		_resultIsVehicle = false;
+		_regionFilterFound = _objectTypeFound = _objectConfidenceFound = _humanHasBagFound = _objectDirectionFound = _timeInSceneFound = false;
+		_vehicleColorFound = _vehicleColorConfidenceFound = _upperBodyClothingColorFound = _upperBodyClothingColorConfidenceFound = _lowerBodyClothingColorFound = _lowerBodyClothingColorConfidenceFound = false;
 		var calculatedResult = objectItem.ObjectStream.Calculate();
 		if (!calculatedResult.IsValid())
 		{
