@@ -235,26 +235,28 @@ namespace Broker.AnalyticsConfig.Extensions
 				// Replace child nodes
 				if (replaceChildren == true && item.Any.IsValid() == true)
 				{
-					if (item.Any.HasChildNodes == true)
-					{
-						while (item.Any.ChildNodes.Count > 0)
-						{
-							var child = item.Any.ChildNodes[0];
-							item.Any.RemoveChild(child);
-						}
-					}
-
 					try
 					{
-						foreach (var xml in serialized)
+						var importedNodes = serialized.Select(xml => item.Any.OwnerDocument.ImportNode(xml, true)).ToList();
+
+						if (item.Any.HasChildNodes == true)
 						{
-							var imported = item.Any.OwnerDocument.ImportNode(xml, true);
+							while (item.Any.ChildNodes.Count > 0)
+							{
+								var child = item.Any.ChildNodes[0];
+								item.Any.RemoveChild(child);
+							}
+						}
+
+						foreach (var imported in importedNodes)
+						{
 							item.Any.AppendChild(imported);
 						}
 					}
-					catch
+					catch (Exception ex)
 					{
-
+						result.Error = ex.Message;
+						return result;
 					}
 				}
 				// Replace value
