@@ -36,7 +36,13 @@ namespace Broker.AnalyticsConfig.Types
       }
 
       BgItemCts = new CancellationTokenSource();
-      _bgItemTask = bgFunc.RunLong().ContinueWith(_ => Stop());
+      _bgItemTask = bgFunc.RunLong();
+      _bgItemTask = _bgItemTask.ContinueWith(t =>
+      {
+        if (t.IsFaulted)
+          _logger.LogError(t.Exception, "BgTask faulted");
+        return Stop();
+      });
     }
 
     public async Task Stop()

@@ -49,8 +49,13 @@ namespace Broker.Common.Types
             BgItemCts = new CancellationTokenSource();
 
             _bgItemTask = bgFunc
-                .RunLong() // spin this in a new thread
-                .ContinueWith(t => Stop());
+                .RunLong(); // spin this in a new thread
+            _bgItemTask = _bgItemTask.ContinueWith(t =>
+            {
+                if (t.IsFaulted)
+                    _logger.LogError(t.Exception, "BgTask faulted");
+                return Stop();
+            });
         }
 
         /// <summary>
