@@ -134,9 +134,11 @@ namespace Broker.AnalyticsConfig.ViewModels
         protected override async void SetSelectedModelFromSelectedRule()
         {
             var ruleItem = SelectedRuleItem;
-            SelectedModel = ruleItem.IsValid() && ruleItem.Manager.IsValid()
+            var model = ruleItem.IsValid() && ruleItem.Manager.IsValid()
                 ? await ruleItem.Manager.GetModel(true)
                 : default;
+            if (ReferenceEquals(ruleItem, SelectedRuleItem))
+                SelectedModel = model;
         }
 
         protected override void OnIxsarioLoaded(IIxsarioControl ixsarioControl)

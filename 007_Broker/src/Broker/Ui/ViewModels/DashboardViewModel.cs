@@ -153,9 +153,11 @@ namespace Broker.Ui.ViewModels
             SetSelectedModelFromSelectedRule()
         {
             var ruleItem = SelectedRuleItem;
-            SelectedModel = ruleItem.IsValid() && ruleItem.Manager.IsValid()
+            var model = ruleItem.IsValid() && ruleItem.Manager.IsValid()
                 ? await ruleItem.Manager.GetModel(true)
                 : null;
+            if (ReferenceEquals(ruleItem, SelectedRuleItem))
+                SelectedModel = model;
         }
 
         protected override void OnIxsarioLoaded(IIxsarioControl ixsarioControl) =>
