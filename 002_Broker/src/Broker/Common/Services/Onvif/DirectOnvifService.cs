@@ -51,9 +51,6 @@ namespace Broker.Common.Services.Onvif
 
         static DirectOnvifService()
         {
-            // Solely needed for direct camera management to allow self-signed certs to always load (needed for service discovery caller)
-            ServicePointManager.ServerCertificateValidationCallback = delegate { return true; };
-
             s_cache = new MemoryCache("DirectOnvifService");
         }
 
@@ -953,6 +950,8 @@ namespace Broker.Common.Services.Onvif
             {
                 var binding = new OnvifBinding(IsUsingTls);
                 string deviceServiceUri = string.Format(DeviceServiceUriFmt, EndpointInfo.Host, EndpointInfo.Port);
+                // Allow the camera's self-signed cert (needed for service discovery caller)
+                Elevate.ElevateService.TrustCameraHost(deviceServiceUri);
                 var endpoint = new EndpointAddress(deviceServiceUri);
                 var client = new DeviceClient(binding, endpoint);
                 client.ClientCredentials.HttpDigest.AllowedImpersonationLevel = System.Security.Principal.TokenImpersonationLevel.Impersonation;
@@ -987,6 +986,7 @@ namespace Broker.Common.Services.Onvif
             string key = $"{CacheKey()}:{typeof(T).FullName}:{endpoint}";
             return await s_cache.GetOrCreateEx(key, async () =>
             {
+                Elevate.ElevateService.TrustCameraHost(endpoint);
                 var binding = new OnvifBinding(IsUsingTls);
                 var ep = new EndpointAddress(endpoint);
                 var factory = new ChannelFactory<T>(binding, ep);
