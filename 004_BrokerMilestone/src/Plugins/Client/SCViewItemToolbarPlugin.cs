@@ -21,7 +21,7 @@ namespace Broker.Milestone.Plugins.Client
 			return Task.CompletedTask;
 		}
 
-		public override void Init() => this.Setup();
+		public override void Init() => TskExtensions.RunSync(this.Setup);
 		public override void Close() => TskExtensions.RunSync(this.Teardown);
 	}
 }
