@@ -122,7 +122,7 @@ namespace Broker.Ui.Rules.Dranetia.Types
 
 			if (ruleArgs.RuleName.IsValid())
 			{
-				xml = xml.Replace(NewRuleName, ruleArgs.RuleName);
+				xml = xml.Replace(NewRuleName, System.Security.SecurityElement.Escape(ruleArgs.RuleName));
 			}
 
 			var presetSuffix = string.Empty;
