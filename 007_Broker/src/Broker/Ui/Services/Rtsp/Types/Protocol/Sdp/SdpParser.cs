@@ -108,10 +108,10 @@ namespace Broker.Ui.Services.Rtsp.Types.Protocol.Sdp {
 				// but the first entry must contain origin-.
 				if(parameters.Length == 4 && parameters[0].InsensitiveContains("origin-")) {
 					var         keyValuePairs = parameters.Select(x => x.Split(new[] { '=' }, StringSplitOptions.RemoveEmptyEntries));
-					var         originXValue = keyValuePairs.FirstOrDefault(x => "origin-x".InsensitiveEquals(x[0]))?.ElementAt(1);
-					var         originYValue = keyValuePairs.FirstOrDefault(x => "origin-y".InsensitiveEquals(x[0]))?.ElementAt(1);
-					var         sourceWidthValue = keyValuePairs.FirstOrDefault(x => "source-width".InsensitiveEquals(x[0]))?.ElementAt(1);
-					var         sourceHeightValue = keyValuePairs.FirstOrDefault(x => "source-height".InsensitiveEquals(x[0]))?.ElementAt(1);
+					var         originXValue = keyValuePairs.FirstOrDefault(x => x.Length > 1 && "origin-x".InsensitiveEquals(x[0]))?.ElementAt(1);
+					var         originYValue = keyValuePairs.FirstOrDefault(x => x.Length > 1 && "origin-y".InsensitiveEquals(x[0]))?.ElementAt(1);
+					var         sourceWidthValue = keyValuePairs.FirstOrDefault(x => x.Length > 1 && "source-width".InsensitiveEquals(x[0]))?.ElementAt(1);
+					var         sourceHeightValue = keyValuePairs.FirstOrDefault(x => x.Length > 1 && "source-height".InsensitiveEquals(x[0]))?.ElementAt(1);
 
 					double      originX = 0.0, originY = 0.0, sourceWidth = 0.0, sourceHeight = 0.0;
 					// All four values must parse with the current culture's number format; the
@@ -125,8 +125,8 @@ namespace Broker.Ui.Services.Rtsp.Types.Protocol.Sdp {
 				}
 				else if(parameters.Length == 2 && parameters[0].InsensitiveContains("source-")) {
 					var         keyValuePairs = parameters.Select(x => x.Split(new[] { '=' }, StringSplitOptions.RemoveEmptyEntries));
-					var         sourceWidthValue = keyValuePairs.FirstOrDefault(x => "source-width".InsensitiveEquals(x[0]))?.ElementAt(1);
-					var         sourceHeightValue = keyValuePairs.FirstOrDefault(x => "source-height".InsensitiveEquals(x[0]))?.ElementAt(1);
+					var         sourceWidthValue = keyValuePairs.FirstOrDefault(x => x.Length > 1 && "source-width".InsensitiveEquals(x[0]))?.ElementAt(1);
+					var         sourceHeightValue = keyValuePairs.FirstOrDefault(x => x.Length > 1 && "source-height".InsensitiveEquals(x[0]))?.ElementAt(1);
 
 					double      sourceWidth = 0.0, sourceHeight = 0.0;
 					if(double.TryParse(sourceWidthValue, out sourceWidth) && double.TryParse(sourceHeightValue, out sourceHeight)) {
