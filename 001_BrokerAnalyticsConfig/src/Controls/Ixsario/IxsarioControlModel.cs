@@ -41,6 +41,7 @@ namespace Broker.AnalyticsConfig.Controls.Ixsario
         private bool _showSendToBack;
         private BitmapSource _snapshot;
         private IDisposable _snapshotSub;
+        private int _endpointVersion;
 
         public IxsarioControlModel(IOnvifService onvif)
         {
@@ -576,6 +577,7 @@ namespace Broker.AnalyticsConfig.Controls.Ixsario
         private async void OnSetOnvifEndpoint(OnvifEndpointInfo? onvifEndpoint)
         {
             var endpoint = onvifEndpoint ?? default;
+            var version = ++_endpointVersion;
             OnvifEndpoint = endpoint;
             ClearOverlays();
 
@@ -588,12 +590,17 @@ namespace Broker.AnalyticsConfig.Controls.Ixsario
             }
 
             var result = await _onvif.SetEndpointInfo(endpoint);
-            if (!result)
+            if (!result || version != _endpointVersion)
             {
                 return;
             }
 
             var observable = await _onvif.GetSnapshots();
+            if (version != _endpointVersion)
+            {
+                return;
+            }
+
             var subscription = observable
                 .Subscribe(SnapshotImageAvailable, _ =>
                 {
