@@ -38,11 +38,14 @@ public abstract class ControlRuleBase : UserControl
     private void OnLoaded(object sender, RoutedEventArgs e)
     {
         Loaded -= OnLoaded;
+        Unloaded -= OnUnloaded;
+        Unloaded += OnUnloaded;
         OnLoaded();
     }
     private void OnUnloaded(object sender, RoutedEventArgs e)
     {
         Unloaded -= OnUnloaded;
+        Loaded += OnLoaded;
         OnUnloaded();
     }
     protected virtual void OnLoaded()
