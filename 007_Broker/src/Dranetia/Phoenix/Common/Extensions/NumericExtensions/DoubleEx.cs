@@ -340,7 +340,7 @@ namespace Dranetia.Phoenix.Common.Extensions.NumericExtensions
         /// <summary>
         ///     Mutates the <see cref="Size.Height" /> to be the higher of itself or the <param name="height" />.
         /// </summary>
-        public static void TakeMaxHeight(this Size size, double height)
+        public static void TakeMaxHeight(this ref Size size, double height)
         {
             size.Height = Math.Max(size.Height, height);
         }

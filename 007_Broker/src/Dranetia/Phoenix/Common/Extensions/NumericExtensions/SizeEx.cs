@@ -39,12 +39,12 @@ namespace Dranetia.Phoenix.Common.Extensions.NumericExtensions
             return aggregateSize;
         }
 
-        public static void TakeMaxWidth(this Size size, double width)
+        public static void TakeMaxWidth(this ref Size size, double width)
         {
             size.Width = Math.Max(size.Width, width);
         }
 
-        public static void TakeMaxWidth(this Size size, Size otherSize)
+        public static void TakeMaxWidth(this ref Size size, Size otherSize)
         {
             size.Width = Math.Max(size.Width, otherSize.Width);
         }

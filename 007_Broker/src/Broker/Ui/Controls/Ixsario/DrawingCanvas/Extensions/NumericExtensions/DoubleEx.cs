@@ -275,7 +275,7 @@ public static class DoubleEx
         return (int)Math.Round(value, midpointRounding);
     }
 
-    public static void TakeMaxHeight(this Size size, double height)
+    public static void TakeMaxHeight(this ref Size size, double height)
     {
         size.Height = Math.Max(size.Height, height);
     }
