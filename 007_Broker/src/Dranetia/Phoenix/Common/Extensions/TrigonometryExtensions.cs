@@ -18,11 +18,11 @@ namespace Dranetia.Phoenix.Common.Extensions
     public static class TrigonometryExtensions
     {
         /// <summary>
-        /// Boundary angles fall through: 0, π/2, -π/2 and -π give 4, while π gives 2.
+        /// Boundary angles: π/2 gives 1 and π gives 2, while 0, -π/2 and -π fall through to 4.
         /// </summary>
         public static int RadiansToQuadrant(this double radians)
         {
-            if (radians > 0 && radians < Math.PI / 2.0)
+            if (radians > 0 && radians <= Math.PI / 2.0)
                 return 1;
 
             if (radians > Math.PI / 2.0 && radians <= Math.PI)
