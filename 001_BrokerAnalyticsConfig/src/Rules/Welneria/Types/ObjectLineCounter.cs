@@ -102,6 +102,8 @@ namespace Broker.AnalyticsConfig.Rules.Welneria.Types
 			{
 				var updateModel = ruleModel as ObjectLineCounterModel;
 				var rule = _parent.ParentRule as ObjectLineCounterRule;
+				var item = _parent._counterItem;
+				var saved = (item.FriendlyName, item.Enabled, item.ObjectType, item.Severity, item.LeftLabel, item.RightLabel, item.Type, item.EventTrigger, item.StartPoint, item.EndPoint);
 
 				var localLines = rule.Lines.Where(x => x.Id != _parent.Id).Select(x => ((ObjectLineCounterManager)x.Manager).PopulateCounterItem(updateModel, null));
 				var xmlElement = PopulateCounterItem(updateModel, ixsarioModel);
@@ -118,6 +120,10 @@ namespace Broker.AnalyticsConfig.Rules.Welneria.Types
 				if (outcome.Success)
 				{
 					_parent.Init();
+				}
+				else
+				{
+					(item.FriendlyName, item.Enabled, item.ObjectType, item.Severity, item.LeftLabel, item.RightLabel, item.Type, item.EventTrigger, item.StartPoint, item.EndPoint) = saved;
 				}
 
 				return outcome;

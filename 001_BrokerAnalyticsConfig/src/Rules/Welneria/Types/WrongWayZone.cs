@@ -145,6 +145,8 @@ namespace Broker.AnalyticsConfig.Rules.Welneria.Types
             {
                 var updateModel = ruleModel as WrongWayZoneModel;
                 var rule = _parent.ParentRule as WrongWayZoneRule;
+                var zoneItem = _parent._zoneItem;
+                var saved = (zoneItem.FriendlyName, zoneItem.Enabled, zoneItem.ObjectType, zoneItem.Severity, zoneItem.Direction, zoneItem.Quadrilateral);
                 var zoneItems = rule.Zones.Where(x => x.Id != _parent.Id).Select(x => ((WrongWayZoneManager)x.Manager).PopulateZoneItem(updateModel, default));
                 var item = PopulateZoneItem(updateModel, ixsarioModel);
                 var allItems = zoneItems.Append(item);
@@ -162,6 +164,10 @@ namespace Broker.AnalyticsConfig.Rules.Welneria.Types
                 if (result.Success)
                 {
                     _parent.Init();
+                }
+                else
+                {
+                    (zoneItem.FriendlyName, zoneItem.Enabled, zoneItem.ObjectType, zoneItem.Severity, zoneItem.Direction, zoneItem.Quadrilateral) = saved;
                 }
 
                 return result;
