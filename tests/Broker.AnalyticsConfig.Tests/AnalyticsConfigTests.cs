@@ -164,6 +164,17 @@ public class AnalyticsConfigTests
     }
 
     [Fact]
+    public async Task WelneriaZone_NamedWithXmlCharacters_IsCreatedUnderThatName()
+    {
+        var onvif = new CameraOnvifService(new CameraModel("Welneria"));
+        IFirmware firmware = await CameraFactory.CreateFirmware(onvif);
+        var rule = WelneriaRules.NewObjectInZoneRule(new NewRuleArgs(onvif, firmware, DetectionZone.RuleTypes[0], "Gate & \"Yard\"", null));
+
+        Assert.NotNull(rule);
+        Assert.Equal("Gate & \"Yard\"", Assert.Single(rule.GetItems()).Name);
+    }
+
+    [Fact]
     public void NumericValues_AreWrittenAndReadTheSameInEveryCulture()
     {
         CultureInfo culture = Thread.CurrentThread.CurrentCulture;

@@ -98,4 +98,10 @@ public class ParsingTests
         Assert.Equal("Debug", new ConfigInfoService(path).Get<BrokerSettings>("broker").Logging.LogLevel);
         File.Delete(path);
     }
+
+    [Theory]
+    [InlineData("a=x-avg-params:1 origin-x=;origin-y=20;source-width=320;source-height=240\r\n")]
+    [InlineData("a=x-avg-params:1 source-width=320;\r\n")]
+    public void SdpParser_GivesAnEmptyRectForAValuelessItem(string sdp) =>
+        Assert.Equal(new Rect(), Broker.Common.Services.Rtsp.Types.Protocol.Sdp.SdpParser.GetBounds(new ArraySegment<byte>(Encoding.ASCII.GetBytes(sdp))));
 }

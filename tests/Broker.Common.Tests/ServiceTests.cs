@@ -76,4 +76,50 @@ public class ServiceTests
 
         Assert.Equal("factory", removed);
     }
+
+    [Fact]
+    public void CertificateCallback_RefusesBadCertificatesExceptFromCameraHosts()
+    {
+        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Broker.Common.Services.Elevate.ElevateService).TypeHandle);
+        var callback = System.Net.ServicePointManager.ServerCertificateValidationCallback;
+        var errors = System.Net.Security.SslPolicyErrors.RemoteCertificateChainErrors;
+
+        Assert.False(callback(System.Net.WebRequest.Create("https://feed.example.com/updates.json"), null, null, errors));
+        Broker.Common.Services.Elevate.ElevateService.TrustCameraHost("https://192.0.2.10:443");
+        Assert.True(callback(System.Net.WebRequest.Create("https://192.0.2.10/onvif/device_service"), null, null, errors));
+    }
+
+    [Fact]
+    public void Md5_HashesNonAsciiTextAsUtf8() =>
+        Assert.Equal(DigestHttpServer.Md5("admin:cam:p\u00e4sswort"), "admin:cam:p\u00e4sswort".Md5());
+
+    [Fact]
+    public async Task ForEach_ReportsAFailingItem()
+    {
+        await Assert.ThrowsAsync<InvalidOperationException>(() => TskExtensions.ForEach(0, 3, 2, i => { if (i == 1) throw new InvalidOperationException(); }));
+        await Assert.ThrowsAsync<InvalidOperationException>(() => TskExtensions.ForEach(0, 3, 2, async i => { await Task.Yield(); if (i == 1) throw new InvalidOperationException(); }));
+    }
+
+    [Fact]
+    public async Task Pipeline_KeepsGoingPastAFailingItem()
+    {
+        using var cts = new CancellationTokenSource(TimeSpan.FromSeconds(10));
+        var pipeline = Broker.Common.Types.PipelineMgr.PipelineBuilder<int, int>.Start()
+            .Step((x, _) => x == 1 ? Task.FromException<int>(new InvalidOperationException()) : Task.FromResult(x))
+            .Build(cts.Token);
+        var handled = new System.Collections.Concurrent.ConcurrentQueue<int>();
+        var done = new TaskCompletionSource<bool>();
+        pipeline.RunAutonomously(x =>
+        {
+            handled.Enqueue(x);
+            if (x == 2) throw new InvalidOperationException();
+            if (x == 3) done.TrySetResult(true);
+            return Task.CompletedTask;
+        });
+        foreach (var i in new[] { 0, 1, 2, 3 })
+            await pipeline.SendAsync(i);
+
+        Assert.Same(done.Task, await Task.WhenAny(done.Task, Task.Delay(5000)));
+        Assert.Equal(new[] { 0, 2, 3 }, handled);
+    }
 }
