@@ -11,7 +11,7 @@ using Broker.Ui.Controls.Ixsario.Types;
 
 using Microsoft.Extensions.Logging;
 using Primitives = Broker.Ui.Rules.Types.Primitives;
-using lsv = Broker.Ui.Resources.Languages.Strings;
+using Strings = Broker.Ui.Resources.Languages.Strings;
 
 #endregion
 
@@ -21,7 +21,7 @@ namespace Broker.Ui.Rules.Unity
     {
         #region Props
 
-        public static readonly string FriendlyName = lsv.CrowdSizeTitle;
+        public static readonly string FriendlyName = Strings.CrowdSizeTitle;
 
         public static readonly XmlQualifiedName[] RuleTypes = new[]
         {

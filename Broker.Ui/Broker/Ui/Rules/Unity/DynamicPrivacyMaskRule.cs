@@ -19,7 +19,7 @@ using Broker.Ui.Controls.Ixsario.Overlays.Types;
 
 using Microsoft.Extensions.Logging;
 using Primitives = Broker.Ui.Rules.Types.Primitives;
-using lsv = Broker.Ui.Resources.Languages.Strings;
+using Strings = Broker.Ui.Resources.Languages.Strings;
 using po = Broker.Common.Services.Onvif.Types.DynamicPrivacy;
 
 #endregion
@@ -30,7 +30,7 @@ namespace Broker.Ui.Rules.Unity
     {
         #region Props
 
-        public static readonly string FriendlyName = lsv.DynamicPrivacyMaskTitle;
+        public static readonly string FriendlyName = Strings.DynamicPrivacyMaskTitle;
 
         /// <summary>
         /// List of regions.

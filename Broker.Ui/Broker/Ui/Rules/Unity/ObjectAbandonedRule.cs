@@ -8,7 +8,7 @@ using Broker.Ui.Rules.Unity.Types;
 using System.Xml;
 
 using Microsoft.Extensions.Logging;
-using lsv = Broker.Ui.Resources.Languages.Strings;
+using Strings = Broker.Ui.Resources.Languages.Strings;
 
 #endregion
 
@@ -18,7 +18,7 @@ namespace Broker.Ui.Rules.Unity
     {
         #region Props
 
-        public static readonly string FriendlyName = lsv.ObjectAbandonedTitle;
+        public static readonly string FriendlyName = Strings.ObjectAbandonedTitle;
 
         public static readonly XmlQualifiedName[] RuleTypes = new[]
         {
