@@ -624,7 +624,7 @@ public static class TskExtensions
             task = Task.CompletedTask;
         }
 
-        var rtc = await task.RanToCompletion2().IgnoreContext();
+        var rtc = await task.RanToCompletionOutcome().IgnoreContext();
 
         return rtc.Success;
     }
@@ -634,7 +634,7 @@ public static class TskExtensions
     /// </summary>
     /// <param name="task"></param>
     /// <returns></returns>
-    public static async Task<Outcome> RanToCompletion2(this Task task)
+    public static async Task<Outcome> RanToCompletionOutcome(this Task task)
     {
         if (null == task)
         {

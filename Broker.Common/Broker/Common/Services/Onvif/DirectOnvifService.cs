@@ -733,7 +733,7 @@ namespace Broker.Common.Services.Onvif
                     if(name == ruleInfo.Rule.Name)
                     {
                         var updateRuleRequest = new ModifyRulesRequest(analyticConfig.Token, new[] { ruleInfo.Rule });
-                        result = await rule.Client.ModifyRulesAsync(updateRuleRequest).RanToCompletion2().IgnoreContext();
+                        result = await rule.Client.ModifyRulesAsync(updateRuleRequest).RanToCompletionOutcome().IgnoreContext();
                     }
 
                     if(!result.Success)
@@ -746,7 +746,7 @@ namespace Broker.Common.Services.Onvif
                 if(!result.Success)
                 {
                     var createRuleRequest = new CreateRulesRequest(analyticConfig.Token, new[] { ruleInfo.Rule });
-                    Outcome creationResult = await rule.Client.CreateRulesAsync(createRuleRequest).RanToCompletion2().IgnoreContext();
+                    Outcome creationResult = await rule.Client.CreateRulesAsync(createRuleRequest).RanToCompletionOutcome().IgnoreContext();
                     if(creationResult.Success)
                     {
                         result = creationResult;
@@ -839,7 +839,7 @@ namespace Broker.Common.Services.Onvif
                 };
 
                 var createEntryRequest = new CreateAnalyticsModulesRequest(analyticConfig.Token, new[] { configuration });
-                result = await analytics.Client.CreateAnalyticsModulesAsync(createEntryRequest).RanToCompletion2().IgnoreContext();
+                result = await analytics.Client.CreateAnalyticsModulesAsync(createEntryRequest).RanToCompletionOutcome().IgnoreContext();
             }
             else
             {
