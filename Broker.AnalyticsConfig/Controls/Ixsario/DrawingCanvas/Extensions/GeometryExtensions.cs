@@ -12,7 +12,7 @@ namespace Broker.AnalyticsConfig.Controls.Ixsario.DrawingCanvas.Extensions {
     /// </summary>
     public static class GeometryExtensions {
 
-        #region Regsnagle Transformation
+        #region Rectangle Transformation
 
         /// <summary>
         /// Scales a rectangle to a new size by updating the position of one of its corners.
