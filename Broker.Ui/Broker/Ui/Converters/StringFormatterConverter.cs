@@ -41,7 +41,7 @@ internal class StringFormatterConverter :IMultiValueConverter
                     result += item;
                 }
             }
-            catch (FormatException)
+            catch
             {
                 result = formatItem;
             }

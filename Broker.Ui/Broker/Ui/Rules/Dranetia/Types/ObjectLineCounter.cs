@@ -191,9 +191,8 @@ namespace Broker.Ui.Rules.Dranetia.Types
                     var beam = model.Beams.FirstOrDefault();
                     if (beam.IsValid())
                     {
-                        var points = Utilities.TransformPoints(new[] {beam.Start, beam.End}, IxsarioModel.MaxBounds, _parent.ParentRule.MaxBounds);
-                        _parent.Start = points[0];
-                        _parent.End = points[1];
+                        _parent.Start = beam.Start;
+                        _parent.End = beam.End;
 
                         _parent._counterItem.StartPoint = new ObjectLineCounterPoint { x = _parent.Start.X, y = _parent.Start.Y};
                         _parent._counterItem.EndPoint = new ObjectLineCounterPoint { x = _parent.End.X, y = _parent.End.Y};

@@ -238,13 +238,12 @@ namespace Broker.Ui.Rules.Dranetia.Types
 					var circle = model.Counterflows.FirstOrDefault();
 					if (circle.IsValid())
 					{
-						var region = circle.Region.ToList().TransformPoints(IxsarioModel.MaxBounds, _parent.ParentRule.MaxBounds).ToList();
-						var calculatedPoint = region.CalculatePolygonCentroid();
+						var calculatedPoint = circle.Region.ToList().CalculatePolygonCentroid();
 						var angle = _parent.FromCounterflowAngle((ushort)circle.Angle);
 						_parent.Direction = new Direction(calculatedPoint, angle);
 
 						_parent.Zone.Clear();
-						_parent.Zone.AddRange(region);
+						_parent.Zone.AddRange(circle.Region);
 
 						_parent._zoneItem.Direction = new WrongWayZoneDirection()
 						{

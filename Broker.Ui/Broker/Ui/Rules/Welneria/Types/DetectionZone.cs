@@ -149,7 +149,7 @@ namespace Broker.Ui.Rules.Welneria.Types
 
                     if (overlay.IsValid())
                     {
-                        var points = Utilities.TransformPoints(overlay.Region.ToList(), IxsarioModel.MaxBounds, _parent.ParentRule.MaxBounds).ToArray();
+                        var points = overlay.Region.ToArray();
                         _parent._zoneItem.Polygon = new ObjectInZonePoint[points.Length];
                         for (int i = 0; i < points.Length; i++)
                         {
