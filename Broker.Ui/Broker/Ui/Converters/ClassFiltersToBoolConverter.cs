@@ -20,12 +20,12 @@ internal class ClassFiltersToBoolConverter :IValueConverter
 
         if (value is ClassFilters filter)
         {
+            _classFilter = filter;
+
             if (filter != Unknown)
             {
                 if (parameter is string p && p.IsValid())
                 {
-                    _classFilter = filter;
-
                     result = (_classFilter.HasFlag(Person) && p == "Person") ||
                              (_classFilter.HasFlag(Vehicle) && p == "Vehicle") ||
                              (_classFilter.HasFlag(Bicycle) && p == "Bicycle") ||
