@@ -1,5 +1,7 @@
 using System.Reactive.Linq;
+using System.Net.Http;
 using System.Text;
+using Broker.Common.Extensions;
 using Broker.Common.Services.Elevate;
 using Broker.Common.Services.Http;
 using Broker.Common.Services.Onvif.Types;
@@ -31,6 +33,17 @@ public class CameraHttpTests
             .FirstAsync().Timeout(TimeSpan.FromSeconds(20));
 
         Assert.Equal(s_jpeg, image);
+    }
+
+    [Fact]
+    public async Task SendDigestAsync_PostsALargeBodyInFullWhereNoDigestIsAsked()
+    {
+        using var server = new DigestHttpServer((_, body) => (200, "text/plain", Encoding.UTF8.GetBytes(body.Length.ToString())), digest: false);
+        var request = new HttpRequestMessage(HttpMethod.Post, $"http://127.0.0.1:{server.Port}/upload") { Content = new ByteArrayContent(new byte[5242881]) };
+
+        using var response = await new HttpClient().SendDigestAsync(request, DigestHttpServer.User, DigestHttpServer.Password);
+
+        Assert.Equal("5242881", await response.Content.ReadAsStringAsync());
     }
 
     [Fact]

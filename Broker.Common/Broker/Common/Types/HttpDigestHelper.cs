@@ -40,6 +40,11 @@ public class HttpDigestHelper
             }
 
             response = await httpClient.SendAsync(clonedMessage);
+            if (clonedMessage.Content == null && request.Content != null && !NeedsDigest(response))
+            {
+                using var fullMessage = await request.Clone();
+                response = await httpClient.SendAsync(fullMessage);
+            }
         }
 
         if (NeedsDigest(response))
