@@ -19,4 +19,14 @@ public class LockerTests
 
         Assert.Same(System.Reactive.Disposables.Disposable.Empty, other);
     }
+
+    [Fact]
+    public async Task Lock_CancelledWhileWaiting_Throws()
+    {
+        var locker = new Locker();
+        using var held = await locker.Lock(Guid.NewGuid());
+        using var cancel = new CancellationTokenSource(TimeSpan.FromMilliseconds(50));
+
+        await Assert.ThrowsAnyAsync<OperationCanceledException>(() => locker.Lock(Guid.NewGuid(), cancel.Token));
+    }
 }

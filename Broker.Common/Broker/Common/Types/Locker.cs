@@ -106,6 +106,7 @@ public class Locker : IDisposable
         else
         {
             _logger.LogTrace($"{ShortLockId(lockItem.LockId)}-{filePath}:{methodName} - Waited for {timeout.TotalMilliseconds}ms before timing out. Still waiting for {ShortLockId(_lockItem.LockId)}");
+            cancellationToken.ThrowIfCancellationRequested();
             return false;
         }
     }
