@@ -40,7 +40,7 @@ namespace Broker.Ui.Rules.Unity.Types.Capabilities
         }
 
         public IList<string> ExtraSupportedRuleParamNames { get; }
-        public IEnumerable<string> SupportedRuleParamNames => _supportedRuleParamNames;
+        public IEnumerable<string> SupportedRuleParamNames => TskExtensions.RunSync(IsValid) ? _supportedRuleParamNames : [];
         public bool IsReady => _initTask.IsCompleted;
 
         public bool IsParameterSupported(string parameter)

@@ -30,7 +30,7 @@ namespace Broker.Ui.Rules.Welneria.Types.Capabilities
 
         public IList<string> ExtraSupportedRuleParamNames { get; }
 
-        public IEnumerable<string> SupportedRuleParamNames => _supportedRuleParamNames;
+        public IEnumerable<string> SupportedRuleParamNames => TskExtensions.RunSync<bool>(IsValid) ? _supportedRuleParamNames : [];
 
         public bool IsReady => _initTask.IsCompleted;
 
