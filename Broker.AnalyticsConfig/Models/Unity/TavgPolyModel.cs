@@ -836,7 +836,7 @@ namespace Broker.AnalyticsConfig.Models.Unity
 
             _ruleParser.SetDirectionOfChange(DirectionOfChange.ApiValue);
 
-            _ruleParser.SetTemperatureChange(GetValueInCelsius(TemperatureChange));
+            _ruleParser.SetTemperatureChange(TemperatureUnit == TemperatureUnits.Fahrenheit ? Convert.ToInt32(Math.Round(TemperatureChange * 5 / 9.0, MidpointRounding.AwayFromZero)) : TemperatureChange);
 
             _ruleParser.SetMinDuration(MinDuration);
 
@@ -923,15 +923,15 @@ namespace Broker.AnalyticsConfig.Models.Unity
         {
             if (TemperatureUnit == TemperatureUnits.Fahrenheit)
             {
-                TemperatureChange = Convert.ToInt32(Math.Round(Utilities.ToFahrenheit(TemperatureChange), MidpointRounding.AwayFromZero));
+                TemperatureChange = Convert.ToInt32(Math.Round(TemperatureChange * 9 / 5.0, MidpointRounding.AwayFromZero));
 
                 MinMaxStartingValue = Convert.ToInt32(Math.Round(Utilities.ToFahrenheit(MinMaxStartingValue), MidpointRounding.AwayFromZero));
 
                 Temperature = Convert.ToInt32(Math.Round(Utilities.ToFahrenheit(Temperature), MidpointRounding.AwayFromZero));
 
 
-                var temperatureChangeMin = Convert.ToInt32(Math.Round(Utilities.ToFahrenheit(TemperatureChangeRange.Min), MidpointRounding.AwayFromZero));
-                var temperatureChangeMax = Convert.ToInt32(Math.Round(Utilities.ToFahrenheit(TemperatureChangeRange.Max), MidpointRounding.AwayFromZero));
+                var temperatureChangeMin = Convert.ToInt32(Math.Round(TemperatureChangeRange.Min * 9 / 5.0, MidpointRounding.AwayFromZero));
+                var temperatureChangeMax = Convert.ToInt32(Math.Round(TemperatureChangeRange.Max * 9 / 5.0, MidpointRounding.AwayFromZero));
                 TemperatureChangeRange = new RangeValue<int>(temperatureChangeMin, temperatureChangeMax);
 
                 var minMaxStartingValueMin = Convert.ToInt32(Math.Round(Utilities.ToFahrenheit(MinMaxStartingValueRange.Min), MidpointRounding.AwayFromZero));
@@ -945,14 +945,14 @@ namespace Broker.AnalyticsConfig.Models.Unity
 
             else if (TemperatureUnit == TemperatureUnits.Celsius)
             {
-                TemperatureChange = Convert.ToInt32(Math.Round(Utilities.ToCelsius(TemperatureChange), MidpointRounding.AwayFromZero));
+                TemperatureChange = Convert.ToInt32(Math.Round(TemperatureChange * 5 / 9.0, MidpointRounding.AwayFromZero));
 
                 MinMaxStartingValue = Convert.ToInt32(Math.Round(Utilities.ToCelsius(MinMaxStartingValue), MidpointRounding.AwayFromZero));
 
                 Temperature = Convert.ToInt32(Math.Round(Utilities.ToCelsius(Temperature), MidpointRounding.AwayFromZero));
 
-                var temperatureChangeMin = Convert.ToInt32(Math.Round(Utilities.ToCelsius(TemperatureChangeRange.Min), MidpointRounding.AwayFromZero));
-                var temperatureChangeMax = Convert.ToInt32(Math.Round(Utilities.ToCelsius(TemperatureChangeRange.Max), MidpointRounding.AwayFromZero));
+                var temperatureChangeMin = Convert.ToInt32(Math.Round(TemperatureChangeRange.Min * 5 / 9.0, MidpointRounding.AwayFromZero));
+                var temperatureChangeMax = Convert.ToInt32(Math.Round(TemperatureChangeRange.Max * 5 / 9.0, MidpointRounding.AwayFromZero));
                 TemperatureChangeRange = new RangeValue<int>(temperatureChangeMin, temperatureChangeMax);
 
                 var minMaxStartingValueMin = Convert.ToInt32(Math.Round(Utilities.ToCelsius(MinMaxStartingValueRange.Min), MidpointRounding.AwayFromZero));
